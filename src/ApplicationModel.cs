@@ -19,6 +19,8 @@ public class ApplicationModel : MonoBehaviour
 	public static bool resurrentStore=false;
   	public static bool openMusic=true;
 	public static bool openBgMusic = true;
+	public static bool noAds;
+	public static bool deviceIsIphoneX;
 	public enum Gamemode{
 		ENDLESS=1,
 		CHALLENGE=2
@@ -612,6 +614,19 @@ public class ApplicationModel : MonoBehaviour
 		return showad;
 	}
 
+	public static void ShowInterAndBanner()
+	{
+		// noAds blocks both ads here; ShowBanner itself does nothing once AdRemoved.
+		if (!noAds)
+		{
+			if (!WWGMADManager.Instance.AdRemoved && WWGMADManager.Instance.IsInterReady())
+			{
+				WWGMADManager.Instance.ShowInter();
+			}
+			WWGMADManager.Instance.ShowBanner();
+		}
+	}
+
 	static void SetStageMappStep()
 	{
 		// Each list is one stage table per game. Pops has 29 entries and the others 11, so code
@@ -762,6 +777,7 @@ public class ApplicationModel : MonoBehaviour
 		}
 
 		popsPlayTime = GameUtils.GetPreInt (GameFinalData.PopsPlayTimeKey);
+		dualmatchPlayTime = GameUtils.GetPreInt (GameFinalData.DualMatchPlayTime);
         IapItemList = new List<IAPItem>()
         {
 			new IAPItem("120star", 1, 0.99f, 6, 120, 0, false),

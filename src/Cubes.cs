@@ -4,7 +4,6 @@ using Ad;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using Game;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.UI;

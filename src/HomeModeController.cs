@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using CommonModel;
 
 public class HomeModeController : GameParentScript
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using SgLib;
 
 public class LogController : UnityEngine.MonoBehaviour
 {

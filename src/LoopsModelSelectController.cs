@@ -1,10 +1,6 @@
 using System;
 using DG.Tweening;
-using ThreeD;
-using ThreeD.Boxes;
-using ThreeD.Ball;
 using TMPro;
-using Controller;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -29,7 +29,7 @@ public class RingGameOver : MonoBehaviour
     // Use this for initialization
     void OnEnable()
     {
-        CurrentScore.GetComponent<TextMeshProUGUI>().text = string.Empty + ApplicationRingModel.Score;
+        CurrentScore.GetComponent<TextMeshProUGUI>().text = string.Empty + ApplicationModel.Score;
         if (ApplicationRingModel.CurrentModel == RingsFinalData.ModelEndlessName) {
             HighScore.GetComponent<TextMeshProUGUI>().text = string.Empty + GameUtils.GetPreInt(RingsFinalData.EndLessHighScoreKey);
         } else {
@@ -50,10 +50,10 @@ public class RingGameOver : MonoBehaviour
         int kp = (int)Time.timeSinceLevelLoad;
         if (ApplicationRingModel.CurrentModel == RingsFinalData.ModelEndlessName) {
             StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingsEndLessPlayTime, kp);
-            StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingEndLessScore, ApplicationRingModel.Score);
+            StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingEndLessScore, ApplicationModel.Score);
         }   else {
             StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingChallengePlayTime, kp);
-            StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingChallengeScore, ApplicationRingModel.Score);
+            StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingChallengeScore, ApplicationModel.Score);
         }
     }
 

@@ -42,7 +42,7 @@ public class RingsRewardStar : MonoBehaviour
 
     private void _rewardComplete(EasyMobile.RewardedAdNetwork network, EasyMobile.AdLocation location)
     {
-        WWGMADManager.Instance.LoadRewarded();
+        WWGMADManager.Instance.LoadReward(WWGMADManager.REWARD_DEFAULT);
         // Must happen before GameOverFun, because the game-over panel credits addStar when it is
         // enabled. For example, 5 stars with a multiple of 2 become 10.
         ApplicationRingModel.addStar *= GameFinalData.GameOverSeeVideoStarMutiple;
@@ -51,7 +51,7 @@ public class RingsRewardStar : MonoBehaviour
 
     private void _rewardSkip(EasyMobile.RewardedAdNetwork network, EasyMobile.AdLocation location)
     {
-        WWGMADManager.Instance.LoadRewarded();
+        WWGMADManager.Instance.LoadReward(WWGMADManager.REWARD_DEFAULT);
         AnalyseEventDoubleStarVideoFail();
         GameOverFun();
     }

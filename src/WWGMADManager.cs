@@ -1,7 +1,6 @@
 using AudienceNetwork;
 using System;
 using Ad;
-using Analytics;
 using UnityEngine;
 using UnityEngine.Advertisements;
 

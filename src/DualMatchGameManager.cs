@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// DualMatch (3Match) play-screen manager. Its gameplay is not in this commit; the level-pass
+/// panel clears levelUpLock when the player goes on to the next level.
+/// </summary>
+public class DualMatchGameManager : MonoBehaviour
+{
+    public static DualMatchGameManager Instance;
+
+    //升级锁，过关面板关闭时解除
+    public bool levelUpLock;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+}

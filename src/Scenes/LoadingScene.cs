@@ -1,0 +1,20 @@
+// The Loading scene: the long-lived objects (ads, logging, main-thread dispatcher, analytics session, game services,
+// app exit, sound) and LoadFirst, which reads the Pops tutorial layout and loads Home.
+using UnityEngine;
+
+public static class LoadingScene
+{
+    public static void Build()
+    {
+        SceneKit.MainCamera();
+        SceneKit.Add<SceneLoadController>("SceneLoadController");
+        SceneKit.Add<UnityMainThreadDispatcher>("UnityMainThreadDispatcher");
+        SceneKit.Add<WWGMADManager>("WWGMADManager");
+        SceneKit.Add<LogModel>("LogModel");
+        SceneKit.Add<UmengManager>("UmengManager");
+        SceneKit.Add<GameServiceOption>("GameServiceOption");
+        SceneKit.Add<CheckApplicationExit>("CheckApplicationExit");
+        SceneKit.Add<FasterSoundController>("FasterSoundController");
+        SceneKit.Add<LoadFirst>("LoadFirst");
+    }
+}

@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using DG.Tweening;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Stage progress of the current game. The play controller hands it the score gained; when the
+/// stage's target (GameStageModel, from ApplicationModel's stage table of the game) is reached, a
+/// star flies from here into the stage box and the next stage begins.
+/// </summary>
+public class StageController : MonoBehaviour
+{
+    [SerializeField]
+    private ApplicationModel.GameType gameType = ApplicationModel.GameType.POPS;
+    [SerializeField]
+    private StageBoxController stageBoxController;
+    [SerializeField]
+    private Image stageBar;//阶段进度条
+    [SerializeField]
+    private TextMeshProUGUI stageText;//阶段
+    private GameStageModel gameStageModel;
+
+    /// <summary>
+    /// Every game starts at stage 1 (GameStageModel sets ApplicationModel.Stage).
+    /// </summary>
+    void Awake()
+    {
+        gameStageModel = new GameStageModel(GetStageMappStepList());
+        stageBar.fillAmount = 0f;
+        stageText.text = "Stage " + ApplicationModel.Stage;
+    }
+
+    private List<StageMappStep> GetStageMappStepList()
+    {
+        switch (gameType)
+        {
+            case ApplicationModel.GameType.LAPS:
+                return ApplicationModel.LapsStageMappStepList;
+            case ApplicationModel.GameType.RINGS:
+                return ApplicationModel.RingsStageMappStepList;
+            case ApplicationModel.GameType.CUBES:
+                return ApplicationModel.CubesStageMappStepList;
+            default:
+                return ApplicationModel.PopsStageMappStepList;
+        }
+    }
+
+    /// <summary>
+    /// Steps beyond the stage's target are dropped when the next stage begins (GameStageModel.ChangeStage).
+    /// </summary>
+    public void ChangeCurrentStep(int delta)
+    {
+        gameStageModel.AddCurrentStep(delta);
+        if (gameStageModel.PassStage())
+        {
+            // The time spent on the stage counts from the previous pass; StageBoxController.OnDisable
+            // sets it back to 0 when the game leaves.
+            LogController.GameStageRiseTime(Time.timeSinceLevelLoad - ApplicationModel.preStageSinceTime, ApplicationModel.Stage);
+            ApplicationModel.preStageSinceTime = Time.timeSinceLevelLoad;
+            if (stageBoxController)
+            {
+                GameObject obj = StageFlyStarPool.Instance.GetPooledObject();
+                obj.SetActive(true);
+                stageBoxController.EffectFlyStar(obj, transform.position);
+            }
+            gameStageModel.ChangeStage();
+            stageText.text = "Stage " + ApplicationModel.Stage;
+            stageBar.DOComplete();
+            stageBar.fillAmount = 0f;
+        }
+        stageBar.DOComplete();
+        stageBar.DOFillAmount(gameStageModel.stepPercent, 0.3f);
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for Audience Network's AdChoices badge (AudienceNetwork.AdChoices) on a native ad
+// template: SetAd binds it to the native ad; a tap would open the ad's choices page, which the
+// stand-in only prints.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace AudienceNetwork
+{
+    public class AdChoices : MonoBehaviour
+    {
+        public Image image;
+        public Text text;
+        public CanvasGroup canvasGroup;
+
+        NativeAd nativeAd;
+
+        public void SetAd(NativeAd nativeAd)
+        {
+            this.nativeAd = nativeAd;
+        }
+
+        public void AdChoicesTapped()
+        {
+            if (nativeAd != null)
+            {
+                Console.WriteLine("[ad] adchoices facebook");
+            }
+        }
+    }
+}

@@ -1,0 +1,80 @@
+// Stand-in for Audience Network's settings (AudienceNetwork.AdSettings): no ad service is reached.
+// Ads of this SDK (AdView, InterstitialAd, RewardedVideoAd, NativeAd) call their ...DidLoad (or
+// ...DidFailWithError) on a later frame; a show calls ...WillLogImpression on a later frame and the
+// close on the next one, a rewarded video calls RewardedVideoAdComplete before RewardedVideoAdDidClose.
+// A disposed ad calls nothing more. Prints one "[ad] ..." line per load result, show and close.
+// Test switches (a test's own call only, each reset after use):
+//   AdSettings.FailNextLoad = "1001: No fill";  the next LoadAd calls ...DidFailWithError(that text)
+//   AdSettings.SkipNextVideo = true;            the next rewarded video closes without RewardedVideoAdComplete
+using System;
+using UnityEngine;
+
+namespace AudienceNetwork
+{
+    public static class AdSettings
+    {
+        public static string FailNextLoad;
+
+        public static bool SkipNextVideo;
+
+        public static void AddTestDevice(string deviceIdHash)
+        {
+        }
+
+        internal static void Load(string placementId, Func<bool> alive, Action onLoaded, Action<string> onFailed)
+        {
+            string failure = FailNextLoad;
+            FailNextLoad = null;
+            Engine.Schedule(() =>
+            {
+                if (!alive())
+                {
+                    return;
+                }
+                if (failure != null)
+                {
+                    Console.WriteLine("[ad] load failed facebook " + placementId + ": " + failure);
+                    onFailed(failure);
+                    return;
+                }
+                Console.WriteLine("[ad] loaded facebook " + placementId);
+                onLoaded();
+            });
+        }
+
+        internal static void Show(string placementId, Func<bool> alive, Action onImpression, Action onComplete, Action onClosed)
+        {
+            bool skip = onComplete != null && SkipNextVideo;
+            if (onComplete != null)
+            {
+                SkipNextVideo = false;
+            }
+            Engine.Schedule(() =>
+            {
+                if (!alive())
+                {
+                    return;
+                }
+                Console.WriteLine("[ad] show facebook " + placementId);
+                onImpression();
+                Engine.Schedule(() =>
+                {
+                    if (!alive())
+                    {
+                        return;
+                    }
+                    if (onComplete != null)
+                    {
+                        Console.WriteLine((skip ? "[ad] skip facebook " : "[ad] reward facebook ") + placementId);
+                        if (!skip)
+                        {
+                            onComplete();
+                        }
+                    }
+                    Console.WriteLine("[ad] close facebook " + placementId);
+                    onClosed();
+                });
+            });
+        }
+    }
+}

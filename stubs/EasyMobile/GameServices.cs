@@ -1,0 +1,119 @@
+// Stand-in for EasyMobile's game services (EasyMobile.GameServices): a sign-in service is not
+// rebuilt, so Init signs in a local user (id "local_user") on a later frame and raises
+// UserLoginSucceeded. Scores and unlocks are kept for this process; the leaderboard and achievement
+// pages and each report print one "[gameservices] ..." line.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace EasyMobile
+{
+    public static class GameServices
+    {
+        public static event Action UserLoginSucceeded;
+        public static event Action UserLoginFailed;
+
+        static bool initialized;
+        static readonly LocalPlayer localUser = new LocalPlayer();
+        static readonly Dictionary<string, long> bestScores = new Dictionary<string, long>();
+
+        public static ILocalUser LocalUser
+        {
+            get { return localUser; }
+        }
+
+        public static bool IsInitialized()
+        {
+            return initialized;
+        }
+
+        public static void Init()
+        {
+            Engine.Schedule(() =>
+            {
+                if (initialized)
+                {
+                    return;
+                }
+                initialized = true;
+                Console.WriteLine("[gameservices] signed in " + localUser.id);
+                UserLoginSucceeded?.Invoke();
+            });
+        }
+
+        public static void ShowLeaderboardUI()
+        {
+            Console.WriteLine("[gameservices] leaderboards");
+        }
+
+        public static void ShowLeaderboardUI(string leaderboardName)
+        {
+            Console.WriteLine("[gameservices] leaderboard " + leaderboardName);
+        }
+
+        public static void ShowLeaderboardUI(string leaderboardName, TimeScope timeScope)
+        {
+            Console.WriteLine("[gameservices] leaderboard " + leaderboardName + " " + timeScope);
+        }
+
+        public static void ReportScore(long score, string leaderboardName)
+        {
+            long best;
+            if (!bestScores.TryGetValue(leaderboardName, out best) || score > best)
+            {
+                bestScores[leaderboardName] = score;
+            }
+            Console.WriteLine("[gameservices] score " + leaderboardName + " " + score);
+        }
+
+        // Answers on a later frame with the best score reported to the leaderboard, or null.
+        public static void LoadLocalUserScore(string leaderboardName, Action<string, IScore> callback)
+        {
+            Engine.Schedule(() =>
+            {
+                long best;
+                callback(leaderboardName, bestScores.TryGetValue(leaderboardName, out best) ? new Score(best) : null);
+            });
+        }
+
+        public static void ShowAchievementsUI()
+        {
+            Console.WriteLine("[gameservices] achievements");
+        }
+
+        public static void RevealAchievement(string achievementName)
+        {
+            Console.WriteLine("[gameservices] reveal " + achievementName);
+        }
+
+        public static void UnlockAchievement(string achievementName, Action<bool> callback)
+        {
+            Console.WriteLine("[gameservices] unlock " + achievementName);
+            Engine.Schedule(() => callback?.Invoke(true));
+        }
+
+        public static void ReportAchievementProgress(string achievementName, double progress)
+        {
+            Console.WriteLine("[gameservices] progress " + achievementName + " " + progress.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        class LocalPlayer : ILocalUser
+        {
+            public string id
+            {
+                get { return "local_user"; }
+            }
+        }
+
+        class Score : IScore
+        {
+            public long value { get; private set; }
+
+            public Score(long value)
+            {
+                this.value = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Firebase's dependency check result (Firebase.DependencyStatus).
+namespace Firebase
+{
+    public enum DependencyStatus
+    {
+        UnavailableOther
+    }
+}

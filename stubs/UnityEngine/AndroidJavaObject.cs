@@ -1,0 +1,41 @@
+// Stand-in for Unity's UnityEngine.AndroidJavaObject: there is no Java side here. A call does nothing and answers the
+// default value of its type, except that a Java object asked for is a plain AndroidJavaObject, so calls on it go on.
+namespace UnityEngine
+{
+    public class AndroidJavaObject
+    {
+        public AndroidJavaObject(string className, params object[] args)
+        {
+        }
+
+        public void Call(string methodName, params object[] args)
+        {
+        }
+
+        public T Call<T>(string methodName, params object[] args)
+        {
+            return Answer<T>(methodName);
+        }
+
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            return Answer<T>(methodName);
+        }
+
+        public T GetStatic<T>(string fieldName)
+        {
+            return Answer<T>(fieldName);
+        }
+
+        private static T Answer<T>(string name)
+        {
+            if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)))
+            {
+                return (T)(object)(typeof(T) == typeof(AndroidJavaClass)
+                    ? new AndroidJavaClass(name)
+                    : new AndroidJavaObject(name));
+            }
+            return default(T);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity's UnityEngine.YieldInstruction: the base of what a coroutine may yield to wait (WaitForSeconds,
+// WaitForEndOfFrame, Coroutine, AsyncOperation).
+namespace UnityEngine
+{
+    public class YieldInstruction
+    {
+    }
+}
