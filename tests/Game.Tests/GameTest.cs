@@ -42,6 +42,22 @@ public abstract class GameTest
         get { return SceneManager.GetActiveScene().name; }
     }
 
+    // Loads a scene as the game does and runs frames until it is active and its start-up activations are done.
+    protected void Load(string scene)
+    {
+        SceneManager.LoadScene(scene);
+        for (int i = 0; i < 600 && Scene != scene; i++)
+        {
+            Engine.Frame();
+        }
+        Engine.Run(1f);
+    }
+
+    protected void Tap(string button)
+    {
+        Assert.True(Player.Tap(button), "no active button " + button);
+    }
+
     protected void Run(string commands)
     {
         foreach (string command in GamePlayer.SplitCommands(commands))
