@@ -28,10 +28,22 @@ public abstract class GameTest
         Player.Start();
     }
 
-    // The game's static models load PlayerPrefs in their static constructors; run those again for a clean start.
+    // The game's static state (models loaded from PlayerPrefs in static constructors, singletons, flags, static events)
+    // is cleared and its static constructors run again, for a clean start.
     private static void ReadModelsAfresh()
     {
-        foreach (Type type in typeof(ApplicationModel).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+        Type[] types = typeof(ApplicationModel).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToArray();
+        foreach (Type type in types)
+        {
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly)
+                {
+                    field.SetValue(null, null);
+                }
+            }
+        }
+        foreach (Type type in types)
         {
             type.TypeInitializer?.Invoke(null, null);
         }
