@@ -30,6 +30,7 @@ public class BannerLoader : SandwichLoader
 		setAdType(AdType.Banner);
 
 		mReady = new SimplePriorityQueue<ADBroker>();
+		mReadyQueue = mReady;
 
 		mLoading = new SimplePriorityQueue<ADBroker>();
 

@@ -218,6 +218,7 @@ public class CalnebexBroker
         if (_nativeWrapper != null)
         {
             _nativeWrapper.Dispose();
+            _nativeWrapper = null;
         }
     }
 

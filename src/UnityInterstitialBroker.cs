@@ -60,7 +60,7 @@ public class UnityInterstitialBroker : InterstitialBroker
             case PlacementContentState.NoFill:
                 {
                     FailedEventArgs args = new FailedEventArgs();
-                    args.Message = "NoFill";
+                    args.Message = "No Fill";
                     HandleAdFailedToLoad(this, args);
                     break;
                 }

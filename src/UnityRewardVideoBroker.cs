@@ -58,7 +58,7 @@ public class UnityRewardVideoBroker : RewardVideoBroker
             case PlacementContentState.NoFill:
                 {
                     FailedEventArgs args = new FailedEventArgs();
-                    args.Message = "NoFill";
+                    args.Message = "No Fill";
                     HandleAdFailedToLoad(this, args);
                     break;
                 }
@@ -165,11 +165,9 @@ public class UnityRewardVideoBroker : RewardVideoBroker
                 HandleRewardBasedVideoRewarded(this, new System.EventArgs());
                 break;
             case ShowResult.Skipped:
-                HandleRewardSkiped(this, new System.EventArgs());
                 DebugUtils.DebugLog("Broker log The ad was skipped before reaching the end.");
                 break;
             case ShowResult.Failed:
-                HandleRewardSkiped(this, new System.EventArgs());
                 DebugUtils.DebugLog("Broker log The ad failed to be shown.");
                 break;
         }
