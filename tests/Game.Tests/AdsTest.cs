@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using AudienceNetwork;
 using GoogleMobileAds.Api;
@@ -12,30 +11,10 @@ using Xunit;
 
 public class AdsTest : GameTest, IDisposable
 {
-    // Runs before GameTest starts the game.
-    private readonly bool restarted = Restart();
     private readonly List<string> events = new List<string>();
-
-    // What a new process would see: the ad classes' statics back to their defaults (GameTest re-runs only static
-    // initializers, which leave WWGMADManager.inited set).
-    private static bool Restart()
-    {
-        foreach (Type type in new[] { typeof(WWGMADManager), typeof(CalnebexBroker), typeof(LoadGuard) })
-        {
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                if (!field.IsLiteral)
-                {
-                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-                }
-            }
-        }
-        return true;
-    }
 
     public void Dispose()
     {
-        Restart();
         Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         ADTrader.FailNextLoad = MobileAds.FailNextLoad = AdSettings.FailNextLoad = null;
         ADTrader.SkipNextVideo = MobileAds.SkipNextVideo = AdSettings.SkipNextVideo = Monetization.SkipNextVideo = Monetization.FailNextLoad = false;
@@ -115,7 +94,6 @@ public class AdsTest : GameTest, IDisposable
         Ads.RemoveAds();
         Run("quit");
         Restart();
-        Player.Start();
         Assert.True(Ads.AdRemoved);
 
         Ads.LoadNative();

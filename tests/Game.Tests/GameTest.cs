@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -33,20 +34,63 @@ public abstract class GameTest
     private static void ReadModelsAfresh()
     {
         Type[] types = typeof(ApplicationModel).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToArray();
+        // Every type is initialised once by the runtime first, so that none is while its keys are cleared below.
+        foreach (Type type in types)
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+        }
         foreach (Type type in types)
         {
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if (!field.IsLiteral && !field.IsInitOnly)
                 {
-                    field.SetValue(null, null);
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
                 }
             }
         }
-        foreach (Type type in types)
+        // A static constructor that reads another type's keys before that type's own has run fails, or reads them
+        // empty: all run once more when each has run.
+        var pending = types.Where(t => t.TypeInitializer != null).ToList();
+        while (pending.Count > 0)
         {
-            type.TypeInitializer?.Invoke(null, null);
+            var failed = pending.Where(t => !RunStaticConstructor(t)).ToList();
+            if (failed.Count == pending.Count)
+            {
+                throw new InvalidOperationException("static constructor fails: " + failed.First());
+            }
+            pending = failed;
         }
+        foreach (Type type in types.Where(t => t.TypeInitializer != null))
+        {
+            RunStaticConstructor(type);
+        }
+    }
+
+    // An emitted call runs a static constructor again (reflection's TypeInitializer.Invoke does not once it has run).
+    private static bool RunStaticConstructor(Type type)
+    {
+        var rerun = new DynamicMethod("RunAgain", null, Type.EmptyTypes, type.Module, true);
+        ILGenerator il = rerun.GetILGenerator();
+        il.Emit(OpCodes.Call, type.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        try
+        {
+            rerun.Invoke(null, null);
+            return true;
+        }
+        catch (TargetInvocationException)
+        {
+            return false;
+        }
+    }
+
+    // What a new process would see: the saved PlayerPrefs kept, everything else started afresh.
+    protected void Restart()
+    {
+        Engine.Reset();
+        ReadModelsAfresh();
+        Player.Start();
     }
 
     protected string Scene
