@@ -89,6 +89,7 @@ public class GameFinalData : MonoBehaviour
     public static string CubesName = "cubes";
 
     public static string PopsName = "pops";
+    public static string DualMatchName = "dualmatch";
 
     public static string CubesLearnStepKey = "cubesLearnStep";
 

@@ -144,7 +144,7 @@ public class HomeModeController : GameParentScript
     private void DualMatchClassicChange()
     {
         ApplicationModel.DualMatchPlayTime++;
-        ApplicationModel.LastPlayGame = GameFinalData.DualMatchPlayTime;
+        ApplicationModel.LastPlayGame = GameFinalData.DualMatchName;
     }
 
     /// <summary>
