@@ -6,5 +6,10 @@ public static class GameScenes
     public static void Register()
     {
         Engine.RegisterScene("Loading", LoadingScene.Build);
+        Engine.RegisterScene("Home", HomeScene.Build);
+        Engine.RegisterScene("Laps", LapsScene.Build);
+        Engine.RegisterScene("LapsTutorial", LapsTutorialScene.Build);
+        Engine.RegisterScene("Loops", LoopsScene.Build);
+        Engine.RegisterScene("Cubes", CubesScene.Build);
     }
 }

@@ -1,0 +1,21 @@
+// The Laps scene. Its gameplay is not in this commit: only the mode picker (LapsModelSelectController), hidden until
+// its opener is tapped.
+using UnityEngine;
+
+public static class LapsScene
+{
+    public static void Build()
+    {
+        SceneKit.MainCamera();
+        GameObject canvas = SceneKit.Object("Canvas");
+        var select = SceneKit.Add<LapsModelSelectController>("LapsModelSelect", canvas, false);
+        GameObject items = SceneKit.Object("Items", select.gameObject);
+        SceneKit.Wire(select, "items", items);
+        SceneKit.Wire(select, "EndLessScoreText", SceneKit.Text("EndLessScore", items).gameObject);
+        SceneKit.Wire(select, "ChallengeScoreText", SceneKit.Text("ChallengeScore", items).gameObject);
+        SceneKit.Button("LapsModelSelectController.EndLessModelButtonClick", items, select.EndLessModelButtonClick);
+        SceneKit.Button("LapsModelSelectController.ChangleModelButtonClick", items, select.ChangleModelButtonClick);
+        SceneKit.Button("LapsModelSelectController.CloseButtonClick", items, select.CloseButtonClick);
+        SceneKit.Button("LapsModelSelect.SetActive", canvas, () => select.gameObject.SetActive(true));
+    }
+}
