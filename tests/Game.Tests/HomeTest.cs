@@ -1,54 +1,11 @@
 using System;
 using System.Linq;
-using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class HomeTest : GameTest
 {
-    // The game's statics keep the values of the tests before (GameTest's TypeInitializer.Invoke is a no-op on .NET 10
-    // once a type is initialised), so each test here starts the game again with them reset.
-    public HomeTest()
-    {
-        PlayerPrefs.DeleteAll();
-        ReadModelsAgain();
-        Player.Start();
-    }
-
-    // Sets the game's static fields back to their defaults and runs its static constructors again (an emitted call runs
-    // one; reflection's Invoke does not), twice, so those that read another type's statics see them set.
-    internal static void ReadModelsAgain()
-    {
-        Type[] types = typeof(ApplicationModel).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToArray();
-        foreach (FieldInfo field in types.SelectMany(t =>
-                     t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)))
-        {
-            if (!field.IsLiteral && !field.IsInitOnly)
-            {
-                field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-            }
-        }
-        for (int pass = 0; pass < 2; pass++)
-        {
-            foreach (Type type in types.Where(t => t.TypeInitializer != null))
-            {
-                var rerun = new DynamicMethod("ReadAgain", null, Type.EmptyTypes, type.Module, true);
-                ILGenerator il = rerun.GetILGenerator();
-                il.Emit(OpCodes.Call, type.TypeInitializer);
-                il.Emit(OpCodes.Ret);
-                try
-                {
-                    rerun.Invoke(null, null);
-                }
-                catch (TargetInvocationException) when (pass == 0)
-                {
-                }
-            }
-        }
-    }
-
     private static GameObject Find(string name)
     {
         return Engine.SceneObjects.First(go => go.name == name);
@@ -153,8 +110,7 @@ public class HomeTest : GameTest
     public void PlayCountersSurviveARestart()
     {
         Tap("HomeModeController.On3MatchClicked");
-        ReadModelsAgain();
-        Player.Start();
+        Restart();
         Tap("HomeModeController.On3MatchClicked");
 
         Assert.Equal(2, PlayerPrefs.GetInt(GameFinalData.DualMatchPlayTime));

@@ -3,13 +3,6 @@ using Xunit;
 
 public class StartTest : GameTest
 {
-    public StartTest()
-    {
-        PlayerPrefs.DeleteAll();
-        HomeTest.ReadModelsAgain();
-        Player.Start();
-    }
-
     [Fact]
     public void StartReachesHomeWithAdsPreloaded()
     {
@@ -26,8 +19,7 @@ public class StartTest : GameTest
         PlayerPrefs.SetInt(LapsFinalData.EndLessHighScoreKey, 40);
         PlayerPrefs.SetInt(PopsFinalData.PopsHighScoreKey, 512);
         PlayerPrefs.SetInt("dokuDoneLevels", 7);
-        HomeTest.ReadModelsAgain();
-        Player.Start();
+        Restart();
 
         Assert.Equal("Home", Scene);
         string shown = Shown();
