@@ -160,6 +160,8 @@ public class LogModel : MonoBehaviour
             Instance.adPosition = new AdPos();
             Instance.adGameType = new AdGameType();
             Instance.adGamemode = new AdGamemode();
+            // Each scene that loads tags later events with its game type and mode.
+            SceneManager.sceneLoaded += (scene, mode) => LogController.InstantiateLogAndAdObject();
         }
         DontDestroyOnLoad(this);
         // Calling the dispatcher here creates it on the main thread, before any other code needs

@@ -375,7 +375,7 @@ namespace UnityEngine
 
         // Destroys the scene's objects (not those marked DontDestroyOnLoad), runs the scene's builder, fills the
         // serialized fields it left null as Unity's deserialization would, then runs Awake and OnEnable for what it built
-        // (deferred while it runs, so it can wire fields first).
+        // (deferred while it runs, so it can wire fields first) and raises SceneManager.sceneLoaded.
         private static void LoadPendingScene()
         {
             string name = pendingScene;
@@ -427,6 +427,7 @@ namespace UnityEngine
                     }
                 }
             }
+            SceneManagement.SceneManager.RaiseSceneLoaded(name);
             operation?.Complete();
         }
     }

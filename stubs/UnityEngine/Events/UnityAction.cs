@@ -1,7 +1,9 @@
-// Stand-in for Unity's UnityEngine.Events.UnityAction delegates (no argument and one argument, as the code uses them).
+// Stand-in for Unity's UnityEngine.Events.UnityAction delegates (no argument, one and two arguments, as the code uses them).
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
     public delegate void UnityAction<T0>(T0 arg0);
+
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
