@@ -1,8 +1,6 @@
-using DarkTonic.MasterAudio;
-
 /// <summary>
-/// One-shot sound effects by name ("button", "flystar", ...). Silent while the music switch
-/// (ApplicationModel.openMusic) is off.
+/// One-shot sound effects by name ("button", "flystar", ...), played by FasterSoundController.
+/// Silent while the music switch (ApplicationModel.openMusic) is off.
 /// </summary>
 public class MusicController
 {
@@ -12,15 +10,6 @@ public class MusicController
         {
             return;
         }
-        // FasterSoundController plays through Native Audio where it can; before one exists,
-        // Master Audio plays the sound directly.
-        if (FasterSoundController.Instance != null)
-        {
-            FasterSoundController.Instance.PlayAudio(name);
-        }
-        else
-        {
-            MasterAudio.PlaySound(name);
-        }
+        FasterSoundController.Instance.PlayAudio(name);
     }
 }

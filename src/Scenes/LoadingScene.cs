@@ -14,7 +14,11 @@ public static class LoadingScene
         SceneKit.Add<UmengManager>("UmengManager");
         SceneKit.Add<GameServiceOption>("GameServiceOption");
         SceneKit.Add<CheckApplicationExit>("CheckApplicationExit");
-        SceneKit.Add<FasterSoundController>("FasterSoundController");
+        var sound = SceneKit.Add<FasterSoundController>("FasterSoundController");
+        foreach (string clip in new[] { "button", "flystar", "pops_settled", "pops_normalbang", "pops_fail" })
+        {
+            SceneKit.Wire(SceneKit.Add<AudioClipHoder>(clip, sound.gameObject), "clip", new AudioClip { name = clip });
+        }
         SceneKit.Add<LoadFirst>("LoadFirst");
     }
 }
