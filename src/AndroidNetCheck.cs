@@ -76,7 +76,7 @@ public class AndroidNetCheck : MonoBehaviour
     public bool IsAvailableMobile()
     {
         return javaClassCheckNetWork.CallStatic<bool>(
-            "isAvailableWifi"
+            "isAvailableMobile"
         );
     }
 
