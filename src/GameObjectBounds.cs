@@ -12,7 +12,7 @@ public class GameObjectBounds : MonoBehaviour {
 
     // Use this for initialization
     private void Start() {
-        ApplySafeArea();
+        if (!changeSize) ApplySafeArea();
     }
 
     private void Awake() {

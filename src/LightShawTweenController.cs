@@ -22,12 +22,12 @@ public class LightShawTweenController : MonoBehaviour
     private Sequence seqStart = null;
 
     private Sequence seq = null;
-    // Start is called before the first frame update
-    void Start()
+    // Awake keeps the image's rest position before the first OnEnable reads it.
+    void Awake()
     {
         storeBtnShadowImage.transform.localScale = new Vector3(scale, scale, 1);
         storeBtnShadowImage.transform.Rotate(new Vector3(0,0, rotationZ));
-        Vector3 oriPos = storeBtnShadowImage.transform.localPosition;
+        lightShadowImageOriPos = storeBtnShadowImage.transform.localPosition;
     }
     void OnDisable()
     {
