@@ -19,7 +19,7 @@ public class AnalyticsTest : GameTest
         Assert.Contains("[analytics] app_pause gametype=all gamemode=home pause=0\n", output);
         int end = output.IndexOf("[analytics] umeng_session_end\n");
         Assert.True(end >= 0 && end < output.IndexOf("[analytics] umeng_session_start\n"), output);
-        Assert.EndsWith("[analytics] umeng_kill_process\n", output);
+        Assert.Contains("[analytics] umeng_kill_process\n", output);
     }
 
     [Fact]

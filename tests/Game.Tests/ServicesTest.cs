@@ -9,7 +9,12 @@ public class ServicesTest : GameTest, IDisposable
 {
     public ServicesTest()
     {
-        // The game services stand-in keeps its sign-in for the process; each test here starts signed out.
+        SignOut();
+    }
+
+    // The game services stand-in keeps its sign-in for the process; each test here starts signed out.
+    private static void SignOut()
+    {
         typeof(GameServices).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
@@ -42,7 +47,7 @@ public class ServicesTest : GameTest, IDisposable
     // Passive sign-in with the saved daily record (tries, day, last try); true when it signed in.
     private bool PassiveSignIn(int tries, long day, long lastTry)
     {
-        typeof(GameServices).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        SignOut();
         var record = new GameServiceOption.DailyGameServiceInitPassive(tries, day, lastTry);
         PlayerPrefs.SetString("dailyGameServiceInitPassive", JsonUtility.ToJson(record));
         GameServiceOption.Instance.InitResetDailyGameServiceInitPassive();
