@@ -10,10 +10,11 @@ public static class LoadingScene
         SceneKit.Add<SceneLoadController>("SceneLoadController");
         SceneKit.Add<UnityMainThreadDispatcher>("UnityMainThreadDispatcher");
         SceneKit.Add<WWGMADManager>("WWGMADManager");
-        SceneKit.Add<LogModel>("LogModel");
+        var logModel = SceneKit.Add<LogModel>("LogModel");
         SceneKit.Add<UmengManager>("UmengManager");
         SceneKit.Add<GameServiceOption>("GameServiceOption");
-        SceneKit.Add<CheckApplicationExit>("CheckApplicationExit");
+        // Kept across scenes with the LogModel object, so that app pauses are logged in every scene.
+        SceneKit.Add<CheckApplicationExit>("CheckApplicationExit", logModel.gameObject);
         var sound = SceneKit.Add<FasterSoundController>("FasterSoundController");
         foreach (string clip in new[] { "button", "flystar", "pops_settled", "pops_normalbang", "pops_fail" })
         {
