@@ -55,7 +55,6 @@ public class PauseController : GameParentScript
 
         // Play time is taken once and the same value goes to every log call below.
         var time = Time.timeSinceLevelLoad;
-        LogController.PauseReturnHomeClick();
         LogController.PauseReturnHomeTime(time);
         LogController.LogGameTypeDropOutTime(time,LogModel.Instance.sceneName);
         ElementMoveOut().OnComplete(()=>{
