@@ -1265,7 +1265,7 @@ public class PopsGameManager : PlayController {
         GameObject[] rowGO = rowDesp.rowObjects;
         for (int i = 0; i < rowGO.Length; i++) {
             if (rowGO[i] == null) {
-                return;
+                continue;
             }
             rowGO[i].transform.localPosition = getPosByRowAndColAndMargin(rowDistance, i, rowDesp.marginLeft);
         }
