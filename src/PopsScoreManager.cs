@@ -1,28 +1,46 @@
-using System;
+using TMPro;
+using UnityEngine;
 
 /// <summary>
-/// Hub between the Pops play screen and score or level views: PopsGameManager reports the total
-/// score and each level-up here, and views subscribe to the events. Release drops the subscribers
-/// of the previous round.
+/// Score and level view of the Pops play screen, on its score panel: PopsGameManager reports the
+/// total score and each level-up to the static methods, which show them with the best score.
+/// Release starts the level count of a new round.
 /// </summary>
-public class PopsScoreManager {
-    public static event Action<string> ScoreChanged;
-    public static event Action LevelUp;
+public class PopsScoreManager : MonoBehaviour {
+    private static PopsScoreManager instance;
+    private static int level = 1;
+    [SerializeField] private TextMeshProUGUI scoreText;
+    [SerializeField] private TextMeshProUGUI highScoreText;
+    [SerializeField] private TextMeshProUGUI levelText;
+
+    /// <summary>
+    /// After PopsGameManager's OnEnable, which reads the best score.
+    /// </summary>
+    void Start() {
+        instance = this;
+        showScore("0");
+    }
 
     public static void Release() {
-        ScoreChanged = null;
-        LevelUp = null;
+        level = 1;
     }
 
     public static void OnScoreChanged(string totalText) {
-        if (ScoreChanged != null) {
-            ScoreChanged(totalText);
+        if (instance != null) {
+            instance.showScore(totalText);
         }
     }
 
     public static void onLevelUp() {
-        if (LevelUp != null) {
-            LevelUp();
+        level++;
+        if (instance != null) {
+            instance.levelText.text = "Level " + level;
         }
+    }
+
+    void showScore(string totalText) {
+        scoreText.text = totalText;
+        highScoreText.text = ApplicationModel.HighScore + string.Empty;
+        levelText.text = "Level " + level;
     }
 }
