@@ -11,5 +11,6 @@ public static class GameScenes
         Engine.RegisterScene("LapsTutorial", LapsTutorialScene.Build);
         Engine.RegisterScene("Loops", LoopsScene.Build);
         Engine.RegisterScene("Cubes", CubesScene.Build);
+        Engine.RegisterScene("ColorPops", ColorPopsScene.Build);
     }
 }
