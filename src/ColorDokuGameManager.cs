@@ -3,9 +3,10 @@ using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// ColorDoku scene manager: switches between the level-select panel and the game panel, and keeps
-/// the level's play time. The Doku board itself is not in this commit.
+/// the level's play time. The Doku board itself is not in this commit. It is the scene's play
+/// controller, which the pause panel and the gift box's fly-star panel hand the game back to.
 /// </summary>
-public class ColorDokuGameManager : MonoBehaviour
+public class ColorDokuGameManager : PlayController
 {
     public static ColorDokuGameManager Instance;
 
@@ -67,6 +68,7 @@ public class ColorDokuGameManager : MonoBehaviour
     public void OnClickReturnLevelPanel()
     {
         Debug.Log("return doku level panel");
+        PauseGame.SetActive(false);
         gamePanel.SetActive(false);
         levelSelectPanel.SetActive(true);
         SelectLevelPanel.Instance.refreshPage(currentPage);

@@ -11,5 +11,7 @@ public static class GameScenes
         Engine.RegisterScene("LapsTutorial", LapsTutorialScene.Build);
         Engine.RegisterScene("Loops", LoopsScene.Build);
         Engine.RegisterScene("Cubes", CubesScene.Build);
+        Engine.RegisterScene("ColorDoku", ColorDokuScene.Build);
+        Engine.RegisterScene("DualMatch", DualMatchScene.Build);
     }
 }
