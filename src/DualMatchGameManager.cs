@@ -1,10 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// DualMatch (3Match) play-screen manager. Its gameplay is not in this commit; the level-pass
-/// panel clears levelUpLock when the player goes on to the next level.
+/// DualMatch (3Match) play-screen manager and the scene's play controller (the stage box's and the
+/// reward-star panel's). Its gameplay is not in this commit; the level-pass panel clears
+/// levelUpLock when the player goes on to the next level.
 /// </summary>
-public class DualMatchGameManager : MonoBehaviour
+public class DualMatchGameManager : PlayController
 {
     public static DualMatchGameManager Instance;
 

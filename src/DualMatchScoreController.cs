@@ -98,7 +98,7 @@ public class DualMatchScoreController : MonoBehaviour
             minBaseNum = 0.5f;
             timeInterval = 0.3f;
             // Overshoot is trimmed so the counter stops at zero rather than going negative.
-            if (curr_score < 0)
+            if (curr_score <= 0)
             {
                 score += curr_score;
                 curr_score = 0;
@@ -131,7 +131,7 @@ public class DualMatchScoreController : MonoBehaviour
             }
             // The remainder is always queued, even when it is zero, so the queue never ends up
             // empty.
-            cutScoreQeue.Enqueue(score % (int)minBaseNum);
+            cutScoreQeue.Enqueue(Mathf.Abs(score % (int)minBaseNum));
             
             // Spreads the whole animation over about 0.3 s, whatever the number of steps.
             timeInterval /= cutScoreQeue.Count;
@@ -267,7 +267,7 @@ public class DualMatchScoreController : MonoBehaviour
     {
         if (!isWarning)
         {
-            warningSeq.Complete();
+            warningSeq?.Complete();
             warningSeq = null;
             graphic.color = col;
             return;
