@@ -6,8 +6,11 @@ using UnityEngine;
 [System.Serializable]
 public class GameDateAssetBundle {
     private static GameDateAssetBundle Instance;
+    [SerializeField]
     private string nameOfAssetBundle;
+    [SerializeField]
     private string nameOfObjectToLoad;
+    [SerializeField]
     private ApplicationModel.GameType gameType;
     private List<GameDateAssetBundle> GameDateAssetBundleList;
     private int ABTest;
