@@ -78,6 +78,8 @@ public class DokuTest : GameTest
 
         Tap("HorizontalScrollSnap.GoToScreen.1");
         Assert.Equal(1, PlayerPrefs.GetInt("playerCurrPage"));
+        Assert.True(Find("Toggle1").GetComponent<Toggle>().isOn);
+        Assert.False(Find("Toggle0").GetComponent<Toggle>().isOn);
         Assert.Contains("ModelText: medium 1", Shown());
         AssertLevel(1, 2, "#f2c600", true);
         AssertLevel(1, 3, "#ffe15c", true);
