@@ -12,5 +12,7 @@ public static class GameScenes
         Engine.RegisterScene("Loops", LoopsScene.Build);
         Engine.RegisterScene("Cubes", CubesScene.Build);
         Engine.RegisterScene("ColorPops", ColorPopsScene.Build);
+        Engine.RegisterScene("ColorDoku", ColorDokuScene.Build);
+        Engine.RegisterScene("DualMatch", DualMatchScene.Build);
     }
 }
