@@ -6,6 +6,7 @@
 //   InAppPurchasing.PayNextPurchaseForTest();  the next Purchase completes on a later frame
 //     (PurchaseCompleted, then PurchaseCompletedWithProduct with a Google-style JSON receipt) and the
 //     product is owned from then on in this process.
+//   InAppPurchasing.ForgetPurchasesForTest();  nothing is owned any more (as a new store account).
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -29,6 +30,12 @@ namespace EasyMobile
         public static void PayNextPurchaseForTest()
         {
             payNextPurchase = true;
+        }
+
+        public static void ForgetPurchasesForTest()
+        {
+            payNextPurchase = false;
+            owned.Clear();
         }
 
         public static void Purchase(string productName)
