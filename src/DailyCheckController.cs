@@ -82,8 +82,6 @@ public class DailyCheckController : GameParentScript {
             // An interrupted video still grants the single amount and closes the panel.
             ChangSignInfo(false);
         }
-
-        clickable = true;
     }
 
     public override void RewardAdClick(object sender, System.EventArgs args) {

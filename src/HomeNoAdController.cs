@@ -218,7 +218,7 @@ public class HomeNoAdController : MonoBehaviour
     public void purchaseFailed(IAPProduct product, PurchaseFailureReason purchaseFailureReason)
     {
         LogController.HomeNoAdPurchaseResult(product.Name, product.Price, "fail", new Dictionary<string, string>());
-        if (product.Name == "removead")
+        if (product.Name == removeAdPTName)
         {
             switch (purchaseFailureReason)
             {
@@ -274,6 +274,7 @@ public class HomeNoAdController : MonoBehaviour
                 if (dis <= 0)
                 {
                     ApplicationModel.SetDaliySPRemoveAdEndCutDown();
+                    removeAdPTName = "removead";
                     cutDownImg.SetActive(false);
                 }
                 else

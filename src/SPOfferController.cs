@@ -56,6 +56,7 @@ public class SPOfferController : MonoBehaviour
         ApplicationModel.MarkPurchaseSPOffer();
         if (ApplicationModel.currSPOffer.removeAd)
         {
+            WWGMADManager.Instance.HideBanner();
             WWGMADManager.Instance.RemoveAds();
         }
         int gem = ApplicationModel.currSPOffer.GemDue();

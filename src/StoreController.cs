@@ -87,9 +87,9 @@ public class StoreController : GameParentScript
 			else
 			{
 				ApplicationModel.InAppPurchaseClick = true;
-				InAppPurchasing.Purchase("removead");
+				InAppPurchasing.Purchase(removeAdPTName);
 
-				LogController.StorePurchaseClick("removead");
+				LogController.StorePurchaseClick(removeAdPTName);
 			}
 		}
 	}
@@ -319,6 +319,7 @@ public class StoreController : GameParentScript
 				if (dis <= 0)
 				{
 					ApplicationModel.SetDaliySPRemoveAdEndCutDown();
+					removeAdPTName = "removead";
 					removeADRoot.SetActive(true);
 					removeADSpRoot.SetActive(false);
 				}
@@ -648,6 +649,7 @@ public class StoreController : GameParentScript
 
 		switch (product.Name)
 		{
+			case "spremovead":
 			case "removead":
 				WWGMADManager.Instance.HideBanner();
 				WWGMADManager.Instance.RemoveAds();
@@ -750,7 +752,7 @@ public class StoreController : GameParentScript
 		LogController.StoreCloseClick();
 		string localLanguage = LanguageHelper.GetLocaleCodeSystemLanguage();
 
-		ClosePageReturnGame();
+		StoreVideoPop.SetActive(true);
 	}
 
 	public void ClosePageReturnGame()
