@@ -185,6 +185,17 @@ public class GameOverController : GameParentScript
         stageText.GetComponent<TextMeshProUGUI>().text = "Stage " + ApplicationModel.Stage;
 
         ApplicationModel.GamePlayTime++;
+        // The stars this game earned (doubled if a video was watched) are credited here and flown
+        // in; WaitGradePop grades once the reward star panel has closed.
+        if (ApplicationModel.addStar > 0) {
+            addStar = ApplicationModel.addStar;
+            ApplicationModel.StarNum += addStar;
+            LogController.GameOverObtainStarEvent(addStar, LogModel.Instance.gametype, LogModel.Instance.gamemode);
+            GameOverFlyStarCon flyStarCon = rewardStarPanel.GetComponent<GameOverFlyStarCon>();
+            flyStarCon.rewardStarType = GameOverFlyStarCon.RewardStarType.GAME_OVER;
+            flyStarCon.addStarNumInt = addStar;
+            rewardStarPanel.SetActive(true);
+        }
         CurrentScore.GetComponent<TextMeshProUGUI>().text = String.Empty + ApplicationModel.Score;
         starNum.GetComponent<TextMeshProUGUI>().text = String.Empty + ApplicationModel.StarNum;
 
@@ -193,6 +204,12 @@ public class GameOverController : GameParentScript
         // The daily check-in choice and the native ad only run once the slide-in has finished, so
         // neither shows while the panel is still moving.
         BgDoMoveIn().OnComplete(() => {
+            // Offline, the network tips come first; closing them calls OnEnableSignOption.
+            if (CheckInternetOption.GetInstance().NetState == CheckInternetOption.NetworkState.NOTREACHABLE) {
+                networkTips.GetComponent<NetworkTipsController>().gameOverController = this;
+                networkTips.SetActive(true);
+                return;
+            }
             OnEnableSignOption(true);
         });
     }

@@ -40,7 +40,7 @@ public class RingsRewardStar : MonoBehaviour
         }
     }
 
-    private void _rewardComplete(EasyMobile.RewardedAdNetwork network, EasyMobile.AdLocation location)
+    private void _rewardComplete(int cnt)
     {
         WWGMADManager.Instance.LoadReward(WWGMADManager.REWARD_DEFAULT);
         // Must happen before GameOverFun, because the game-over panel credits addStar when it is
@@ -49,7 +49,7 @@ public class RingsRewardStar : MonoBehaviour
         GameOverFun();
     }
 
-    private void _rewardSkip(EasyMobile.RewardedAdNetwork network, EasyMobile.AdLocation location)
+    private void _rewardSkip()
     {
         WWGMADManager.Instance.LoadReward(WWGMADManager.REWARD_DEFAULT);
         AnalyseEventDoubleStarVideoFail();
@@ -59,19 +59,20 @@ public class RingsRewardStar : MonoBehaviour
     void OnEnable()
     {
         SetItemScaleZeroToOne();
+        ApplicationRingModel.addStar = ApplicationRingModel.GetBaseStar();
         TimeBar.GetComponent<Image>().fillAmount = 1;
 		TimeBarOption = true;
         ChangeStarNumText();
         // Subscribed only while enabled and removed in OnDisable, so a hidden panel does not react
         // to ads and handlers are not added twice.
-        Advertising.RewardedAdCompleted += _rewardComplete;
-        Advertising.RewardedAdSkipped += _rewardSkip;
+        WWGMADManager.OnRewardAdComplete += _rewardComplete;
+        WWGMADManager.OnRewardAdSkip += _rewardSkip;
     }
 
     private void OnDisable()
     {
-        Advertising.RewardedAdCompleted -= _rewardComplete;
-        Advertising.RewardedAdSkipped -= _rewardSkip;
+        WWGMADManager.OnRewardAdComplete -= _rewardComplete;
+        WWGMADManager.OnRewardAdSkip -= _rewardSkip;
     }
 
     private void GameOverFun()

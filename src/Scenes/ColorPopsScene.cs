@@ -1,8 +1,8 @@
 // The Pops play screen (ColorPops). In the world: the grid anchor at (0, 3.2) scaled 0.6 with the bubble pool on it,
 // the shooter at (0, -3.6) with the tutorial finger, the "NX" chain label, the floating score texts and the side and
 // bottom colliders; the camera's view edges are the walls. On the canvas: the header (star count and star button,
-// score panel, HP toggles, stage bar, pause button) and bottom (2K bomb button and price, next value) that slide in,
-// the pause menu, the store, the remove-ads offer, and the revive and game-over panels.
+// score panel, HP toggles, stage bar and stage gift box, pause button) and bottom (2K bomb button and price, next
+// value) that slide in, the pause menu, the store, the remove-ads offer, and the game-over set.
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
@@ -50,7 +50,8 @@ public static class ColorPopsScene
         game.PauseGame = PauseMenu(canvas, game);
         StorePanel.Build(canvas, starNum, game, out GameObject rewardStarPanel, out GameObject adWarning);
         game.SpRemoveAdPopPre = SpRemoveAdPrefab();
-        GameObject gameoverPanel = GameOverPanels.Build(canvas, game);
+        SceneKit.Wire(stage, "stageBoxController", StageBoxPanel.Build(header, game, rewardStarPanel, adWarning));
+        GameObject gameoverPanel = GameOverPanels.Build(canvas, game, adWarning);
         SceneKit.Button("PopsGameManager.onCliclGoon", gameoverPanel, game.onCliclGoon);
 
         SceneKit.Wire(game, "anchor", anchor);

@@ -1,18 +1,21 @@
 // The game-over set shared by the game scenes, hidden until the game ends: the revive panel (GameResurrent with its
 // GameResurrentModel), which becomes the play controller's Resurrection and hands back to it (ResurrectionBackGame on
-// a revive, GameOverAnimation on giving up), and the game-over panel (GameOverController), which the play controller
-// opens after its game-over animation.
+// a revive, GameOverAnimation on giving up); the double-stars offer (GameOverRewardStar), which opens the game-over
+// panel when it closes; and the game-over panel (GameOverController) with its level bar (GradeController GAME_OVER),
+// gift (GameOverGiftController), share page, network tips and sign-in panel.
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class GameOverPanels
 {
     // Runs after StorePanel.Build, whose store and reward-star panel the game-over panel opens. Returns the game-over
-    // panel.
-    public static GameObject Build(GameObject canvas, PlayController playController)
+    // panel. adWarning is the toast that StorePanel.Build made.
+    public static GameObject Build(GameObject canvas, PlayController playController, GameObject adWarning)
     {
         playController.Resurrection = Resurrection(canvas, playController);
-        return GameOver(canvas, playController);
+        GameObject gameOver = GameOver(canvas, playController, adWarning);
+        RewardStarOffer(canvas, gameOver);
+        return gameOver;
     }
 
     // The revive offer: score and best score, a video button with its countdown ring (layerImg), the hint finger and
@@ -43,20 +46,102 @@ public static class GameOverPanels
         return revive.gameObject;
     }
 
-    // The game-over panel: stage, score, best score and star count, the native ad's place, the store and the
-    // reward-star panel of the play controller.
-    private static GameObject GameOver(GameObject canvas, PlayController playController)
+    // The game-over panel: stage, score, best score and star count, the native ad's place, its buttons, the level bar,
+    // the gift; beside it the share page, the network tips and the sign-in panel it opens.
+    private static GameObject GameOver(GameObject canvas, PlayController playController, GameObject adWarning)
     {
         var over = SceneKit.Add<GameOverController>("GameOver", canvas, false);
         GameObject panel = over.gameObject;
+        GameObject starNum = SceneKit.Text("StarNum", panel).gameObject;
         SceneKit.Wire(over, "stageText", SceneKit.Text("StageText", panel).gameObject);
         SceneKit.Wire(over, "CurrentScore", SceneKit.Text("CurrentScore", panel).gameObject);
         SceneKit.Wire(over, "HighScore", SceneKit.Text("HighScore", panel).gameObject);
-        SceneKit.Wire(over, "starNum", SceneKit.Text("StarNum", panel).gameObject);
+        SceneKit.Wire(over, "starNum", starNum);
         SceneKit.Wire(over, "NativePanel", SceneKit.Object("NativePanel", panel, false));
         SceneKit.Wire(over, "noNativeAd", SceneKit.Object("NoNativeAd", panel));
         SceneKit.Wire(over, "store", playController.storeStarInfo);
         SceneKit.Wire(over, "rewardStarPanel", playController.rewardStarPanel);
+        SceneKit.Wire(over, "sharePage", SceneKit.Object("SharePage", canvas, false));
+        SceneKit.Wire(over, "gradeController", Grade(panel, starNum));
+        SceneKit.Wire(over, "networkTips", NetworkTips(canvas));
+        SceneKit.Wire(over, "signPanel",
+            DailyCheckPanel.Build(canvas, playController.rewardStarPanel, adWarning, over).gameObject);
+        SceneKit.Button("GameOverController.ReStartGameButtonClick", panel, over.ReStartGameButtonClick);
+        SceneKit.Button("GameOverController.HomeButtonClick", panel, over.HomeButtonClick);
+        SceneKit.Button("GameOverController.OnShareBtnClick", panel, over.OnShareBtnClick);
+        SceneKit.Button("GameOverController.ShoppingButtonClick", panel, over.ShoppingButtonClick);
+        SceneKit.Button("GameOverController.OnStarBtnClick", panel, over.OnStarBtnClick);
+        Gift(panel, over, playController.rewardStarPanel, adWarning);
         return panel;
+    }
+
+    // "Level N" and its bar (GradeLogoController), filled by GradeController GAME_OVER; the grade's stars fly to the
+    // panel's star count.
+    private static GradeController Grade(GameObject panel, GameObject starNum)
+    {
+        var logo = SceneKit.Add<GradeLogoController>("GradeLogo", panel);
+        SceneKit.Wire(logo, "gradeText", SceneKit.Text("GradeText", logo.gameObject).gameObject);
+        SceneKit.Wire(logo, "gradeBar", SceneKit.Object("GradeBar", logo.gameObject));
+        SceneKit.Wire(logo, "gradeBarBg", SceneKit.Object("GradeBarBg", logo.gameObject));
+        SceneKit.Wire(logo, "gradeBarCompare", SceneKit.Object("GradeBarCompare", logo.gameObject));
+        var grade = SceneKit.Add<GradeController>("GradeController", panel);
+        GameObject gift = SceneKit.Object("GradeGift", grade.gameObject, false);
+        gift.AddComponent<Animator>();
+        GameObject star = SceneKit.Object("GradeStar");
+        Engine.Prefab(star);
+        SceneKit.Wire(grade, "gradePositionEnum", GradeController.GradePosition.GAME_OVER);
+        SceneKit.Wire(grade, "gradegift", gift);
+        SceneKit.Wire(grade, "gradeLogo", logo.gameObject);
+        SceneKit.Wire(grade, "starGene", SceneKit.Object("StarGene", grade.gameObject));
+        SceneKit.Wire(grade, "rewardStarPre", star);
+        SceneKit.Wire(grade, "aimStar", starNum);
+        SceneKit.Wire(grade, "aimStarNumText", starNum.GetComponent<TMPro.TextMeshProUGUI>());
+        return grade;
+    }
+
+    // The game-over gift: a video for 15 stars, with its glow and the spinning video star.
+    private static void Gift(GameObject panel, GameOverController over, GameObject rewardStarPanel, GameObject adWarning)
+    {
+        var gift = SceneKit.Add<GameOverGiftController>("Gift", panel);
+        GameObject go = gift.gameObject;
+        GameObject button = SceneKit.Button("GameOverGiftController.OnOverGiftBtnClick", go, gift.OnOverGiftBtnClick)
+            .gameObject;
+        SceneKit.Wire(gift, "overGift", SceneKit.Object("OverGift", go));
+        SceneKit.Wire(gift, "rewardStarPanel", rewardStarPanel);
+        SceneKit.Wire(gift, "over_foguang2", SceneKit.Object("Foguang", go));
+        SceneKit.Wire(gift, "warningBg", adWarning);
+        SceneKit.Wire(gift, "desc", SceneKit.Text("GiftDesc", go).gameObject);
+        SceneKit.Wire(gift, "overgiftbtn", button);
+        SceneKit.Wire(gift, "videoIcon", SceneKit.Add<GameOvervideoStar>("VideoStar", button).gameObject);
+        SceneKit.Wire(gift, "gameOverController", over);
+    }
+
+    // The network tips (NetworkTipsController) that the game-over panel opens when offline.
+    private static GameObject NetworkTips(GameObject canvas)
+    {
+        var tips = SceneKit.Add<NetworkTipsController>("NetworkTips", canvas, false);
+        GameObject bg = SceneKit.Object("Bg", tips.gameObject);
+        SceneKit.Wire(tips, "imgPanel", tips.gameObject.AddComponent<Image>());
+        SceneKit.Wire(tips, "bg", bg);
+        SceneKit.Button("NetworkTipsController.OnCloseBtnClick", bg, tips.OnCloseBtnClick);
+        SceneKit.Button("NetworkTipsController.OnOpenNetWorkClick", bg, tips.OnOpenNetWorkClick);
+        return tips.gameObject;
+    }
+
+    // The double-stars offer (GameOverRewardStar): the extra stars a video gives, its 8 s bar, Agree and Close; it
+    // opens the game-over panel when it closes.
+    private static void RewardStarOffer(GameObject canvas, GameObject gameOver)
+    {
+        var offer = SceneKit.Add<GameOverRewardStar>("RewardStarOffer", canvas, false);
+        GameObject item = SceneKit.Object("Item", offer.gameObject);
+        SceneKit.Wire(offer, "item", item);
+        SceneKit.Wire(offer, "TimeBar", SceneKit.Add<Image>("TimeBar", item).gameObject);
+        SceneKit.Wire(offer, "StarNumText", SceneKit.Text("ExtraStar", item).gameObject);
+        SceneKit.Wire(offer, "descText", SceneKit.Text("Desc", item).gameObject);
+        SceneKit.Wire(offer, "GameOver", gameOver);
+        SceneKit.Wire(offer, "CloseButton",
+            SceneKit.Button("GameOverRewardStar.OnCloseButtonClick", item, offer.OnCloseButtonClick).gameObject);
+        SceneKit.Wire(offer, "AgreeButton",
+            SceneKit.Button("GameOverRewardStar.OnAgreeButtonClick", item, offer.OnAgreeButtonClick).gameObject);
     }
 }

@@ -1,5 +1,5 @@
-// The Laps scene. Its gameplay is not in this commit: only the mode picker (LapsModelSelectController), hidden until
-// its opener is tapped.
+// The Laps scene. Its gameplay is not in this commit: its play manager (LapsPlayManager) with the star count, the store
+// and the game-over set, and the mode picker (LapsModelSelectController), hidden until its opener is tapped.
 using UnityEngine;
 
 public static class LapsScene
@@ -8,6 +8,13 @@ public static class LapsScene
     {
         SceneKit.MainCamera();
         GameObject canvas = SceneKit.Object("Canvas");
+        var manager = SceneKit.Add<LapsPlayManager>("LapsPlayManager");
+        manager.Canvas = canvas;
+        manager.gameInAniController = SceneKit.Add<GameInAniController>("GameInAni", canvas);
+        GameObject starNum = SceneKit.Text("StarNum", canvas, ApplicationModel.StarNum + string.Empty).gameObject;
+        StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel, out GameObject adWarning);
+        GameOverPanels.Build(canvas, manager, adWarning);
+
         var select = SceneKit.Add<LapsModelSelectController>("LapsModelSelect", canvas, false);
         GameObject items = SceneKit.Object("Items", select.gameObject);
         SceneKit.Wire(select, "items", items);

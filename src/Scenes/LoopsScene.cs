@@ -1,8 +1,11 @@
-// The Loops scene (the Rings game). Its gameplay is not in this commit: the board's tutorial arrows
-// (LoopsArrowController), the best-score label (HighScoreController), the share text (LoopsShareShareController) and
-// the mode picker (LoopsModelSelectController), hidden until its opener is tapped.
+// The Loops scene (the Rings game). Its gameplay is not in this commit: its play manager (PlayManagerController) with
+// the star count, the store and the game-over set; the older Rings game-over screens (RingsRewardStar, which opens
+// RingGameOver); the board's tutorial arrows (LoopsArrowController), the best-score label (HighScoreController), the
+// share text (LoopsShareShareController) and the mode picker (LoopsModelSelectController), hidden until its opener or
+// RingGameOver opens it.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class LoopsScene
 {
@@ -10,6 +13,12 @@ public static class LoopsScene
     {
         SceneKit.MainCamera();
         GameObject canvas = SceneKit.Object("Canvas");
+        var manager = SceneKit.Add<PlayManagerController>("PlayManager");
+        manager.Canvas = canvas;
+        manager.gameInAniController = SceneKit.Add<GameInAniController>("GameInAni", canvas);
+        GameObject starNum = SceneKit.Text("StarNum", canvas, ApplicationModel.StarNum + string.Empty).gameObject;
+        StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel, out GameObject adWarning);
+        GameOverPanels.Build(canvas, manager, adWarning);
         var arrows = SceneKit.Add<LoopsArrowController>("Board", canvas);
         var arrowList = new List<GameObject>();
         for (int i = 0; i < 9; i++)
@@ -30,5 +39,36 @@ public static class LoopsScene
         SceneKit.Button("LoopsModelSelectController.ChangleModelButtonClick", items, select.ChangleModelButtonClick);
         SceneKit.Button("LoopsModelSelectController.CloseButtonClick", items, select.CloseButtonClick);
         SceneKit.Button("LoopsModelSelect.SetActive", canvas, () => select.gameObject.SetActive(true));
+        RingsGameOver(canvas, select.gameObject, manager.storeStarInfo);
+    }
+
+    // RingsRewardStar (the double-stars offer: the extra stars, its 8 s bar, Agree and Close), which opens
+    // RingGameOver: score, best score, the stars counted up, and its buttons.
+    private static void RingsGameOver(GameObject canvas, GameObject modeSelect, GameObject store)
+    {
+        var over = SceneKit.Add<RingGameOver>("RingGameOver", canvas, false);
+        GameObject panel = over.gameObject;
+        SceneKit.Wire(over, "CurrentScore", SceneKit.Text("RingScore", panel).gameObject);
+        SceneKit.Wire(over, "HighScore", SceneKit.Text("RingHighScore", panel).gameObject);
+        SceneKit.Wire(over, "starNum", SceneKit.Text("RingStarNum", panel).gameObject);
+        SceneKit.Wire(over, "LoopsModelSelete", modeSelect);
+        SceneKit.Wire(over, "store", store);
+        SceneKit.Wire(over, "sharePage", SceneKit.Object("RingSharePage", canvas, false));
+        SceneKit.Button("RingGameOver.ReStartGameButtonClick", panel, over.ReStartGameButtonClick);
+        SceneKit.Button("RingGameOver.HomeButtonClick", panel, over.HomeButtonClick);
+        SceneKit.Button("RingGameOver.OnShareBtnClick", panel, over.OnShareBtnClick);
+        SceneKit.Button("RingGameOver.GameModelButton", panel, over.GameModelButton);
+        SceneKit.Button("RingGameOver.ShoppingButtonClick", panel, over.ShoppingButtonClick);
+
+        var offer = SceneKit.Add<RingsRewardStar>("RingsRewardStar", canvas, false);
+        GameObject item = SceneKit.Object("Item", offer.gameObject);
+        SceneKit.Wire(offer, "item", item);
+        SceneKit.Wire(offer, "TimeBar", SceneKit.Add<Image>("TimeBar", item).gameObject);
+        SceneKit.Wire(offer, "StarNumText", SceneKit.Text("ExtraStar", item).gameObject);
+        SceneKit.Wire(offer, "GameOver", panel);
+        SceneKit.Wire(offer, "CloseButton",
+            SceneKit.Button("RingsRewardStar.OnCloseButtonClick", item, offer.OnCloseButtonClick).gameObject);
+        SceneKit.Wire(offer, "AgreeButton",
+            SceneKit.Button("RingsRewardStar.OnAgreeButtonClick", item, offer.OnAgreeButtonClick).gameObject);
     }
 }
