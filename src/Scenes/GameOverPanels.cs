@@ -61,6 +61,9 @@ public static class GameOverPanels
         SceneKit.Wire(over, "noNativeAd", SceneKit.Object("NoNativeAd", panel));
         SceneKit.Wire(over, "store", playController.storeStarInfo);
         SceneKit.Wire(over, "rewardStarPanel", playController.rewardStarPanel);
+        // The stars given at game over (its own, the gift's, the sign-in's, the store's) fly to this panel's count.
+        var flyStarModel = playController.rewardStarPanel.GetComponent<FlyStarModel>();
+        flyStarModel.topStarImg = flyStarModel.topStarNum = starNum;
         SceneKit.Wire(over, "sharePage", SceneKit.Object("SharePage", canvas, false));
         SceneKit.Wire(over, "gradeController", Grade(panel, starNum));
         SceneKit.Wire(over, "networkTips", NetworkTips(canvas));
