@@ -23,8 +23,8 @@ public static class ColorDokuScene
         SceneKit.Wire(manager, "levelSelectPanel", levelSelect);
         SceneKit.Wire(manager, "gamePanel", gamePanel);
         SceneKit.Wire(manager, "horizontalScrollSnap", scrollSnap);
-        manager.Canvas = canvas;
         StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel, out GameObject adWarning);
+        OfferPanels.Build(canvas, manager, rewardStarPanel, adWarning);
         manager.PauseGame = PausePanel(canvas, manager);
         GiftBox(gamePanel, rewardStarPanel, adWarning);
         SceneKit.Button("DokuGamePause.SetActive", gamePanel, () => manager.PauseGame.SetActive(true));

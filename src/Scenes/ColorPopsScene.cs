@@ -15,7 +15,6 @@ public static class ColorPopsScene
         SceneKit.MainCamera();
         GameObject canvas = SceneKit.Object("Canvas");
         var game = SceneKit.Add<PopsGameManager>("PopsGameManager");
-        game.Canvas = canvas;
 
         GameObject header = SceneKit.Object("Header", canvas);
         GameObject starNum = SceneKit.Text("StarNum", header).gameObject;
@@ -49,7 +48,7 @@ public static class ColorPopsScene
 
         game.PauseGame = PauseMenu(canvas, game);
         StorePanel.Build(canvas, starNum, game, out GameObject rewardStarPanel, out GameObject adWarning);
-        game.SpRemoveAdPopPre = SpRemoveAdPrefab();
+        OfferPanels.Build(canvas, game, rewardStarPanel, adWarning);
         SceneKit.Wire(stage, "stageBoxController", StageBoxPanel.Build(header, game, rewardStarPanel, adWarning));
         GameObject gameoverPanel = GameOverPanels.Build(canvas, game, adWarning);
         SceneKit.Button("PopsGameManager.onCliclGoon", gameoverPanel, game.onCliclGoon);
@@ -110,20 +109,6 @@ public static class ColorPopsScene
         text.AddComponent<MeshRenderer>();
         Engine.Prefab(text);
         return text;
-    }
-
-    // The remove-ads offer (SPRemoveAd) that PlayController puts on the canvas after the start interstitial.
-    private static GameObject SpRemoveAdPrefab()
-    {
-        var offer = SceneKit.Add<SPRemoveAd>("SPRemoveAd");
-        GameObject bg = SceneKit.Object("Bg", offer.gameObject);
-        SceneKit.Wire(offer, "imgPanel", offer.gameObject.AddComponent<Image>());
-        SceneKit.Wire(offer, "bg", bg);
-        SceneKit.Wire(offer, "adPop", StorePanel.RestorePop(offer.gameObject));
-        SceneKit.Button("SPRemoveAd.OnPurchaseBtnClick", bg, offer.OnPurchaseBtnClick);
-        SceneKit.Button("SPRemoveAd.OnCloseBtnClick", bg, offer.OnCloseBtnClick);
-        Engine.Prefab(offer.gameObject);
-        return offer.gameObject;
     }
 
     // The pause menu (PauseController), hidden until OnPauseClick: music on/off icons and the menu's buttons in its

@@ -35,7 +35,7 @@ public static class HomeScene
         SceneKit.Wire(noAd, "cutDownText", SceneKit.Text("CutDownText", cutDownImg).gameObject);
         SceneKit.Button("HomeNoAdController.HomeNoADBtnClick", noAd.gameObject, noAd.HomeNoADBtnClick);
         SPOffer(canvas, rewardStarPanel);
-        DailyCheck(canvas, rewardStarPanel, adWarning);
+        Opener(canvas, DailyCheckPanel.Build(canvas, rewardStarPanel, adWarning, null).gameObject);
     }
 
     // "Level N" (GradeChangeController), the level bar (GradeLogoController) and GradeController HOME, which fills it.
@@ -157,43 +157,6 @@ public static class HomeScene
         SceneKit.Button("SPOfferController.OnPurchaseBtnClick", go, offer.OnPurchaseBtnClick);
         SceneKit.Button("SPOfferController.OnCloseBtnClick", go, offer.OnCloseBtnClick);
         Opener(canvas, go);
-    }
-
-    // The daily sign-in (DailyCheckController) with its seven day cells (SignItemDayCon).
-    private static void DailyCheck(GameObject canvas, GameObject rewardStarPanel, GameObject adWarning)
-    {
-        var daily = SceneKit.Add<DailyCheckController>("DailyCheck", canvas, false);
-        GameObject element = SceneKit.Object("ElementItem", daily.gameObject);
-        var days = new List<GameObject>();
-        for (int day = 1; day <= 7; day++)
-        {
-            var cell = SceneKit.Add<SignItemDayCon>("Day" + day, element);
-            GameObject curr = SceneKit.Object("CurrSign", cell.gameObject);
-            SceneKit.Text("Day" + day + "Star", curr);
-            GameObject not = SceneKit.Object("NotSign", cell.gameObject);
-            SceneKit.Text("Day" + day + "Star", not);
-            SceneKit.Wire(cell, "curr_sign_img", curr);
-            SceneKit.Wire(cell, "have_sign_img", SceneKit.Object("HaveSign", cell.gameObject));
-            SceneKit.Wire(cell, "not_sign_img", not);
-            days.Add(cell.gameObject);
-        }
-        SceneKit.Wire(daily, "item", days);
-        SceneKit.Wire(daily, "elementItem", element);
-        SceneKit.Wire(daily, "getSingleBtn",
-            SceneKit.Button("DailyCheckController.OnGetSingleBtnClick", element, daily.OnGetSingleBtnClick).gameObject);
-        SceneKit.Wire(daily, "videoDoubleBtn",
-            SceneKit.Button("DailyCheckController.OnVideoDoubleBtnClick", element, daily.OnVideoDoubleBtnClick).gameObject);
-        SceneKit.Wire(daily, "videoDoubleBtnVI",
-            SceneKit.Button("DailyCheckController.OnVideoDoubleBtnClick", element, daily.OnVideoDoubleBtnClick).gameObject);
-        GameObject receive = SceneKit.Button("DailyCheckController.OnReceiveStarBtnClick", element,
-            daily.OnReceiveStarBtnClick).gameObject;
-        receive.SetActive(false);
-        SceneKit.Wire(daily, "receiveStarBtn", receive);
-        SceneKit.Wire(daily, "closeBtn",
-            SceneKit.Button("DailyCheckController.OnCloseBtnClick", element, daily.OnCloseBtnClick).gameObject);
-        SceneKit.Wire(daily, "rewardStarPanel", rewardStarPanel);
-        SceneKit.Wire(daily, "adwarning", adWarning);
-        Opener(canvas, daily.gameObject);
     }
 
     // What a Unity button does with a persistent SetActive(true) on a pop-up: a button named "<Pop-up>.SetActive".

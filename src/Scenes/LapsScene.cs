@@ -9,10 +9,10 @@ public static class LapsScene
         SceneKit.MainCamera();
         GameObject canvas = SceneKit.Object("Canvas");
         var manager = SceneKit.Add<LapsPlayManager>("LapsPlayManager");
-        manager.Canvas = canvas;
         manager.gameInAniController = SceneKit.Add<GameInAniController>("GameInAni", canvas);
         GameObject starNum = SceneKit.Text("StarNum", canvas, ApplicationModel.StarNum + string.Empty).gameObject;
         StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel, out GameObject adWarning);
+        OfferPanels.Build(canvas, manager, rewardStarPanel, adWarning);
         GameOverPanels.Build(canvas, manager, adWarning);
 
         var select = SceneKit.Add<LapsModelSelectController>("LapsModelSelect", canvas, false);

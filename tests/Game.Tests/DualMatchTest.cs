@@ -60,7 +60,7 @@ public class DualMatchTest : GameTest
         Assert.Equal(1, Find("StageBox").GetComponent<StageBoxController>().boxStage);
         Engine.Run(3f);
         Assert.Contains("[sound] stagecollectstar", Output.ToString());
-        Assert.False(Find("StageStar(Clone)").activeSelf);
+        Assert.False(Find("StageFlyStar(Clone)").activeSelf);
         Assert.True(Find("Collected").activeSelf);
         Assert.False(Find("TargetScore").activeSelf);
     }
