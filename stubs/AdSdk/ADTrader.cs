@@ -21,16 +21,10 @@ public class ADTrader
 
     public static bool SkipNextVideo;
 
-    const string Idle = "Idle";
-    const string Loading = "Loading";
-    const string Ready = "Ready";
-    const string Showing = "Showing";
-    const string Failed = "Failed";
-
     class Placement
     {
         public string type;
-        public string state = Idle;
+        public bool ready;
         public int request;
     }
 
@@ -53,7 +47,7 @@ public class ADTrader
             Console.WriteLine("[ad] load failed " + scene + ": unknown placement");
             return;
         }
-        if (p.state == Ready)
+        if (p.ready)
         {
             return;
         }
@@ -62,86 +56,42 @@ public class ADTrader
         int request = ++p.request;
         string failure = FailNextLoad;
         FailNextLoad = null;
-        p.state = Loading;
-        ADUtil.Collect("request", scene, p.type, "");
         Engine.Schedule(() =>
         {
-            if (p.request != request || p.state != Loading)
+            if (p.request != request)
             {
                 return;
             }
             if (failure != null)
             {
-                p.state = Failed;
                 Console.WriteLine("[ad] load failed " + scene + ": " + failure);
-                ADUtil.Collect("fail", scene, p.type, failure);
                 return;
             }
-            p.state = Ready;
+            p.ready = true;
             Console.WriteLine(p.type == "banner" ? "[ad] show " + scene : "[ad] loaded " + scene);
-            ADUtil.Collect("loaded", scene, p.type, "");
-            if (p.type == "reward" && ADUtil.calleeVideoStateChange != null)
-            {
-                ADUtil.calleeVideoStateChange(true);
-            }
         });
     }
 
     public void Show(string scene, Action onClose)
     {
-        Placement p = StartShow(scene);
-        if (p == null)
-        {
-            return;
-        }
-        Engine.Schedule(() =>
-        {
-            Console.WriteLine("[ad] show " + scene);
-            Engine.Schedule(() =>
-            {
-                EndShow(scene, p);
-                if (onClose != null)
-                {
-                    onClose();
-                }
-            });
-        });
+        Play(scene, false, rewarded => onClose?.Invoke());
     }
 
     public void Show(string scene, Action<bool> onResult)
     {
-        Placement p = StartShow(scene);
-        if (p == null)
-        {
-            return;
-        }
-        bool rewarded = !SkipNextVideo;
-        SkipNextVideo = false;
-        Engine.Schedule(() =>
-        {
-            Console.WriteLine("[ad] show " + scene);
-            Engine.Schedule(() =>
-            {
-                Console.WriteLine((rewarded ? "[ad] reward " : "[ad] skip ") + scene);
-                EndShow(scene, p);
-                if (onResult != null)
-                {
-                    onResult(rewarded);
-                }
-            });
-        });
+        Play(scene, true, rewarded => onResult?.Invoke(rewarded));
     }
 
     public bool IsAvaiable(string scene)
     {
         Placement p = Find(scene);
-        return p != null && p.state == Ready;
+        return p != null && p.ready;
     }
 
     public string SceneState(string scene)
     {
         Placement p = Find(scene);
-        return p == null ? "None" : p.state;
+        return p == null ? "None" : p.ready ? "Ready" : "Idle";
     }
 
     public void HideBanner(string scene)
@@ -152,27 +102,23 @@ public class ADTrader
             return;
         }
         p.request++;
-        if (p.state == Ready)
+        if (p.ready)
         {
             Console.WriteLine("[ad] close " + scene);
         }
-        p.state = Idle;
+        p.ready = false;
     }
 
     public void ShowNative(string scene, Action<INativeWrapper> onShow)
     {
-        Placement p = StartShow(scene);
-        if (p == null)
+        if (!StartShow(scene))
         {
             return;
         }
         Engine.Schedule(() =>
         {
             Console.WriteLine("[ad] show " + scene);
-            if (onShow != null)
-            {
-                onShow(new NativeWrapper(() => EndShow(scene, p)));
-            }
+            onShow?.Invoke(new NativeWrapper(scene));
         });
     }
 
@@ -182,48 +128,60 @@ public class ADTrader
         return scene != null && placements.TryGetValue(scene, out p) ? p : null;
     }
 
-    Placement StartShow(string scene)
+    bool StartShow(string scene)
     {
         Placement p = Find(scene);
-        if (p == null || p.state != Ready)
+        if (p == null || !p.ready)
         {
             Console.WriteLine("[ad] show failed " + scene + ": not ready");
-            return null;
+            return false;
         }
-        p.state = Showing;
-        ADUtil.Collect("show", scene, p.type, "");
-        if (p.type == "reward" && ADUtil.calleeVideoStateChange != null)
-        {
-            ADUtil.calleeVideoStateChange(false);
-        }
-        return p;
+        p.ready = false;
+        return true;
     }
 
-    void EndShow(string scene, Placement p)
+    // Opens on a later frame and closes on the next one; a video reports whether it was watched.
+    void Play(string scene, bool video, Action<bool> onClose)
     {
-        if (p.state == Showing)
+        if (!StartShow(scene))
         {
-            p.state = Idle;
+            return;
         }
-        Console.WriteLine("[ad] close " + scene);
-        ADUtil.Collect("close", scene, p.type, "");
+        bool rewarded = !(video && SkipNextVideo);
+        if (video)
+        {
+            SkipNextVideo = false;
+        }
+        Engine.Schedule(() =>
+        {
+            Console.WriteLine("[ad] show " + scene);
+            Engine.Schedule(() =>
+            {
+                if (video)
+                {
+                    Console.WriteLine((rewarded ? "[ad] reward " : "[ad] skip ") + scene);
+                }
+                Console.WriteLine("[ad] close " + scene);
+                onClose(rewarded);
+            });
+        });
     }
 
     class NativeWrapper : INativeWrapper
     {
-        Action onDispose;
+        string scene;
 
-        public NativeWrapper(Action onDispose)
+        public NativeWrapper(string scene)
         {
-            this.onDispose = onDispose;
+            this.scene = scene;
         }
 
         public void Dispose()
         {
-            if (onDispose != null)
+            if (scene != null)
             {
-                onDispose();
-                onDispose = null;
+                Console.WriteLine("[ad] close " + scene);
+                scene = null;
             }
         }
 
