@@ -13,19 +13,13 @@ namespace AudienceNetwork
         public Text text;
         public CanvasGroup canvasGroup;
 
-        NativeAd nativeAd;
-
         public void SetAd(NativeAd nativeAd)
         {
-            this.nativeAd = nativeAd;
         }
 
         public void AdChoicesTapped()
         {
-            if (nativeAd != null)
-            {
-                Console.WriteLine("[ad] adchoices facebook");
-            }
+            Console.WriteLine("[ad] adchoices facebook");
         }
     }
 }

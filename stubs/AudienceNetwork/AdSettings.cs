@@ -6,9 +6,6 @@
 // Test switches (a test's own call only, each reset after use):
 //   AdSettings.FailNextLoad = "1001: No fill";  the next LoadAd calls ...DidFailWithError(that text)
 //   AdSettings.SkipNextVideo = true;            the next rewarded video closes without RewardedVideoAdComplete
-using System;
-using UnityEngine;
-
 namespace AudienceNetwork
 {
     public static class AdSettings
@@ -19,62 +16,6 @@ namespace AudienceNetwork
 
         public static void AddTestDevice(string deviceIdHash)
         {
-        }
-
-        internal static void Load(string placementId, Func<bool> alive, Action onLoaded, Action<string> onFailed)
-        {
-            string failure = FailNextLoad;
-            FailNextLoad = null;
-            Engine.Schedule(() =>
-            {
-                if (!alive())
-                {
-                    return;
-                }
-                if (failure != null)
-                {
-                    Console.WriteLine("[ad] load failed facebook " + placementId + ": " + failure);
-                    onFailed(failure);
-                    return;
-                }
-                Console.WriteLine("[ad] loaded facebook " + placementId);
-                onLoaded();
-            });
-        }
-
-        internal static void Show(string placementId, Func<bool> alive, Action onImpression, Action onComplete, Action onClosed)
-        {
-            bool skip = onComplete != null && SkipNextVideo;
-            if (onComplete != null)
-            {
-                SkipNextVideo = false;
-            }
-            Engine.Schedule(() =>
-            {
-                if (!alive())
-                {
-                    return;
-                }
-                Console.WriteLine("[ad] show facebook " + placementId);
-                onImpression();
-                Engine.Schedule(() =>
-                {
-                    if (!alive())
-                    {
-                        return;
-                    }
-                    if (onComplete != null)
-                    {
-                        Console.WriteLine((skip ? "[ad] skip facebook " : "[ad] reward facebook ") + placementId);
-                        if (!skip)
-                        {
-                            onComplete();
-                        }
-                    }
-                    Console.WriteLine("[ad] close facebook " + placementId);
-                    onClosed();
-                });
-            });
         }
     }
 }

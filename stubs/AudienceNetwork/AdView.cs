@@ -13,14 +13,11 @@ namespace AudienceNetwork
         public Action AdViewDidClick;
         public Action<string> AdViewDidFailWithError;
 
-        readonly string placementId;
-        bool loaded;
-        bool shown;
-        bool disposed;
+        readonly Placement placement;
 
         public AdView(string placementId, AdSize size)
         {
-            this.placementId = placementId;
+            placement = new Placement(placementId);
         }
 
         public void Register(GameObject gameObject)
@@ -29,40 +26,17 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            AdSettings.Load(placementId, () => !disposed,
-                () =>
-                {
-                    loaded = true;
-                    AdViewDidLoad?.Invoke();
-                },
-                error => AdViewDidFailWithError?.Invoke(error));
+            placement.Load(() => AdViewDidLoad?.Invoke(), error => AdViewDidFailWithError?.Invoke(error));
         }
 
-        public bool Show(AdPosition position)
+        public void Show(AdPosition position)
         {
-            if (!loaded || disposed || shown)
-            {
-                return false;
-            }
-            shown = true;
-            Console.WriteLine("[ad] show facebook banner " + placementId + " " + position);
-            Engine.Schedule(() =>
-            {
-                if (!disposed)
-                {
-                    AdViewWillLogImpression?.Invoke();
-                }
-            });
-            return true;
+            placement.Put("banner", " " + position, () => AdViewWillLogImpression?.Invoke());
         }
 
         public void Dispose()
         {
-            if (shown && !disposed)
-            {
-                Console.WriteLine("[ad] close facebook banner " + placementId);
-            }
-            disposed = true;
+            placement.Dispose();
         }
     }
 }

@@ -15,13 +15,11 @@ namespace AudienceNetwork
         public Action InterstitialAdDidClose;
         public Action interstitialAdActivityDestroyed;
 
-        readonly string placementId;
-        bool loaded;
-        bool disposed;
+        readonly Placement placement;
 
         public InterstitialAd(string placementId)
         {
-            this.placementId = placementId;
+            placement = new Placement(placementId);
         }
 
         public void Register(GameObject gameObject)
@@ -30,30 +28,17 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            AdSettings.Load(placementId, () => !disposed,
-                () =>
-                {
-                    loaded = true;
-                    InterstitialAdDidLoad?.Invoke();
-                },
-                error => InterstitialAdDidFailWithError?.Invoke(error));
+            placement.Load(() => InterstitialAdDidLoad?.Invoke(), error => InterstitialAdDidFailWithError?.Invoke(error));
         }
 
-        public bool Show()
+        public void Show()
         {
-            if (!loaded || disposed)
-            {
-                return false;
-            }
-            loaded = false;
-            AdSettings.Show(placementId, () => !disposed, () => InterstitialAdWillLogImpression?.Invoke(), null,
-                () => InterstitialAdDidClose?.Invoke());
-            return true;
+            placement.Show(() => InterstitialAdWillLogImpression?.Invoke(), null, () => InterstitialAdDidClose?.Invoke());
         }
 
         public void Dispose()
         {
-            disposed = true;
+            placement.Dispose();
         }
     }
 }

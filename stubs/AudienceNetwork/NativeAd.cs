@@ -15,21 +15,17 @@ namespace AudienceNetwork
         public Action NativeAdWillLogImpression;
         public Action NativeAdDidClick;
 
-        public string AdvertiserName { get; private set; }
-        public string SocialContext { get; private set; }
-        public string Body { get; private set; }
-        public string SponsoredTranslation { get; private set; }
-        public string CallToAction { get; private set; }
+        public string AdvertiserName { get; } = string.Empty;
+        public string SocialContext { get; } = string.Empty;
+        public string Body { get; } = string.Empty;
+        public string SponsoredTranslation { get; } = string.Empty;
+        public string CallToAction { get; } = string.Empty;
 
-        readonly string placementId;
-        bool loaded;
-        bool shown;
-        bool disposed;
+        readonly Placement placement;
 
         public NativeAd(string placementId)
         {
-            this.placementId = placementId;
-            AdvertiserName = SocialContext = Body = SponsoredTranslation = CallToAction = string.Empty;
+            placement = new Placement(placementId);
         }
 
         public void RegisterGameObject(GameObject gameObject)
@@ -38,10 +34,8 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            AdSettings.Load(placementId, () => !disposed,
-                () =>
+            placement.Load(() =>
                 {
-                    loaded = true;
                     NativeAdDidLoad?.Invoke();
                     NativeAdDidDownloadMedia?.Invoke();
                 },
@@ -50,33 +44,17 @@ namespace AudienceNetwork
 
         public bool IsValid()
         {
-            return loaded && !disposed;
+            return placement.Valid;
         }
 
         public void RegisterGameObjectsForInteraction(RectTransform mediaView, RectTransform adView, RectTransform iconView)
         {
-            if (!IsValid() || shown)
-            {
-                return;
-            }
-            shown = true;
-            Console.WriteLine("[ad] show facebook native " + placementId);
-            Engine.Schedule(() =>
-            {
-                if (!disposed)
-                {
-                    NativeAdWillLogImpression?.Invoke();
-                }
-            });
+            placement.Put("native", "", () => NativeAdWillLogImpression?.Invoke());
         }
 
         public void Dispose()
         {
-            if (shown && !disposed)
-            {
-                Console.WriteLine("[ad] close facebook native " + placementId);
-            }
-            disposed = true;
+            placement.Dispose();
         }
     }
 }

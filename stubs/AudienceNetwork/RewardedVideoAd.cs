@@ -17,13 +17,11 @@ namespace AudienceNetwork
         public Action RewardedVideoAdDidClose;
         public Action rewardedVideoAdActivityDestroyed;
 
-        readonly string placementId;
-        bool loaded;
-        bool disposed;
+        readonly Placement placement;
 
         public RewardedVideoAd(string placementId)
         {
-            this.placementId = placementId;
+            placement = new Placement(placementId);
         }
 
         public void Register(GameObject gameObject)
@@ -32,30 +30,18 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            AdSettings.Load(placementId, () => !disposed,
-                () =>
-                {
-                    loaded = true;
-                    RewardedVideoAdDidLoad?.Invoke();
-                },
-                error => RewardedVideoAdDidFailWithError?.Invoke(error));
+            placement.Load(() => RewardedVideoAdDidLoad?.Invoke(), error => RewardedVideoAdDidFailWithError?.Invoke(error));
         }
 
-        public bool Show()
+        public void Show()
         {
-            if (!loaded || disposed)
-            {
-                return false;
-            }
-            loaded = false;
-            AdSettings.Show(placementId, () => !disposed, () => RewardedVideoAdWillLogImpression?.Invoke(),
-                () => RewardedVideoAdComplete?.Invoke(), () => RewardedVideoAdDidClose?.Invoke());
-            return true;
+            placement.Show(() => RewardedVideoAdWillLogImpression?.Invoke(), () => RewardedVideoAdComplete?.Invoke(),
+                () => RewardedVideoAdDidClose?.Invoke());
         }
 
         public void Dispose()
         {
-            disposed = true;
+            placement.Dispose();
         }
     }
 }
