@@ -9,12 +9,7 @@ namespace EasyMobile
 
     public class GameServicesSettings
     {
-        public Achievement[] Achievements { get; private set; }
-
-        internal GameServicesSettings()
-        {
-            Achievements = new Achievement[0];
-        }
+        public Achievement[] Achievements { get; } = new Achievement[0];
     }
 
     public class Achievement

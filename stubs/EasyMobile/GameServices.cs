@@ -1,9 +1,8 @@
 // Stand-in for EasyMobile's game services (EasyMobile.GameServices): a sign-in service is not
 // rebuilt, so Init signs in a local user (id "local_user") on a later frame and raises
-// UserLoginSucceeded. Scores and unlocks are kept for this process; the leaderboard and achievement
-// pages and each report print one "[gameservices] ..." line.
+// UserLoginSucceeded. The leaderboard and achievement pages and each report print one
+// "[gameservices] ..." line; no score is kept, and an unlock succeeds on a later frame.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -16,7 +15,6 @@ namespace EasyMobile
 
         static bool initialized;
         static readonly LocalPlayer localUser = new LocalPlayer();
-        static readonly Dictionary<string, long> bestScores = new Dictionary<string, long>();
 
         public static ILocalUser LocalUser
         {
@@ -59,22 +57,13 @@ namespace EasyMobile
 
         public static void ReportScore(long score, string leaderboardName)
         {
-            long best;
-            if (!bestScores.TryGetValue(leaderboardName, out best) || score > best)
-            {
-                bestScores[leaderboardName] = score;
-            }
             Console.WriteLine("[gameservices] score " + leaderboardName + " " + score);
         }
 
-        // Answers on a later frame with the best score reported to the leaderboard, or null.
+        // Answers on a later frame that the user has no score on the leaderboard.
         public static void LoadLocalUserScore(string leaderboardName, Action<string, IScore> callback)
         {
-            Engine.Schedule(() =>
-            {
-                long best;
-                callback(leaderboardName, bestScores.TryGetValue(leaderboardName, out best) ? new Score(best) : null);
-            });
+            Engine.Schedule(() => callback(leaderboardName, null));
         }
 
         public static void ShowAchievementsUI()
@@ -103,16 +92,6 @@ namespace EasyMobile
             public string id
             {
                 get { return "local_user"; }
-            }
-        }
-
-        class Score : IScore
-        {
-            public long value { get; private set; }
-
-            public Score(long value)
-            {
-                this.value = value;
             }
         }
     }

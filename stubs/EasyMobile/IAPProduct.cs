@@ -22,8 +22,6 @@ namespace EasyMobile
 
     public enum IAPProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 }

@@ -4,9 +4,7 @@
 // restore restores nothing (RestoreCompleted with no product). Prints one "[iap] ..." line per result.
 // Test switch (a test's own call only; no start, setting, date or key reaches it):
 //   InAppPurchasing.PayNextPurchaseForTest();  the next Purchase completes on a later frame
-//     (PurchaseCompleted, then PurchaseCompletedWithProduct with a Google-style JSON receipt) and the
-//     product is owned from then on in this process.
-//   InAppPurchasing.ForgetPurchasesForTest();  nothing is owned any more (as a new store account).
+//     (PurchaseCompleted, then PurchaseCompletedWithProduct with a Google-style JSON receipt).
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -25,17 +23,10 @@ namespace EasyMobile
         public static event Action<PurchaseFailureReason> RestoreFailedWithReason;
 
         static bool payNextPurchase;
-        static readonly HashSet<string> owned = new HashSet<string>();
 
         public static void PayNextPurchaseForTest()
         {
             payNextPurchase = true;
-        }
-
-        public static void ForgetPurchasesForTest()
-        {
-            payNextPurchase = false;
-            owned.Clear();
         }
 
         public static void Purchase(string productName)
@@ -52,7 +43,6 @@ namespace EasyMobile
                     PurchaseFailedWithReason?.Invoke(product, PurchaseFailureReason.PurchasingUnavailable);
                     return;
                 }
-                owned.Add(productName);
                 Console.WriteLine("[iap] purchase " + productName + " completed");
                 PurchaseCompleted?.Invoke(product);
                 PurchaseCompletedWithProduct?.Invoke(product, PaidProduct(product));
@@ -70,7 +60,7 @@ namespace EasyMobile
 
         public static bool IsProductOwned(string productName)
         {
-            return owned.Contains(productName);
+            return false;
         }
 
         // The store's record of a paid purchase, with a receipt shaped as Google Play's (unsigned).

@@ -9,7 +9,6 @@ public class StoreTest : GameTest, IDisposable
     public void Dispose()
     {
         ADTrader.FailNextLoad = null;
-        InAppPurchasing.ForgetPurchasesForTest();
     }
 
     private static GameObject Find(string name)
