@@ -1,6 +1,6 @@
 // Stand-in for Audience Network's AdChoices badge (AudienceNetwork.AdChoices) on a native ad
-// template: SetAd binds it to the native ad; a tap would open the ad's choices page, which the
-// stand-in only prints.
+// template: the native ad it is set to is only taken; a tap would open the ad's choices page, which
+// the stand-in only prints.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

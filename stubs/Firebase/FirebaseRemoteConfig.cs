@@ -9,12 +9,8 @@ namespace Firebase.RemoteConfig
 {
     public static class FirebaseRemoteConfig
     {
-        public static ConfigInfo Info { get; private set; }
-
-        static FirebaseRemoteConfig()
-        {
-            Info = new ConfigInfo(LastFetchStatus.Pending, FetchFailureReason.Error, DateTime.MinValue, DateTime.MinValue);
-        }
+        public static ConfigInfo Info { get; private set; } =
+            new ConfigInfo(LastFetchStatus.Pending, FetchFailureReason.Error, DateTime.MinValue, DateTime.MinValue);
 
         public static ConfigValue GetValue(string key)
         {

@@ -40,7 +40,7 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (!loaded || destroyed)
+            if (!loaded)
             {
                 return;
             }
