@@ -1,18 +1,15 @@
-using System.Collections.Generic;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Stage progress of the current game. The play controller hands it the score gained; when the
-/// stage's target (GameStageModel, from ApplicationModel's stage table of the game) is reached, a
-/// star flies from here into the stage box and the next stage begins.
+/// Stage progress of the Pops game. PopsGameManager hands it the score gained; when the stage's
+/// target (GameStageModel, from ApplicationModel's Pops stage table) is reached, a star flies from
+/// here into the stage box and the next stage begins.
 /// </summary>
 public class StageController : MonoBehaviour
 {
-    [SerializeField]
-    private ApplicationModel.GameType gameType = ApplicationModel.GameType.POPS;
     [SerializeField]
     private StageBoxController stageBoxController;
     [SerializeField]
@@ -22,28 +19,13 @@ public class StageController : MonoBehaviour
     private GameStageModel gameStageModel;
 
     /// <summary>
-    /// Every game starts at stage 1 (GameStageModel sets ApplicationModel.Stage).
+    /// Each round starts at stage 1 (GameStageModel sets ApplicationModel.Stage).
     /// </summary>
     void Awake()
     {
-        gameStageModel = new GameStageModel(GetStageMappStepList());
+        gameStageModel = new GameStageModel(ApplicationModel.PopsStageMappStepList);
         stageBar.fillAmount = 0f;
         stageText.text = "Stage " + ApplicationModel.Stage;
-    }
-
-    private List<StageMappStep> GetStageMappStepList()
-    {
-        switch (gameType)
-        {
-            case ApplicationModel.GameType.LAPS:
-                return ApplicationModel.LapsStageMappStepList;
-            case ApplicationModel.GameType.RINGS:
-                return ApplicationModel.RingsStageMappStepList;
-            case ApplicationModel.GameType.CUBES:
-                return ApplicationModel.CubesStageMappStepList;
-            default:
-                return ApplicationModel.PopsStageMappStepList;
-        }
     }
 
     /// <summary>
