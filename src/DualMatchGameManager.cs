@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// DualMatch (3Match) play-screen manager and the scene's play controller (the stage box's and the
 /// reward-star panel's). Its gameplay is not in this commit; the level-pass panel clears
