@@ -25,9 +25,12 @@ public static class ColorDokuScene
         SceneKit.Wire(manager, "horizontalScrollSnap", scrollSnap);
         StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel, out GameObject adWarning);
         OfferPanels.Build(canvas, manager, rewardStarPanel, adWarning);
-        manager.PauseGame = PausePanel(canvas, manager);
         GiftBox(gamePanel, rewardStarPanel, adWarning);
-        SceneKit.Button("DokuGamePause.SetActive", gamePanel, () => manager.PauseGame.SetActive(true));
+        // The pause menu, opened by the game panel's pause button, goes back to level select.
+        var pause = PausePanel.Build<DokuGamePauseController>(canvas, "DokuGamePause", manager, out GameObject menu);
+        SceneKit.Button("DokuGamePauseController.OnClickedSelectLevel", menu, pause.OnClickedSelectLevel);
+        manager.PauseGame = pause.gameObject;
+        SceneKit.Opener(gamePanel, manager.PauseGame);
 
         GameObject button = SceneKit.Object("DokuBtnController.OnClick", null, false);
         button.AddComponent<Image>();
@@ -79,18 +82,6 @@ public static class ColorDokuScene
         SceneKit.Wire(select, "starNumText", starNum);
         SceneKit.Button("SelectLevelPanel.OnClickReturnBtn", panel, select.OnClickReturnBtn);
         return scrollSnap;
-    }
-
-    // The pause panel (DokuGamePauseController), hidden until the game panel's pause button opens it.
-    private static GameObject PausePanel(GameObject canvas, PlayController manager)
-    {
-        var pause = SceneKit.Add<DokuGamePauseController>("DokuGamePause", canvas, false);
-        GameObject bg = SceneKit.Object("Bg", pause.gameObject);
-        SceneKit.Wire(pause, "playmanager", manager);
-        SceneKit.Wire(pause, "MusicIcon", SceneKit.Object("MusicIcon", bg));
-        SceneKit.Wire(pause, "MusicCloseIcon", SceneKit.Object("MusicCloseIcon", bg));
-        SceneKit.Button("DokuGamePauseController.OnClickedSelectLevel", bg, pause.OnClickedSelectLevel);
-        return pause.gameObject;
     }
 
     // The gift box (DokuGiftBoxManager): its fill, effects and full mark; the "ad not loaded" toast goes inside it.

@@ -111,15 +111,10 @@ public static class ColorPopsScene
         return text;
     }
 
-    // The pause menu (PauseController), hidden until OnPauseClick: music on/off icons and the menu's buttons in its
-    // first child, which scales out before the menu closes.
+    // The pause menu (PausePanel), opened by OnPauseClick, with its buttons.
     private static GameObject PauseMenu(GameObject canvas, PlayController game)
     {
-        var pause = SceneKit.Add<PauseController>("PauseGame", canvas, false);
-        GameObject menu = SceneKit.Object("Menu", pause.gameObject);
-        SceneKit.Wire(pause, "playmanager", game);
-        SceneKit.Wire(pause, "MusicIcon", SceneKit.Object("MusicIcon", menu));
-        SceneKit.Wire(pause, "MusicCloseIcon", SceneKit.Object("MusicCloseIcon", menu, false));
+        var pause = PausePanel.Build<PauseController>(canvas, "PauseGame", game, out GameObject menu);
         SceneKit.Button("PauseController.MusicButtonClick", menu, pause.MusicButtonClick);
         SceneKit.Button("PauseController.CloseButtonClick", menu, pause.CloseButtonClick);
         SceneKit.Button("PauseController.BackHomeButtonClick", menu, pause.BackHomeButtonClick);

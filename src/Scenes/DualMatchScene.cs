@@ -1,7 +1,6 @@
-// The DualMatch scene. Its gameplay is not in this commit: the widgets that the game calls (the target counter with its
-// bar, the praise word, the score ticker, the level-passed panel), the stage box that the counter's star flies to with
-// the star pool, the store with its reward-star panel, the offers, the game-over set, and DualMatchGameManager, the
-// scene's play controller.
+// The DualMatch scene. Its gameplay is not in this commit: its play controller (DualMatchGameManager) with the star
+// count, the store, the offers and the game-over set; the widgets that the game calls (the target counter with its bar,
+// the praise word, the score ticker, the level-passed panel) and the stage box that the counter's star flies to.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,14 +8,9 @@ public static class DualMatchScene
 {
     public static void Build()
     {
-        SceneKit.MainCamera();
-        GameObject canvas = SceneKit.Object("Canvas");
-        GameObject starNum = SceneKit.Text("StarNum", canvas, ApplicationModel.StarNum + string.Empty).gameObject;
-        var manager = SceneKit.Add<DualMatchGameManager>("DualMatchGameManager");
-        manager.gameInAniController = SceneKit.Add<GameInAniController>("GameInAni", canvas);
-        StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel, out GameObject adWarning);
-        OfferPanels.Build(canvas, manager, rewardStarPanel, adWarning);
-        StageBoxController stageBox = StageBoxPanel.Build(canvas, manager, rewardStarPanel, adWarning);
+        var manager = PlayScene.Build<DualMatchGameManager>("DualMatchGameManager", out GameObject canvas,
+            out GameObject adWarning);
+        StageBoxController stageBox = StageBoxPanel.Build(canvas, manager, manager.rewardStarPanel, adWarning);
 
         var target = SceneKit.Add<DualMatchScoreController>("Target", canvas, false);
         SceneKit.Wire(target, "image", SceneKit.Add<Image>("TargetBar", target.gameObject));
@@ -30,7 +24,6 @@ public static class DualMatchScene
         praise.gameObject.SetActive(true);
         SceneKit.Text("Score", canvas, "0").gameObject.AddComponent<DualScoreManager>();
         LevelPass(canvas);
-        GameOverPanels.Build(canvas, manager, adWarning);
     }
 
     // The level-passed panel (DualMatchLevelPassController), hidden until the game shows it: next level, bonus row, OK.

@@ -4,6 +4,7 @@
 // panel when it closes; and the game-over panel (GameOverController) with its level bar (GradeController GAME_OVER),
 // gift (GameOverGiftController), share page, network tips and sign-in panel.
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class GameOverPanels
@@ -78,23 +79,16 @@ public static class GameOverPanels
         return panel;
     }
 
-    // "Level N" and its bar (GradeLogoController), filled by GradeController GAME_OVER; the grade's stars fly to the
-    // panel's star count.
+    // The level bar (GradePanel) with what a full bar pays at game over: the gift, and the grade's stars, which fly to
+    // the panel's star count.
     private static GradeController Grade(GameObject panel, GameObject starNum)
     {
-        var logo = SceneKit.Add<GradeLogoController>("GradeLogo", panel);
-        SceneKit.Wire(logo, "gradeText", SceneKit.Text("GradeText", logo.gameObject).gameObject);
-        SceneKit.Wire(logo, "gradeBar", SceneKit.Object("GradeBar", logo.gameObject));
-        SceneKit.Wire(logo, "gradeBarBg", SceneKit.Object("GradeBarBg", logo.gameObject));
-        SceneKit.Wire(logo, "gradeBarCompare", SceneKit.Object("GradeBarCompare", logo.gameObject));
-        var grade = SceneKit.Add<GradeController>("GradeController", panel);
+        GradeController grade = GradePanel.Build(panel, GradeController.GradePosition.GAME_OVER);
         GameObject gift = SceneKit.Object("GradeGift", grade.gameObject, false);
         gift.AddComponent<Animator>();
         GameObject star = SceneKit.Object("GradeStar");
         Engine.Prefab(star);
-        SceneKit.Wire(grade, "gradePositionEnum", GradeController.GradePosition.GAME_OVER);
         SceneKit.Wire(grade, "gradegift", gift);
-        SceneKit.Wire(grade, "gradeLogo", logo.gameObject);
         SceneKit.Wire(grade, "starGene", SceneKit.Object("StarGene", grade.gameObject));
         SceneKit.Wire(grade, "rewardStarPre", star);
         SceneKit.Wire(grade, "aimStar", starNum);
@@ -136,15 +130,23 @@ public static class GameOverPanels
     private static void RewardStarOffer(GameObject canvas, GameObject gameOver)
     {
         var offer = SceneKit.Add<GameOverRewardStar>("RewardStarOffer", canvas, false);
+        GameObject item = RewardStarOffer(offer, gameOver, offer.OnCloseButtonClick, offer.OnAgreeButtonClick);
+        SceneKit.Wire(offer, "descText", SceneKit.Text("Desc", item).gameObject);
+    }
+
+    // What the double-stars offers (GameOverRewardStar, and RingsRewardStar in Loops) share: the panel "Item" that
+    // slides, with the extra stars, the 8 s bar, Close and Agree (buttons named after the offer's class). Returns Item.
+    public static GameObject RewardStarOffer(MonoBehaviour offer, GameObject gameOver, UnityAction onClose,
+        UnityAction onAgree)
+    {
+        string type = offer.GetType().Name;
         GameObject item = SceneKit.Object("Item", offer.gameObject);
         SceneKit.Wire(offer, "item", item);
         SceneKit.Wire(offer, "TimeBar", SceneKit.Add<Image>("TimeBar", item).gameObject);
         SceneKit.Wire(offer, "StarNumText", SceneKit.Text("ExtraStar", item).gameObject);
-        SceneKit.Wire(offer, "descText", SceneKit.Text("Desc", item).gameObject);
         SceneKit.Wire(offer, "GameOver", gameOver);
-        SceneKit.Wire(offer, "CloseButton",
-            SceneKit.Button("GameOverRewardStar.OnCloseButtonClick", item, offer.OnCloseButtonClick).gameObject);
-        SceneKit.Wire(offer, "AgreeButton",
-            SceneKit.Button("GameOverRewardStar.OnAgreeButtonClick", item, offer.OnAgreeButtonClick).gameObject);
+        SceneKit.Wire(offer, "CloseButton", SceneKit.Button(type + ".OnCloseButtonClick", item, onClose).gameObject);
+        SceneKit.Wire(offer, "AgreeButton", SceneKit.Button(type + ".OnAgreeButtonClick", item, onAgree).gameObject);
+        return item;
     }
 }

@@ -16,7 +16,7 @@ public static class HomeScene
         var loader = SceneKit.Add<SceneLoadController>("SceneLoadController");
         GameObject canvas = SceneKit.Object("Canvas");
         GameObject starNum = SceneKit.Text("StarNum", canvas, ApplicationModel.StarNum + string.Empty).gameObject;
-        GameObject grade = GradePanel(canvas, starNum);
+        GameObject grade = Grade(canvas, starNum);
         GameObject scrollView = ModePages(canvas);
         SceneKit.Wire(loader, "ActiveObejectList", new List<GameObject> { grade, scrollView });
 
@@ -27,7 +27,7 @@ public static class HomeScene
 
         StoreController store = StorePanel.Build(canvas, starNum, null, out GameObject rewardStarPanel,
             out GameObject adWarning);
-        Opener(canvas, store.gameObject);
+        SceneKit.Opener(canvas, store.gameObject);
         var noAd = SceneKit.Add<HomeNoAdController>("HomeNoAd", canvas);
         GameObject cutDownImg = SceneKit.Object("CutDownImg", noAd.gameObject, false);
         SceneKit.Wire(noAd, "adPop", StorePanel.RestorePop(canvas));
@@ -35,24 +35,16 @@ public static class HomeScene
         SceneKit.Wire(noAd, "cutDownText", SceneKit.Text("CutDownText", cutDownImg).gameObject);
         SceneKit.Button("HomeNoAdController.HomeNoADBtnClick", noAd.gameObject, noAd.HomeNoADBtnClick);
         SPOffer(canvas, rewardStarPanel);
-        Opener(canvas, DailyCheckPanel.Build(canvas, rewardStarPanel, adWarning, null).gameObject);
+        SceneKit.Opener(canvas, DailyCheckPanel.Build(canvas, rewardStarPanel, adWarning, null).gameObject);
     }
 
-    // "Level N" (GradeChangeController), the level bar (GradeLogoController) and GradeController HOME, which fills it.
-    private static GameObject GradePanel(GameObject canvas, GameObject starNum)
+    // "Level N" (GradeChangeController) and the level bar (GradePanel, GradeController HOME).
+    private static GameObject Grade(GameObject canvas, GameObject starNum)
     {
         GameObject panel = SceneKit.Object("Grade", canvas, false);
         SceneKit.Text("LevelLabel", panel).gameObject.AddComponent<GradeChangeController>();
-        var logo = SceneKit.Add<GradeLogoController>("GradeLogo", panel);
-        GameObject bar = SceneKit.Object("GradeBar", logo.gameObject);
-        SceneKit.Wire(logo, "gradeText", SceneKit.Text("GradeText", logo.gameObject).gameObject);
-        SceneKit.Wire(logo, "gradeBar", bar);
-        SceneKit.Wire(logo, "gradeBarBg", SceneKit.Object("GradeBarBg", logo.gameObject));
-        SceneKit.Wire(logo, "gradeBarCompare", SceneKit.Object("GradeBarCompare", logo.gameObject));
-        var grade = SceneKit.Add<GradeController>("GradeController", panel);
-        SceneKit.Wire(grade, "gradePositionEnum", GradeController.GradePosition.HOME);
+        GradeController grade = GradePanel.Build(panel, GradeController.GradePosition.HOME);
         SceneKit.Wire(grade, "gradegift", SceneKit.Object("GradeGift", grade.gameObject, false));
-        SceneKit.Wire(grade, "gradeLogo", logo.gameObject);
         SceneKit.Wire(grade, "starGene", SceneKit.Object("StarGene", grade.gameObject));
         SceneKit.Wire(grade, "aimStar", starNum);
         SceneKit.Wire(grade, "aimStarNumText", starNum.GetComponent<TMPro.TextMeshProUGUI>());
@@ -115,19 +107,13 @@ public static class HomeScene
         return (HomeModeBtn)entry;
     }
 
-    // A mode-select pop-up (ModeSelectController) for one game, hidden until its opener is tapped.
+    // The mode picker of one game (ModeSelectController).
     private static void ModeSelect(GameObject canvas, string name, ModeSelectController.SelectGameType gametype)
     {
         var select = SceneKit.Add<ModeSelectController>(name, canvas, false);
-        GameObject items = SceneKit.Object("Items", select.gameObject);
-        SceneKit.Wire(select, "items", items);
         SceneKit.Wire(select, "gametype", gametype);
-        SceneKit.Wire(select, "EndLessScoreText", SceneKit.Text("EndLessScore", items).gameObject);
-        SceneKit.Wire(select, "ChallengeScoreText", SceneKit.Text("ChallengeScore", items).gameObject);
-        SceneKit.Button("ModeSelectController.EndLessModelButtonClick", items, select.EndLessModelButtonClick);
-        SceneKit.Button("ModeSelectController.ChangleModelButtonClick", items, select.ChangleModelButtonClick);
-        SceneKit.Button("ModeSelectController.CloseButtonClick", items, select.CloseButtonClick);
-        Opener(canvas, select.gameObject);
+        ModeSelectPanel.Build(canvas, select, select.EndLessModelButtonClick, select.ChangleModelButtonClick,
+            select.CloseButtonClick);
     }
 
     // The challenge-unlock pop-up (UnlockModeController): Know or Close scroll the mode pages to CHALLENGE.
@@ -139,7 +125,7 @@ public static class HomeScene
         SceneKit.Wire(unlock, "scrollView", scrollView);
         SceneKit.Button("UnlockModeController.OnKnowBtnClick", bg, unlock.OnKnowBtnClick);
         SceneKit.Button("UnlockModeController.OnCloseBtnClick", bg, unlock.OnCloseBtnClick);
-        Opener(canvas, unlock.gameObject);
+        SceneKit.Opener(canvas, unlock.gameObject);
     }
 
     // The special offer (SPOfferController): amounts, price, discount and countdown; a purchase flies its stars.
@@ -156,12 +142,6 @@ public static class HomeScene
         SceneKit.Wire(offer, "rewardStarPanel", rewardStarPanel);
         SceneKit.Button("SPOfferController.OnPurchaseBtnClick", go, offer.OnPurchaseBtnClick);
         SceneKit.Button("SPOfferController.OnCloseBtnClick", go, offer.OnCloseBtnClick);
-        Opener(canvas, go);
-    }
-
-    // What a Unity button does with a persistent SetActive(true) on a pop-up: a button named "<Pop-up>.SetActive".
-    private static void Opener(GameObject canvas, GameObject popup)
-    {
-        SceneKit.Button(popup.name + ".SetActive", canvas, () => popup.SetActive(true));
+        SceneKit.Opener(canvas, go);
     }
 }

@@ -5,20 +5,12 @@
 // RingGameOver opens it.
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static class LoopsScene
 {
     public static void Build()
     {
-        SceneKit.MainCamera();
-        GameObject canvas = SceneKit.Object("Canvas");
-        var manager = SceneKit.Add<PlayManagerController>("PlayManager");
-        manager.gameInAniController = SceneKit.Add<GameInAniController>("GameInAni", canvas);
-        GameObject starNum = SceneKit.Text("StarNum", canvas, ApplicationModel.StarNum + string.Empty).gameObject;
-        StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel, out GameObject adWarning);
-        OfferPanels.Build(canvas, manager, rewardStarPanel, adWarning);
-        GameOverPanels.Build(canvas, manager, adWarning);
+        var manager = PlayScene.Build<PlayManagerController>("PlayManager", out GameObject canvas, out _);
         var arrows = SceneKit.Add<LoopsArrowController>("Board", canvas);
         var arrowList = new List<GameObject>();
         for (int i = 0; i < 9; i++)
@@ -31,14 +23,8 @@ public static class LoopsScene
         SceneKit.Wire(share, "desp", SceneKit.Text("ShareDesp", share.gameObject).gameObject);
 
         var select = SceneKit.Add<LoopsModelSelectController>("LoopsModelSelect", canvas, false);
-        GameObject items = SceneKit.Object("Items", select.gameObject);
-        SceneKit.Wire(select, "items", items);
-        SceneKit.Wire(select, "EndLessScoreText", SceneKit.Text("EndLessScore", items).gameObject);
-        SceneKit.Wire(select, "ChallengeScoreText", SceneKit.Text("ChallengeScore", items).gameObject);
-        SceneKit.Button("LoopsModelSelectController.EndLessModelButtonClick", items, select.EndLessModelButtonClick);
-        SceneKit.Button("LoopsModelSelectController.ChangleModelButtonClick", items, select.ChangleModelButtonClick);
-        SceneKit.Button("LoopsModelSelectController.CloseButtonClick", items, select.CloseButtonClick);
-        SceneKit.Button("LoopsModelSelect.SetActive", canvas, () => select.gameObject.SetActive(true));
+        ModeSelectPanel.Build(canvas, select, select.EndLessModelButtonClick, select.ChangleModelButtonClick,
+            select.CloseButtonClick);
         RingsGameOver(canvas, select.gameObject, manager.storeStarInfo);
     }
 
@@ -61,14 +47,6 @@ public static class LoopsScene
         SceneKit.Button("RingGameOver.ShoppingButtonClick", panel, over.ShoppingButtonClick);
 
         var offer = SceneKit.Add<RingsRewardStar>("RingsRewardStar", canvas, false);
-        GameObject item = SceneKit.Object("Item", offer.gameObject);
-        SceneKit.Wire(offer, "item", item);
-        SceneKit.Wire(offer, "TimeBar", SceneKit.Add<Image>("TimeBar", item).gameObject);
-        SceneKit.Wire(offer, "StarNumText", SceneKit.Text("ExtraStar", item).gameObject);
-        SceneKit.Wire(offer, "GameOver", panel);
-        SceneKit.Wire(offer, "CloseButton",
-            SceneKit.Button("RingsRewardStar.OnCloseButtonClick", item, offer.OnCloseButtonClick).gameObject);
-        SceneKit.Wire(offer, "AgreeButton",
-            SceneKit.Button("RingsRewardStar.OnAgreeButtonClick", item, offer.OnAgreeButtonClick).gameObject);
+        GameOverPanels.RewardStarOffer(offer, panel, offer.OnCloseButtonClick, offer.OnAgreeButtonClick);
     }
 }

@@ -12,9 +12,10 @@ public class DualMatchTest : GameTest
         return Engine.SceneObjects.First(go => go.name == name);
     }
 
+    // The active text of that name (the revive panel has a "Score" too).
     private static TextMeshProUGUI Text(string name)
     {
-        return Find(name).GetComponent<TextMeshProUGUI>();
+        return Engine.SceneObjects.First(go => go.name == name && go.activeInHierarchy).GetComponent<TextMeshProUGUI>();
     }
 
     // Runs frames for that long and returns each new text the object showed.
