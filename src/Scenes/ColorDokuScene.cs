@@ -13,7 +13,7 @@ public static class ColorDokuScene
     {
         SceneKit.MainCamera();
         GameObject canvas = SceneKit.Object("Canvas");
-        GameObject starNum = SceneKit.Text("StarNum", canvas, ApplicationModel.StarNum + string.Empty).gameObject;
+        GameObject starNum = SceneKit.Text("StarNum", canvas).gameObject;
         GameObject levelSelect = SceneKit.Object("LevelSelect", canvas, false);
         HorizontalScrollSnap scrollSnap = LevelSelect(levelSelect, starNum);
         GameObject gamePanel = SceneKit.Object("GamePanel", canvas, false);
@@ -54,7 +54,6 @@ public static class ColorDokuScene
         GameObject content = SceneKit.Object("Content", scrollView);
         scrollView.AddComponent<ScrollRect>().content = (RectTransform)content.transform;
         var scrollSnap = scrollView.AddComponent<HorizontalScrollSnap>();
-        GameObject pagination = SceneKit.Object("Pagination", panel);
         var toggles = new List<Toggle>();
         int pages = 0;
         foreach (Group group in ColorDokuApplicationModel.groups)
@@ -64,7 +63,7 @@ public static class ColorDokuScene
         for (int i = 0; i < pages; i++)
         {
             int index = i;
-            var toggle = SceneKit.Add<Toggle>("Toggle" + i, pagination);
+            var toggle = SceneKit.Add<Toggle>("Toggle" + i, panel);
             SceneKit.Button("HorizontalScrollSnap.GoToScreen." + i, toggle.gameObject, () => scrollSnap.GoToScreen(index));
             toggles.Add(toggle);
         }

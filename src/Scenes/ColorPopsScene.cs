@@ -1,6 +1,6 @@
 // The Pops play screen (ColorPops). In the world: the grid anchor at (0, 3.2) scaled 0.6 with the bubble pool on it,
-// the shooter at (0, -3.6) with the tutorial finger, the "NX" chain label, the floating score texts and the side and
-// bottom colliders; the camera's view edges are the walls. On the canvas: the header (star count and star button,
+// the shooter at (0, -3.6) with the tutorial finger, the "NX" chain label, the floating score texts and the side
+// colliders; the camera's view edges are the walls. On the canvas: the header (star count and star button,
 // score panel, HP toggles, stage bar and stage gift box, pause button) and bottom (2K bomb button and price, next
 // value) that slide in, the pause menu, the store, the remove-ads offer, and the game-over set.
 using System.Collections.Generic;
@@ -62,7 +62,6 @@ public static class ColorPopsScene
         SceneKit.Wire(game, "bombBtn", bombBtn);
         SceneKit.Wire(game, "leftCollider", SceneKit.Add<BoxCollider2D>("Left"));
         SceneKit.Wire(game, "rightCollider", SceneKit.Add<BoxCollider2D>("Right"));
-        SceneKit.Wire(game, "bottomCollider", SceneKit.Add<BoxCollider2D>("BottomCollider"));
         SceneKit.Wire(game, "canvasHeaderGO", header);
         SceneKit.Wire(game, "canvasBottomGO", bottom);
     }

@@ -32,12 +32,7 @@ public static class DailyCheckPanel
             SceneKit.Button("DailyCheckController.OnVideoDoubleBtnClick", element, daily.OnVideoDoubleBtnClick).gameObject);
         SceneKit.Wire(daily, "videoDoubleBtnVI",
             SceneKit.Button("DailyCheckController.OnVideoDoubleBtnClick", element, daily.OnVideoDoubleBtnClick).gameObject);
-        GameObject receive = SceneKit.Button("DailyCheckController.OnReceiveStarBtnClick", element,
-            daily.OnReceiveStarBtnClick).gameObject;
-        receive.SetActive(false);
-        SceneKit.Wire(daily, "receiveStarBtn", receive);
-        SceneKit.Wire(daily, "closeBtn",
-            SceneKit.Button("DailyCheckController.OnCloseBtnClick", element, daily.OnCloseBtnClick).gameObject);
+        SceneKit.Button("DailyCheckController.OnCloseBtnClick", element, daily.OnCloseBtnClick);
         SceneKit.Wire(daily, "rewardStarPanel", rewardStarPanel);
         SceneKit.Wire(daily, "adwarning", adWarning);
         SceneKit.Wire(daily, "gameOverController", gameOverController);

@@ -15,7 +15,7 @@ public static class DualMatchScene
         var target = SceneKit.Add<DualMatchScoreController>("Target", canvas, false);
         SceneKit.Wire(target, "image", SceneKit.Add<Image>("TargetBar", target.gameObject));
         SceneKit.Wire(target, "scoreText", SceneKit.Text("TargetScore", target.gameObject));
-        SceneKit.Wire(target, "despText", SceneKit.Text("TargetDesc", target.gameObject, "Target"));
+        SceneKit.Wire(target, "despText", SceneKit.Text("TargetDesc", target.gameObject));
         SceneKit.Wire(target, "getLog", SceneKit.Add<Image>("Collected", target.gameObject, false));
         SceneKit.Wire(target, "stageCtrl", stageBox);
         target.gameObject.SetActive(true);

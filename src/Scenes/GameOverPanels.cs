@@ -37,7 +37,7 @@ public static class GameOverPanels
         GameObject videoBtnUI = SceneKit.Button("GameResurrent.OnVideoBtnClick", bg, revive.OnVideoBtnClick).gameObject;
         videoBtnUI.SetActive(false);
         GameObject closeBtn = SceneKit.Button("GameResurrent.OnCloseBtnClick", bg, revive.OnCloseBtnClick).gameObject;
-        SceneKit.Text("CloseText", closeBtn, "No thanks");
+        SceneKit.Text("CloseText", closeBtn);
         closeBtn.SetActive(false);
         model.closeBtn = closeBtn;
         revive.resModel = model;
@@ -145,8 +145,8 @@ public static class GameOverPanels
         SceneKit.Wire(offer, "TimeBar", SceneKit.Add<Image>("TimeBar", item).gameObject);
         SceneKit.Wire(offer, "StarNumText", SceneKit.Text("ExtraStar", item).gameObject);
         SceneKit.Wire(offer, "GameOver", gameOver);
-        SceneKit.Wire(offer, "CloseButton", SceneKit.Button(type + ".OnCloseButtonClick", item, onClose).gameObject);
-        SceneKit.Wire(offer, "AgreeButton", SceneKit.Button(type + ".OnAgreeButtonClick", item, onAgree).gameObject);
+        SceneKit.Button(type + ".OnCloseButtonClick", item, onClose);
+        SceneKit.Button(type + ".OnAgreeButtonClick", item, onAgree);
         return item;
     }
 }

@@ -9,7 +9,6 @@ public static class GradePanel
         var logo = SceneKit.Add<GradeLogoController>("GradeLogo", parent);
         SceneKit.Wire(logo, "gradeText", SceneKit.Text("GradeText", logo.gameObject).gameObject);
         SceneKit.Wire(logo, "gradeBar", SceneKit.Object("GradeBar", logo.gameObject));
-        SceneKit.Wire(logo, "gradeBarBg", SceneKit.Object("GradeBarBg", logo.gameObject));
         SceneKit.Wire(logo, "gradeBarCompare", SceneKit.Object("GradeBarCompare", logo.gameObject));
         var grade = SceneKit.Add<GradeController>("GradeController", parent);
         SceneKit.Wire(grade, "gradePositionEnum", position);

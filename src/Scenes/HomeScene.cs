@@ -16,7 +16,7 @@ public static class HomeScene
         var loader = SceneKit.Add<SceneLoadController>("SceneLoadController");
         GameObject canvas = SceneKit.Object("Canvas");
         GameObject starNum = SceneKit.Text("StarNum", canvas, ApplicationModel.StarNum + string.Empty).gameObject;
-        GameObject grade = Grade(canvas, starNum);
+        GameObject grade = Grade(canvas);
         GameObject scrollView = ModePages(canvas);
         SceneKit.Wire(loader, "ActiveObejectList", new List<GameObject> { grade, scrollView });
 
@@ -39,15 +39,11 @@ public static class HomeScene
     }
 
     // "Level N" (GradeChangeController) and the level bar (GradePanel, GradeController HOME).
-    private static GameObject Grade(GameObject canvas, GameObject starNum)
+    private static GameObject Grade(GameObject canvas)
     {
         GameObject panel = SceneKit.Object("Grade", canvas, false);
         SceneKit.Text("LevelLabel", panel).gameObject.AddComponent<GradeChangeController>();
-        GradeController grade = GradePanel.Build(panel, GradeController.GradePosition.HOME);
-        SceneKit.Wire(grade, "gradegift", SceneKit.Object("GradeGift", grade.gameObject, false));
-        SceneKit.Wire(grade, "starGene", SceneKit.Object("StarGene", grade.gameObject));
-        SceneKit.Wire(grade, "aimStar", starNum);
-        SceneKit.Wire(grade, "aimStarNumText", starNum.GetComponent<TMPro.TextMeshProUGUI>());
+        GradePanel.Build(panel, GradeController.GradePosition.HOME);
         return panel;
     }
 

@@ -7,18 +7,16 @@ using UnityEngine.UI;
 public static class OfferPanels
 {
     // rewardStarPanel and adWarning are those StorePanel.Build gives the scene.
-    public static PlayFreeVideoStarCon Build(GameObject canvas, PlayController playController,
+    public static void Build(GameObject canvas, PlayController playController,
         GameObject rewardStarPanel, GameObject adWarning)
     {
         playController.Canvas = canvas;
         playController.SpRemoveAdPopPre = SpRemoveAdPrefab();
 
         var freeStar = SceneKit.Add<PlayFreeVideoStarCon>("PlayFreeVideoStar", canvas);
-        SceneKit.Wire(freeStar, "videoStarBtn", SceneKit.Button("PlayFreeVideoStarCon.OnVideoStarBtnClick",
-            freeStar.gameObject, freeStar.OnVideoStarBtnClick).gameObject);
+        SceneKit.Button("PlayFreeVideoStarCon.OnVideoStarBtnClick", freeStar.gameObject, freeStar.OnVideoStarBtnClick);
         SceneKit.Wire(freeStar, "rewardStarPanel", rewardStarPanel);
         SceneKit.Wire(freeStar, "warningBg", adWarning);
-        return freeStar;
     }
 
     // The offer's prefab: dimmed panel, the sliding Bg with Buy and Close, and its own "ads removed" pop-up.

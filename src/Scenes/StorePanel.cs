@@ -1,6 +1,6 @@
 // The star store, shared by Home and the game scenes: StoreController (hidden until opened) with its item buttons, the
-// restore pop-up, the store video pop-up and the info pop-up; beside it, under the canvas, the reward-star panel
-// (GameOverFlyStarCon with its FlyStarModel) and the "ad not loaded / no network" toast, which other panels open too.
+// restore pop-up and the store video pop-up; beside it, under the canvas, the reward-star panel (GameOverFlyStarCon
+// with its FlyStarModel) and the "ad not loaded / no network" toast, which other panels open too.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,7 +32,6 @@ public static class StorePanel
         SceneKit.Wire(videoPop, "storeController", store);
         SceneKit.Button("StoreVideoPopController.OnReciveStarBtnClick", videoPop.gameObject, videoPop.OnReciveStarBtnClick);
         SceneKit.Button("StoreVideoPopController.OnCloseBtnClick", videoPop.gameObject, videoPop.OnCloseBtnClick);
-        SceneKit.Add<StarInfoStoreComtroller>("StarInfoStore", panel, false);
 
         rewardStarPanel = RewardStarPanel(canvas, starNum, playController);
         adWarning = AdWarning(canvas);
