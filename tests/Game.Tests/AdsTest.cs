@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using AudienceNetwork;
 using GoogleMobileAds.Api;
 using Priority_Queue;
@@ -9,16 +7,9 @@ using UnityEngine.Monetization;
 using UnityEngine.UI;
 using Xunit;
 
-public class AdsTest : GameTest, IDisposable
+public class AdsTest : GameTest
 {
     private readonly List<string> events = new List<string>();
-
-    public void Dispose()
-    {
-        Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        ADTrader.FailNextLoad = MobileAds.FailNextLoad = AdSettings.FailNextLoad = null;
-        ADTrader.SkipNextVideo = MobileAds.SkipNextVideo = AdSettings.SkipNextVideo = Monetization.SkipNextVideo = Monetization.FailNextLoad = false;
-    }
 
     private static WWGMADManager Ads
     {
@@ -28,11 +19,6 @@ public class AdsTest : GameTest, IDisposable
     private string Events
     {
         get { return string.Join(",", events); }
-    }
-
-    private int Count(string text)
-    {
-        return Regex.Matches(Output.ToString(), Regex.Escape(text)).Count;
     }
 
     [Fact]
@@ -109,21 +95,17 @@ public class AdsTest : GameTest, IDisposable
         Assert.Contains("[ad] reward main_reward", Output.ToString());
     }
 
+    // J23: the toast tells "ad not loaded", or "no network" offline; its banner slides 50 units the scene's way,
+    // waits and hides back in place.
     [Fact]
     public void WarningToastTellsNoNetworkOrAdNotLoadedSlidesAndHides()
     {
-        GameObject host = SceneKit.Object("AdUnLoadWarning", null, false);
-        AdUnLoadWarningCon toast = host.AddComponent<AdUnLoadWarningCon>();
-        GameObject bg = SceneKit.Object("warningBg", host, false);
-        SceneKit.Wire(toast, "warningBg", bg);
-        SceneKit.Wire(toast, "adUnloadText", SceneKit.Text("adUnloadText", bg, "Ad not loaded").gameObject);
-        SceneKit.Wire(toast, "netText", SceneKit.Text("netText", bg, "No network").gameObject);
+        var toast = Find("AdUnLoadWarning").GetComponent<AdUnLoadWarningCon>();
         SceneKit.Wire(toast, "moveType", AdUnLoadWarningCon.MoveType.UP);
-        host.SetActive(true);
-
+        GameObject bg = Find("WarningBg");
         toast.ChangeWarningBg();
         Engine.Run(0.6f);
-        Assert.Contains("adUnloadText: Ad not loaded", Shown());
+        Assert.Contains("AdUnloadText: Ad not loaded", Shown());
         Assert.DoesNotContain("No network", Shown());
         Assert.Equal(new Vector3(0, 50, 0), bg.transform.localPosition);
         Engine.Run(1f);
@@ -132,7 +114,7 @@ public class AdsTest : GameTest, IDisposable
 
         Engine.Reachability = NetworkReachability.NotReachable;
         toast.ChangeWarningBg();
-        Assert.Contains("netText: No network", Shown());
+        Assert.Contains("NetText: No network", Shown());
         Assert.DoesNotContain("Ad not loaded", Shown());
     }
 

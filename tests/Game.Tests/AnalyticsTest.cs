@@ -3,16 +3,9 @@ using Xunit;
 
 public class AnalyticsTest : GameTest
 {
-    // An app-exit watcher kept across scene loads, as the Loading scene's long-lived objects are.
-    private void KeepAppExitWatcher()
-    {
-        Object.DontDestroyOnLoad(SceneKit.Add<CheckApplicationExit>("CheckApplicationExit"));
-    }
-
     [Fact]
     public void PauseResumeAndQuitAreLogged()
     {
-        KeepAppExitWatcher();
         Run("pause 5 quit");
         string output = Output.ToString();
         Assert.Contains("[analytics] app_pause gametype=all gamemode=home\n", output);
@@ -25,7 +18,6 @@ public class AnalyticsTest : GameTest
     [Fact]
     public void EachLoadedSceneTagsTheEvents()
     {
-        KeepAppExitWatcher();
         ApplicationLapsModel.CurrentModel = LapsFinalData.ModelEndlessName;
         Load("Laps");
         Run("pause 1");

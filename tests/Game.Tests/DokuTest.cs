@@ -7,11 +7,6 @@ public class DokuTest : GameTest
 {
     private const string LevelButton = "DokuBtnController.OnClick(Clone)";
 
-    private static GameObject Find(string name)
-    {
-        return Engine.SceneObjects.First(go => go.name == name);
-    }
-
     // Level button i of page p (pages in group order, 50 buttons each).
     private static Button Level(int page, int i)
     {

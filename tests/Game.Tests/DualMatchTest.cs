@@ -7,11 +7,6 @@ using Xunit;
 
 public class DualMatchTest : GameTest
 {
-    private static GameObject Find(string name)
-    {
-        return Engine.SceneObjects.First(go => go.name == name);
-    }
-
     // The active text of that name (the revive panel has a "Score" too).
     private static TextMeshProUGUI Text(string name)
     {

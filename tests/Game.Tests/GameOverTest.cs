@@ -1,23 +1,10 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using Random = UnityEngine.Random;
 
-public class GameOverTest : GameTest, IDisposable
+public class GameOverTest : GameTest
 {
-    public void Dispose()
-    {
-        Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        ADTrader.FailNextLoad = null;
-        ADTrader.SkipNextVideo = false;
-    }
-
-    private static GameObject Find(string name)
-    {
-        return Engine.SceneObjects.First(go => go.name == name);
-    }
-
     // Plays Pops on as a player who always shoots straight down does, until the round ends.
     private void PlayToEnd()
     {
@@ -49,35 +36,17 @@ public class GameOverTest : GameTest, IDisposable
         Assert.True(Find("GameOver").activeSelf);
     }
 
-    // J8: the game end offers one video revive; it revives, and doubles the star price of a revive (from the base
-    // price the star revive starts at); the next end of the same game goes straight to the game-over panel.
-    [Fact]
-    public void APopsGameEndOffersOneVideoReviveAndDoublesItsPrice()
-    {
-        ApplicationModel.ResurrectionCostStar = GameFinalData.ResurrectionBaseCostStar;
-        EndPopsGame();
-        Assert.True(Find("Resurrection").activeSelf);
-        Tap("GameResurrent.OnVideoBtnClick");
-        Engine.Run(2f);
-        Assert.False(Find("Resurrection").activeSelf);
-        Assert.False(PopsGameManager.Instance.gameover);
-        Assert.Equal(30, ApplicationModel.ResurrectionCostStar);
-
-        PlayToEnd();
-        Engine.Run(0.1f);
-        Assert.False(Find("Resurrection").activeSelf);
-        Engine.Run(3f);
-        Assert.True(Find("GameOver").activeSelf);
-    }
-
-    // J9: giving up shows the results; a day after the last sign-in, with a video ready, the sign-in panel comes
-    // first and grading waits for it; the game is counted on the level bar; replay counts a play and reloads.
+    // J9: giving up drops every bubble and shows the results; a day after the last sign-in, with a video ready, the
+    // sign-in panel comes first and grading waits for it; the game is counted on the level bar; replay counts a play
+    // and reloads.
     [Fact]
     public void GivingUpShowsTheResultsAfterTheSignInAndReplayReloads()
     {
         EndPopsGame();
         Tap("GameResurrent.OnCloseBtnClick");
         Engine.Run(3.5f);
+        Assert.DoesNotContain(PopsObjectPool.Instance.pooledObjects,
+            go => go.activeSelf && go.GetComponent<PopsController>().ballType == BallType.Normal);
         string shown = Shown();
         Assert.Contains("StageText: Stage 1", shown);
         Assert.Contains("CurrentScore: " + ApplicationModel.Score, shown);

@@ -1,11 +1,16 @@
-// Base of the tests: each starts the game as the Player does (Loading -> Home) with PlayerPrefs cleared and the game's
-// static models read afresh, and keeps what was printed (analytics, sounds, alerts) in Output.
+// Base of the tests: each starts the game as the Player does (Loading -> Home) with PlayerPrefs cleared, the game's
+// static models read afresh and the stand-ins' test switches off (network on, ads load and play, nothing owned), and
+// keeps what was printed (analytics, sounds, alerts) in Output.
 using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using AudienceNetwork;
+using EasyMobile;
+using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.Monetization;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -23,6 +28,11 @@ public abstract class GameTest
         Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
         Console.SetOut(Output);
         Engine.Reset();
+        Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        ADTrader.FailNextLoad = MobileAds.FailNextLoad = AdSettings.FailNextLoad = null;
+        ADTrader.SkipNextVideo = MobileAds.SkipNextVideo = AdSettings.SkipNextVideo = false;
+        Monetization.FailNextLoad = Monetization.SkipNextVideo = false;
+        InAppPurchasing.ForgetPurchasesForTest();
         PlayerPrefs.DeleteAll();
         ReadModelsAfresh();
         Player = new GamePlayer(Output);
@@ -125,5 +135,17 @@ public abstract class GameTest
     protected string Shown()
     {
         return string.Join("\n", Player.VisibleTexts());
+    }
+
+    // The first scene object of that name, active or not.
+    protected static GameObject Find(string name)
+    {
+        return Engine.SceneObjects.First(go => go.name == name);
+    }
+
+    // How many times the text was printed.
+    protected int Count(string text)
+    {
+        return Output.ToString().Split(text).Length - 1;
     }
 }

@@ -1,16 +1,9 @@
-using System;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class HomeTest : GameTest
 {
-    private static GameObject Find(string name)
-    {
-        return Engine.SceneObjects.First(go => go.name == name);
-    }
-
     // J2: challenge scores stay locked below grade 5 and unlock live when the grade reaches 5.
     [Fact]
     public void ChallengeScoresUnlockWhenTheGradeReachesFive()
@@ -105,12 +98,15 @@ public class HomeTest : GameTest
         Assert.Equal(LapsFinalData.ModelNumberOfTrunsName, ApplicationLapsModel.CurrentModel);
     }
 
-    // The counters are saved and read back by the next start (the DualMatch one included).
+    // The counters and the last game are saved and read back by the next start (the DualMatch counter included), whose
+    // Home marks the last game's button.
     [Fact]
-    public void PlayCountersSurviveARestart()
+    public void PlayCountersAndLastGameSurviveARestart()
     {
         Tap("HomeModeController.On3MatchClicked");
         Restart();
+        Assert.True(Find("HomeModeController.On3MatchClicked").transform.Find("LastPlayLabel").gameObject.activeSelf);
+        Assert.False(Find("HomeModeController.OnLapsBtnClick").transform.Find("LastPlayLabel").gameObject.activeSelf);
         Tap("HomeModeController.On3MatchClicked");
 
         Assert.Equal(2, PlayerPrefs.GetInt(GameFinalData.DualMatchPlayTime));
@@ -184,17 +180,10 @@ public class HomeTest : GameTest
     public void PickersShowNoAdsWhenNoAdsIsSet()
     {
         ApplicationModel.noAds = true;
-        try
-        {
-            Load("Loops");
-            Tap("LoopsModelSelect.SetActive");
-            Tap("LoopsModelSelectController.EndLessModelButtonClick");
-            Engine.Run(1f);
-        }
-        finally
-        {
-            ApplicationModel.noAds = false;
-        }
+        Load("Loops");
+        Tap("LoopsModelSelect.SetActive");
+        Tap("LoopsModelSelectController.EndLessModelButtonClick");
+        Engine.Run(1f);
 
         Assert.Equal(RingsFinalData.ModelEndlessName, PlayerPrefs.GetString(GameFinalData.RingsPlayModelNamesKey));
         Assert.DoesNotContain("[ad] show", Output.ToString());

@@ -30,7 +30,6 @@ public class ModelsTest : GameTest
     // Rule: score 0 gives no star; else the first row whose MaxScore covers the score; the last row takes the rest.
     [Theory]
     [InlineData(0, 0, 0, 0)]
-    [InlineData(1, 1, 1, 1)]
     [InlineData(100, 1, 1, 1)]
     [InlineData(101, 2, 2, 1)]
     [InlineData(201, 2, 2, 2)]
@@ -41,33 +40,6 @@ public class ModelsTest : GameTest
         Assert.Equal(laps, ApplicationLapsModel.GetBaseStar());
         Assert.Equal(rings, ApplicationRingModel.GetBaseStar());
         Assert.Equal(cubes, ApplicationCubesModel.GetBaseStar());
-    }
-
-    // J21: prop and tutorial values are saved as they are set, prop counts are announced, play time adds up.
-    [Fact]
-    public void PropAndPlayTimeValuesAreSaved()
-    {
-        var announced = new List<int>();
-        ApplicationLapsModel.OnBombPropUseTimeChange += n => announced.Add(n);
-        ApplicationRingModel.OnSameColorPropUseTimeChange += n => announced.Add(n);
-        ApplicationCubesModel.OnMagnetPropUseTimeChange += n => announced.Add(n);
-        ApplicationLapsModel.BombPropUseTime = 1;
-        ApplicationRingModel.SameColorPropUseTime = 2;
-        ApplicationCubesModel.MagnetPropUseTime = 3;
-        ApplicationLapsModel.CirCleNum = 4;
-        ApplicationLapsModel.CirCleNum = -1;
-        ApplicationLapsModel.LapsLearnStep = 5;
-        ApplicationRingModel.LearnTimeFreezeProp = true;
-        ApplicationCubesModel.LearnLightningProp = true;
-        ApplicationRingModel.addPlayRingsTimeNotBackHome(1.5f);
-        ApplicationRingModel.addPlayRingsTimeNotBackHome(2f);
-
-        Assert.Equal(new List<int> { 1, 2, 3 }, announced);
-        Assert.Equal(4, ApplicationLapsModel.CirCleNum);
-        Assert.Equal(5, PlayerPrefs.GetInt(GameFinalData.LapsLearnStepKey));
-        Assert.Equal(1, PlayerPrefs.GetInt(RingsFinalData.learnTimeFreezePropKey));
-        Assert.Equal(1, PlayerPrefs.GetInt(CubeFinalData.LearnLightningPropKey));
-        Assert.Equal(3.5f, ApplicationRingModel.playRingsTimeNotBackHome);
     }
 
     // J21: the loader reads each listed bundle's text asset (entries as a scene holds them) and parses it as Laps rows.

@@ -15,11 +15,6 @@ public class PopsTest : GameTest
             .Select(r => Enumerable.Range(0, 6).Select(c => 32 << ((c + 2 * r) % 6)).ToArray()).ToArray();
     }
 
-    private static GameObject Find(string name)
-    {
-        return Engine.SceneObjects.First(go => go.name == name);
-    }
-
     // The grid, row by row from the top ("." an empty slot); the spare empty row below a hit is left out.
     private static string Grid()
     {
@@ -166,43 +161,31 @@ public class PopsTest : GameTest
         Assert.All(rows[0].Split(' '), v => Assert.Contains(v, new[] { "2", "4", "8" }));
     }
 
-    // 8 occupied rows end the round: the revive panel opens, and slides in with its offer.
-    private void ReachEightRows()
+    // J8: 8 occupied rows end the round with the revive offer; a watched video revives (the two deepest rows fall and
+    // play goes on) and doubles the star price of a revive; the next end of the same game goes to the game-over panel.
+    [Fact]
+    public void EightRowsOfferOneVideoReviveThatClearsTwoRows()
     {
+        ApplicationModel.ResurrectionCostStar = GameFinalData.ResurrectionBaseCostStar;
         Enter(Unmatched(7));
         Shoot(7, 2);
         Assert.True(PopsGameManager.Instance.gameover);
         Assert.True(Find("Resurrection").activeSelf);
         Engine.Run(1.5f);
-    }
-
-    // J5/J8 hand-off: a watched video revives; the two deepest rows fall and play goes on.
-    [Fact]
-    public void EightRowsOpenTheReviveAndARevivalClearsTwoRows()
-    {
-        ReachEightRows();
         Tap("GameResurrent.OnVideoBtnClick");
         Engine.Run(2f);
-
         Assert.False(Find("Resurrection").activeSelf);
         Assert.False(PopsGameManager.Instance.gameover);
+        Assert.Equal(30, ApplicationModel.ResurrectionCostStar);
         Assert.Equal(6, Grid().Split(" / ").Length);
+
         Shoot(6, 2);
         Assert.Equal(7, Grid().Split(" / ").Length);
-    }
-
-    // J5/J8 hand-off: giving up drops every bubble and opens the game-over panel.
-    [Fact]
-    public void GivingUpOpensTheGameOverPanel()
-    {
-        ReachEightRows();
-        Engine.Run(1.5f);
-        Tap("GameResurrent.OnCloseBtnClick");
+        Shoot(7, 2);
+        Assert.True(PopsGameManager.Instance.gameover);
+        Assert.False(Find("Resurrection").activeSelf);
         Engine.Run(3f);
-
         Assert.True(Find("GameOver").activeSelf);
-        Assert.DoesNotContain(PopsObjectPool.Instance.pooledObjects,
-            go => go.activeSelf && go.GetComponent<PopsController>().ballType == BallType.Normal);
     }
 
     // J6: the first bomb is free; then each costs 15, 30, 60... stars, saved; none while the ball is a bomb; too few

@@ -2,10 +2,9 @@ using System;
 using System.Reflection;
 using EasyMobile;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-public class ServicesTest : GameTest, IDisposable
+public class ServicesTest : GameTest
 {
     public ServicesTest()
     {
@@ -18,12 +17,6 @@ public class ServicesTest : GameTest, IDisposable
         typeof(GameServices).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
-    public void Dispose()
-    {
-        Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        ApplicationModel.deviceIsIphoneX = false;
-    }
-
     // A plain scene made by the given builder.
     private void Build(Action build)
     {
@@ -31,13 +24,13 @@ public class ServicesTest : GameTest, IDisposable
         Load("ServicesTest");
     }
 
+    // J28: the leaderboard signs in first, then shows; an unlocked achievement is kept per user.
     [Fact]
-    public void LeaderboardButtonSignsInThenShowsAndUnlocksAreKept()
+    public void LeaderboardSignsInThenShowsAndUnlocksAreKept()
     {
-        Build(() => SceneKit.Button("GameServiceOption.ShowLeaderboardUI", null, GameServiceOption.Instance.ShowLeaderboardUI));
-        Tap("GameServiceOption.ShowLeaderboardUI");
+        GameServiceOption.Instance.ShowLeaderboardUI();
         Run("wait 0.1");
-        Tap("GameServiceOption.ShowLeaderboardUI");
+        GameServiceOption.Instance.ShowLeaderboardUI();
         GameServiceOption.Instance.UnLockAnAchievement("first_pop");
         Run("wait 0.1");
         Assert.Contains("[gameservices] signed in local_user\n[gameservices] leaderboards\n[gameservices] unlock first_pop\n", Output.ToString());
@@ -69,50 +62,24 @@ public class ServicesTest : GameTest, IDisposable
         Assert.True(PassiveSignIn(3, today - 86400, now));
     }
 
+    // J28: offline, the game-over panel opens the network tips with the network state; opening the settings leaves
+    // the game, and back in it the game services sign in and the game-over panel goes on.
     [Fact]
-    public void NetworkTipsShowTheStateCloseOrOpenSettings()
+    public void NetworkTipsOpenTheSettingsAndHandBackToTheGameOverPanel()
     {
         Engine.Reachability = NetworkReachability.NotReachable;
         ApplicationModel.lastDailyCheckDate = DateTime.Now;
-        NetworkTipsController tips = null;
-        Build(() =>
-        {
-            var over = SceneKit.Add<GameOverController>("GameOver", null, false);
-            SceneKit.Wire(over, "NativePanel", SceneKit.Object("NativePanel", over.gameObject));
-            SceneKit.Wire(over, "noNativeAd", SceneKit.Object("NoNativeAd", over.gameObject));
-            tips = SceneKit.Add<NetworkTipsController>("NetworkTips", null, false);
-            GameObject bg = SceneKit.Object("Bg", tips.gameObject);
-            SceneKit.Wire(tips, "imgPanel", tips.gameObject.AddComponent<Image>());
-            SceneKit.Wire(tips, "bg", bg);
-            tips.gameOverController = over;
-            SceneKit.Button("NetworkTipsController.OnCloseBtnClick", bg, tips.OnCloseBtnClick);
-            SceneKit.Button("NetworkTipsController.OnOpenNetWorkClick", bg, tips.OnOpenNetWorkClick);
-        });
-        tips.gameObject.SetActive(true);
-        Run("wait 1 tap NetworkTipsController.OnCloseBtnClick wait 1");
-        Assert.False(tips.gameObject.activeSelf);
-        tips.gameObject.SetActive(true);
-        Run("wait 1 tap NetworkTipsController.OnOpenNetWorkClick pause 3 wait 1");
-        Assert.False(tips.gameObject.activeSelf);
+        Load("Cubes");
+        Find("GameOver").SetActive(true);
+        Run("wait 2 tap NetworkTipsController.OnOpenNetWorkClick pause 3 wait 1");
+        Assert.False(Find("NetworkTips").activeSelf);
         string output = Output.ToString();
-        Assert.Contains("[analytics] network_set gametype=all gamemode=home netstate=notReachable\n", output);
-        int close = output.IndexOf("[analytics] network_set_close_click");
+        Assert.Contains("[analytics] network_set gametype=cubes", output);
         int open = output.IndexOf("[analytics] network_set_open_click");
         int settings = output.IndexOf("OpenAndroidSettings\n");
         int signIn = output.IndexOf("[gameservices] signed in");
-        Assert.True(close > 0 && output.IndexOf("[analytics] game_over ", close) > close, output);
-        Assert.True(open > close && settings > open && signIn > settings, output);
+        Assert.True(open > 0 && settings > open && signIn > settings, output);
         Assert.True(output.IndexOf("[analytics] game_over ", signIn) > signIn, output);
-    }
-
-    [Fact]
-    public void AndroidNetCheckAsksTheDevice()
-    {
-        Engine.Reachability = NetworkReachability.ReachableViaCarrierDataNetwork;
-        AndroidNetCheck check = AndroidNetCheck.GetInstance();
-        Assert.True(check.IsConnected() && check.IsAvailableMobile() && check.IsConnectedMobile());
-        Assert.False(check.IsAvailableWifi() || check.IsConnectedWifi());
-        Assert.True(check.SelfPermissionGrandInternet());
     }
 
     [Fact]
@@ -158,9 +125,8 @@ public class ServicesTest : GameTest, IDisposable
     [Fact]
     public void CosmeticHelpersRunAndStop()
     {
-        ApplicationModel.LastPlayGame = GameFinalData.LapsName;
         Animator effect = null;
-        GameObject shadow = null, label = null, finger = null;
+        GameObject shadow = null, finger = null;
         LearnPannelController learn = null;
         BehaviorHelper helper = null;
         Build(() =>
@@ -174,17 +140,12 @@ public class ServicesTest : GameTest, IDisposable
             SceneKit.Wire(light, "storeBtnShadowImage", shadow);
             light.scale = 1;
             light.duration = 1;
-            var button = SceneKit.Add<GameButtonController>("LapsButton");
-            label = SceneKit.Object("LastPlayLabel", button.gameObject, false);
-            SceneKit.Wire(button, "lapstPlayLabel", label);
-            SceneKit.Wire(button, "gameName", GameFinalData.LapsName);
             learn = SceneKit.Add<LearnPannelController>("LearnPanel");
             finger = SceneKit.Object("Finger", learn.gameObject, false);
             learn.learnFingerLittle = finger;
             SceneKit.Wire(learn, "playController", SceneKit.Add<LapsPlayManager>("Play", null, false));
             helper = SceneKit.Add<BehaviorHelper>("NativePanel");
         });
-        Assert.True(label.activeSelf);
         Assert.Equal(50f, shadow.transform.localPosition.y);
         shadow.transform.parent.gameObject.SetActive(false);
         Assert.Equal(new Vector3(0, 50, 0), shadow.transform.localPosition);

@@ -4,14 +4,8 @@ using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
-public class SignInTest : GameTest, IDisposable
+public class SignInTest : GameTest
 {
-    public void Dispose()
-    {
-        ADTrader.FailNextLoad = null;
-        ADTrader.SkipNextVideo = false;
-    }
-
     private static int Claimed
     {
         get { return Engine.SceneObjects.Count(go => go.name == "HaveSign" && go.activeInHierarchy); }

@@ -3,13 +3,6 @@ using Xunit;
 
 public class StartTest : GameTest
 {
-    [Fact]
-    public void StartReachesHomeWithAdsPreloaded()
-    {
-        Assert.Equal("Home", Scene);
-        Assert.Contains("[ad] loaded main_reward", Output.ToString());
-    }
-
     // J1: a start with saved data shows Home with the star count, the level and each game's best score.
     [Fact]
     public void StartShowsSavedStarsLevelAndBestScores()

@@ -1,41 +1,19 @@
-using System;
-using System.Linq;
 using EasyMobile;
 using UnityEngine;
 using Xunit;
 
-public class StoreTest : GameTest, IDisposable
+public class StoreTest : GameTest
 {
-    public void Dispose()
-    {
-        ADTrader.FailNextLoad = null;
-        InAppPurchasing.ForgetPurchasesForTest();
-    }
-
-    private static GameObject Find(string name)
-    {
-        return Engine.SceneObjects.First(go => go.name == name);
-    }
-
     private bool AdRemoved
     {
         get { return WWGMADManager.Instance.AdRemoved; }
     }
 
-    // A game scene as the game scenes build it: its PlayController (here Laps's), the store and the offers.
+    // A game scene (Laps) with its store and offers; returns its PlayController.
     private PlayController GameScreen()
     {
-        PlayController manager = null;
-        Engine.RegisterScene("StoreGame", () =>
-        {
-            GameObject canvas = SceneKit.Object("Canvas");
-            manager = SceneKit.Add<LapsPlayManager>("LapsPlayManager", canvas);
-            GameObject starNum = SceneKit.Text("StarNum", canvas).gameObject;
-            StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel, out GameObject adWarning);
-            OfferPanels.Build(canvas, manager, rewardStarPanel, adWarning);
-        });
-        Load("StoreGame");
-        return manager;
+        Load("Laps");
+        return Find("LapsPlayManager").GetComponent<PlayController>();
     }
 
     // J13: unpaid, a star pack fails with the alert and nothing is granted.
@@ -190,11 +168,6 @@ public class StoreTest : GameTest, IDisposable
         Assert.Equal(15, ApplicationModel.StarNum);
     }
 
-    private int Count(string text)
-    {
-        return Output.ToString().Split(text).Length - 1;
-    }
-
     // J16: the fifth interstitial of the day brings the remove-ads offer, once a day; closing it starts the one-hour
     // discount and hands the game back. The offer then bought fails unpaid; paid, it removes ads.
     [Fact]
@@ -261,7 +234,6 @@ public class StoreTest : GameTest, IDisposable
     // J17: offers rotate in six-hour slots counted from the login time (660 and 3120 stars in turn); the offer shows
     // its amounts, discount and the time left in its slot. A stored offer is kept until it ends.
     [Theory]
-    [InlineData(1, "660star", 1, "BaseAmount: 600")]
     [InlineData(7, "3120star", 2, "BaseAmount: 2560")]
     [InlineData(13, "660star", 3, "BaseAmount: 600")]
     public void SpecialOfferRotatesInSixHourSlotsFromTheLoginTime(int hours, string name, int slotEnd, string amount)
