@@ -7,14 +7,10 @@ using Xunit;
 
 public class DualMatchTest : GameTest
 {
-    private static GameObject Find(string name)
-    {
-        return Engine.SceneObjects.First(go => go.name == name);
-    }
-
+    // The active text of that name (the revive panel has a "Score" too).
     private static TextMeshProUGUI Text(string name)
     {
-        return Find(name).GetComponent<TextMeshProUGUI>();
+        return Engine.SceneObjects.First(go => go.name == name && go.activeInHierarchy).GetComponent<TextMeshProUGUI>();
     }
 
     // Runs frames for that long and returns each new text the object showed.
