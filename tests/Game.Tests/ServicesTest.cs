@@ -82,6 +82,17 @@ public class ServicesTest : GameTest
         Assert.True(output.IndexOf("[analytics] game_over ", signIn) > signIn, output);
     }
 
+    // J28: AndroidNetCheck asks the device's connectivity class, the mobile check with the mobile method.
+    [Fact]
+    public void AndroidNetCheckAsksTheDevice()
+    {
+        Engine.Reachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+        AndroidNetCheck check = AndroidNetCheck.GetInstance();
+        Assert.True(check.IsConnected() && check.IsAvailableMobile() && check.IsConnectedMobile());
+        Assert.False(check.IsAvailableWifi() || check.IsConnectedWifi());
+        Assert.True(check.SelfPermissionGrandInternet());
+    }
+
     [Fact]
     public void SoundsPlayOnlyWhileMusicIsOn()
     {
