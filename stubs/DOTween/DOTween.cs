@@ -1,5 +1,4 @@
-// Stand-in for DOTween's DG.Tweening.DOTween: creates sequences, kills tweens by id or target, and keeps the live
-// tweens. As the real library does, it keeps a "[DOTween]" GameObject (DontDestroyOnLoad) whose runner advances every
+// Stand-in for DOTween's DG.Tweening.DOTween: creates sequences, kills tweens by id, and keeps the live tweens. As the real library does, it keeps a "[DOTween]" GameObject (DontDestroyOnLoad) whose runner advances every
 // live tween once a frame by Time.deltaTime, starting on the frame after the tween was created; destroying the runner
 // (Engine.Reset) drops all tweens.
 using System.Collections.Generic;
@@ -17,47 +16,35 @@ namespace DG.Tweening
             return Add(new Sequence());
         }
 
-        // Kills the live tweens whose stringId or target is targetOrId.
-        public static int Kill(object targetOrId, bool complete = false)
+        // Kills the live tweens whose stringId is id.
+        public static void Kill(string id)
         {
-            int count = 0;
             foreach (Tween t in tweens.ToArray())
             {
-                if (!t.killed && (Equals(t.target, targetOrId) || (targetOrId is string && t.stringId == (string)targetOrId)))
+                if (t.stringId == id)
                 {
-                    t.Kill(complete);
-                    count++;
+                    t.Kill();
                 }
             }
-            return count;
         }
 
-        public static int KillAll(bool complete = false)
+        public static void KillAll()
         {
-            int count = 0;
             foreach (Tween t in tweens.ToArray())
             {
-                if (!t.killed)
-                {
-                    t.Kill(complete);
-                    count++;
-                }
+                t.Kill();
             }
-            return count;
         }
 
-        internal static int Complete(object target, bool withCallbacks)
+        internal static void Complete(object target, bool withCallbacks)
         {
-            int count = 0;
             foreach (Tween t in tweens.ToArray())
             {
                 if (!t.killed && Equals(t.target, target))
                 {
                     t.Complete(withCallbacks);
-                    count++;
                 }
             }
-            return count;
         }
 
         internal static T Add<T>(T t) where T : Tween
@@ -100,12 +87,8 @@ namespace DG.Tweening
             tweens.RemoveAll(t => t.killed);
         }
 
-        internal static void Drop(DOTweenComponent component)
+        internal static void Drop()
         {
-            if (!ReferenceEquals(component, runner))
-            {
-                return;
-            }
             foreach (Tween t in tweens)
             {
                 t.MarkKilled();

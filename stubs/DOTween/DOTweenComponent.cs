@@ -12,7 +12,7 @@ namespace DG.Tweening
 
         void OnDestroy()
         {
-            DOTween.Drop(this);
+            DOTween.Drop();
         }
     }
 }

@@ -56,10 +56,6 @@ namespace DG.Tweening
                 return this;
             }
             t.owner = this;
-            if (t.loops < 0)
-            {
-                t.loops = 1;
-            }
             DOTween.Remove(t);
             Insert(new Entry { start = at, tween = t });
             lastInsertTime = at;

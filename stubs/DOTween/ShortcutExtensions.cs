@@ -11,7 +11,7 @@ namespace DG.Tweening
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             Vector3 start = Vector3.zero;
-            return Make(target, duration, () => start = target.position, p => target.position = Snap(Lerp(start, endValue, p), snapping));
+            return Make(target, duration, () => start = target.position, p => target.position = Lerp(start, endValue, p));
         }
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
@@ -28,7 +28,7 @@ namespace DG.Tweening
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             Vector3 start = Vector3.zero;
-            return Make(target, duration, () => start = target.localPosition, p => target.localPosition = Snap(Lerp(start, endValue, p), snapping));
+            return Make(target, duration, () => start = target.localPosition, p => target.localPosition = Lerp(start, endValue, p));
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
@@ -38,7 +38,7 @@ namespace DG.Tweening
             {
                 Vector3 v = target.localPosition;
                 v.x = start + (endValue - start) * p;
-                target.localPosition = Snap(v, snapping);
+                target.localPosition = v;
             });
         }
 
@@ -139,9 +139,9 @@ namespace DG.Tweening
         }
 
         // Completes the live tweens of this target; withCallbacks also runs a sequence's inner callbacks.
-        public static int DOComplete(this Component target, bool withCallbacks = false)
+        public static void DOComplete(this Component target, bool withCallbacks = false)
         {
-            return DOTween.Complete(target, withCallbacks);
+            DOTween.Complete(target, withCallbacks);
         }
 
         static Tweener Make(UnityEngine.Object target, float duration, Action startup, Action<float> apply)
@@ -157,11 +157,6 @@ namespace DG.Tweening
         static Color Lerp(Color a, Color b, float p)
         {
             return new Color(a.r + (b.r - a.r) * p, a.g + (b.g - a.g) * p, a.b + (b.b - a.b) * p, a.a + (b.a - a.a) * p);
-        }
-
-        static Vector3 Snap(Vector3 v, bool snapping)
-        {
-            return snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
         }
 
         static float Shortest(float degrees)

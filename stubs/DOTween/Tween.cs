@@ -47,21 +47,16 @@ namespace DG.Tweening
                 return;
             }
             Rewind();
-            elapsed = includeDelay ? 0f : delay;
+            elapsed = 0f;
             isPlaying = true;
         }
 
         public void Kill(bool complete = false)
         {
-            if (killed)
+            if (!killed)
             {
-                return;
+                MarkKilled();
             }
-            if (complete)
-            {
-                Complete();
-            }
-            MarkKilled();
         }
 
         public void Complete()

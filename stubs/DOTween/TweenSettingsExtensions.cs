@@ -24,7 +24,7 @@ namespace DG.Tweening
         {
             if (!t.started)
             {
-                t.loops = t.owner != null && loops < 0 ? 1 : loops;
+                t.loops = loops;
                 t.loopType = loopType;
             }
             return t;

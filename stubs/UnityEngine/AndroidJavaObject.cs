@@ -37,13 +37,7 @@ namespace UnityEngine
 
         private static T Answer<T>(string name)
         {
-            if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)))
-            {
-                return (T)(object)(typeof(T) == typeof(AndroidJavaClass)
-                    ? new AndroidJavaClass(name)
-                    : new AndroidJavaObject(name));
-            }
-            return default(T);
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name) : default(T);
         }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
         private AssetBundle(string folder)
         {
             this.folder = folder;
-            name = Path.GetFileName(folder);
         }
 
         public static AssetBundleCreateRequest LoadFromFileAsync(string path)
@@ -25,10 +24,7 @@ namespace UnityEngine
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object
         {
             string file = Resources.FindFile(folder, name);
-            Object asset = file == null
-                ? null
-                : new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file)) as T;
-            var request = new AssetBundleRequest(asset);
+            var request = new AssetBundleRequest(file == null ? null : new TextAsset(file) as T);
             request.Complete();
             return request;
         }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Camera: no rendering. Camera.main is the first enabled camera on an active object
-// tagged "MainCamera" (else the first enabled camera on an active object). Orthographic (size 5 unless set), its aspect
-// the screen's; screen points (pixels, origin bottom left) map to world points around the camera's position.
+// tagged "MainCamera". Orthographic (size 5 unless set), its aspect the screen's; screen points (pixels, origin bottom
+// left) map to world points around the camera's position.
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -11,27 +11,21 @@ namespace UnityEngine
         {
             get
             {
-                Camera first = null;
                 foreach (GameObject go in Engine.SceneObjects)
                 {
-                    if (!go.activeInHierarchy)
+                    if (!go.activeInHierarchy || go.tag != "MainCamera")
                     {
                         continue;
                     }
                     foreach (Camera camera in go.GetComponents<Camera>())
                     {
-                        if (!camera.enabled)
-                        {
-                            continue;
-                        }
-                        if (go.tag == "MainCamera")
+                        if (camera.enabled)
                         {
                             return camera;
                         }
-                        first = first ?? camera;
                     }
                 }
-                return first;
+                return null;
             }
         }
 

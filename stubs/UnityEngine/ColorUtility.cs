@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.ColorUtility: reads HTML colours "#rgb", "#rgba", "#rrggbb", "#rrggbbaa".
+// Stand-in for Unity's UnityEngine.ColorUtility: reads HTML colours "#rrggbb" and "#rrggbbaa".
 using System.Globalization;
 
 namespace UnityEngine
@@ -13,15 +13,6 @@ namespace UnityEngine
                 return false;
             }
             string hex = htmlString.Substring(1);
-            if (hex.Length == 3 || hex.Length == 4)
-            {
-                var wide = new System.Text.StringBuilder();
-                foreach (char c in hex)
-                {
-                    wide.Append(c).Append(c);
-                }
-                hex = wide.ToString();
-            }
             if ((hex.Length != 6 && hex.Length != 8) ||
                 !uint.TryParse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out uint value))
             {

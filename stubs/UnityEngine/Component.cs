@@ -27,16 +27,6 @@ namespace UnityEngine
             return owner == null ? base.GetName() : owner.name;
         }
 
-        internal override void SetName(string value)
-        {
-            if (owner == null)
-            {
-                base.SetName(value);
-                return;
-            }
-            owner.name = value;
-        }
-
         internal virtual void Attach(GameObject go)
         {
             owner = go;
@@ -47,19 +37,9 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
-        public T[] GetComponents<T>()
+        public T GetComponentInChildren<T>()
         {
-            return owner.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return owner.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return owner.GetComponentsInChildren<T>(includeInactive);
+            return owner.GetComponentInChildren<T>();
         }
     }
 }

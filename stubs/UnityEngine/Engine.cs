@@ -1,9 +1,8 @@
 // Part of the stand-in for the Unity engine (not Unity API): the host API through which the Player, the tests and the
 // other stand-ins drive it (scene builders, frames, time, pointer, application pause and quit, prefabs). A frame runs:
-// Start -> FixedUpdate -> Update -> due Invokes and coroutines -> scheduled actions -> LateUpdate -> WaitForEndOfFrame
-// coroutines -> pending Destroy -> pending scene load -> time advances by FrameTime.
+// Start -> FixedUpdate -> Update -> due Invokes and coroutines -> scheduled actions -> WaitForEndOfFrame coroutines ->
+// pending Destroy -> pending scene load -> time advances by FrameTime.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -131,10 +130,7 @@ namespace UnityEngine
                 if (b.OnEnableCalled && !b.Started && !b.Destroyed)
                 {
                     b.Started = true;
-                    if (Lifecycle.Call(b, Lifecycle.Of(b).Start) is IEnumerator routine)
-                    {
-                        b.StartCoroutine(routine);
-                    }
+                    Lifecycle.Call(b, Lifecycle.Of(b).Start);
                 }
             }
             CallStarted(m => m.FixedUpdate);
@@ -142,7 +138,6 @@ namespace UnityEngine
             RunInvokes();
             Coroutine.ResumeDue(false);
             RunScheduled();
-            CallStarted(m => m.LateUpdate);
             Coroutine.ResumeDue(true);
             RunDestroys();
             if (pendingScene != null)
@@ -212,10 +207,6 @@ namespace UnityEngine
         // GameObject.Find or FindObjectOfType, kept until Reset; Object.Instantiate makes live copies of it.
         public static void Prefab(GameObject go)
         {
-            if (go.transform.parent != null)
-            {
-                go.transform.SetParentRaw(null, true);
-            }
             go.KeptOnLoad = false;
             Lifecycle.MarkAsset(go);
             foreach (GameObject o in Lifecycle.Subtree(go))
@@ -259,16 +250,10 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour behaviour, string methodName, float time)
         {
-            var method = Lifecycle.Find(behaviour.GetType(), methodName, Type.EmptyTypes);
-            if (method == null)
-            {
-                Debug.LogError("Trying to Invoke method: " + behaviour.GetType().Name + "." + methodName +
-                               " couldn't be called.");
-                return;
-            }
             invokes.Add(new Timed
             {
-                Due = GameTime + time, Order = ++order, Behaviour = behaviour, MethodInfo = method
+                Due = GameTime + time, Order = ++order, Behaviour = behaviour,
+                MethodInfo = Lifecycle.Find(behaviour.GetType(), methodName, Type.EmptyTypes)
             });
         }
 
@@ -289,11 +274,7 @@ namespace UnityEngine
             {
                 if (b.OnEnableCalled && b.Started && !b.Destroyed)
                 {
-                    var method = message(Lifecycle.Of(b));
-                    if (method != null)
-                    {
-                        Lifecycle.Call(b, method);
-                    }
+                    Lifecycle.Call(b, message(Lifecycle.Of(b)));
                 }
             }
         }
@@ -304,11 +285,7 @@ namespace UnityEngine
             {
                 if (!b.Destroyed && b.Awoken && b.gameObject.IsLive)
                 {
-                    var method = message(Lifecycle.Of(b));
-                    if (method != null)
-                    {
-                        Lifecycle.Call(b, method, value);
-                    }
+                    Lifecycle.Call(b, message(Lifecycle.Of(b)), value);
                 }
             }
         }
@@ -362,13 +339,9 @@ namespace UnityEngine
                 {
                     Lifecycle.DestroyNow(go);
                 }
-                else if (destroy.Target is Component component)
-                {
-                    Lifecycle.DestroyNow(component);
-                }
                 else
                 {
-                    destroy.Target.Destroyed = true;
+                    Lifecycle.DestroyNow((Component)destroy.Target);
                 }
             }
         }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.GameObject: name, tag, active flags (SetActive runs OnEnable/OnDisable down the
 // hierarchy), its transform (always a RectTransform) and components (AddComponent runs Awake/OnEnable on an active
-// object; GetComponent* match assignable types), and GameObject.Find over the active objects of the scene.
+// object; GetComponent* match assignable types).
 using System;
 using System.Collections.Generic;
 
@@ -12,10 +12,6 @@ namespace UnityEngine
         private bool active = true;
         private bool keptOnLoad;
         private bool isAsset;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -131,62 +127,31 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        // Depth first, this object first; objects inactive in the hierarchy are skipped unless includeInactive.
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        // Depth first, this object first; objects inactive in the hierarchy are skipped.
+        public T GetComponentInChildren<T>()
         {
-            T[] found = GetComponentsInChildren<T>(includeInactive);
+            T[] found = GetComponentsInChildren<T>();
             return found.Length > 0 ? found[0] : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             var result = new List<T>();
-            CollectInChildren(includeInactive, result);
+            CollectInChildren(result);
             return result.ToArray();
         }
 
-        private void CollectInChildren<T>(bool includeInactive, List<T> result)
+        private void CollectInChildren<T>(List<T> result)
         {
-            if (!includeInactive && !activeInHierarchy)
+            if (!activeInHierarchy)
             {
                 return;
             }
             result.AddRange(GetComponents<T>());
             for (int i = 0; i < transform.childCount; i++)
             {
-                transform.GetChild(i).gameObject.CollectInChildren(includeInactive, result);
+                transform.GetChild(i).gameObject.CollectInChildren(result);
             }
-        }
-
-        // The first active object of the scene with that name; "a/b" names b, a child of an object named a
-        // ("/a/b": a is a root object).
-        public static GameObject Find(string name)
-        {
-            string[] path = name.Split('/');
-            bool fromRoot = name.StartsWith("/");
-            foreach (GameObject go in Engine.SceneObjects)
-            {
-                if (go.activeInHierarchy && go.MatchesPath(path, fromRoot))
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
-
-        private bool MatchesPath(string[] path, bool fromRoot)
-        {
-            Transform t = transform;
-            int i = path.Length - 1;
-            for (; i >= 0 && !(fromRoot && i == 0); i--)
-            {
-                if (t == null || t.gameObject.name != path[i])
-                {
-                    return false;
-                }
-                t = t.parent;
-            }
-            return !fromRoot || t == null;
         }
     }
 }

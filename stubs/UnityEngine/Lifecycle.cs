@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         internal sealed class Messages
         {
-            public MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy;
+            public MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, OnDisable, OnDestroy;
             public MethodInfo OnApplicationPause, OnApplicationFocus, OnApplicationQuit;
         }
 
@@ -35,7 +35,6 @@ namespace UnityEngine
                     Start = Find(type, "Start", NoArgs),
                     FixedUpdate = Find(type, "FixedUpdate", NoArgs),
                     Update = Find(type, "Update", NoArgs),
-                    LateUpdate = Find(type, "LateUpdate", NoArgs),
                     OnDisable = Find(type, "OnDisable", NoArgs),
                     OnDestroy = Find(type, "OnDestroy", NoArgs),
                     OnApplicationPause = Find(type, "OnApplicationPause", BoolArg),
@@ -61,21 +60,20 @@ namespace UnityEngine
             return null;
         }
 
-        // Calls the method; an exception is printed and null returned.
-        internal static object Call(MonoBehaviour behaviour, MethodInfo method, params object[] args)
+        // Calls the method (none: nothing); an exception is printed.
+        internal static void Call(MonoBehaviour behaviour, MethodInfo method, params object[] args)
         {
             if (method == null)
             {
-                return null;
+                return;
             }
             try
             {
-                return method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, args, null);
+                method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, args, null);
             }
             catch (Exception e)
             {
                 Debug.LogException(e);
-                return null;
             }
         }
 
@@ -209,11 +207,6 @@ namespace UnityEngine
         {
             if (component.Destroyed || component.gameObject == null)
             {
-                return;
-            }
-            if (component is Transform)
-            {
-                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
                 return;
             }
             if (component is MonoBehaviour b)

@@ -15,17 +15,12 @@ namespace UnityEngine
         public string name
         {
             get { return GetName(); }
-            set { SetName(value); }
+            set { objectName = value; }
         }
 
         internal virtual string GetName()
         {
             return objectName;
-        }
-
-        internal virtual void SetName(string value)
-        {
-            objectName = value;
         }
 
         // Destroyed objects and components that belong to no GameObject are "null" to the game's code.
@@ -110,12 +105,12 @@ namespace UnityEngine
         }
 
         // A copy under parent, keeping the original's local position, rotation and scale.
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent)
         {
             return ObjectCopier.Copy(original, parent);
         }
 
-        // The first object or component of type T on an active object of the scene.
+        // The first component of type T on an active object of the scene.
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (GameObject go in Engine.SceneObjects)
@@ -123,10 +118,6 @@ namespace UnityEngine
                 if (!go.activeInHierarchy)
                 {
                     continue;
-                }
-                if (go is T found)
-                {
-                    return found;
                 }
                 foreach (Component c in go.ComponentList)
                 {

@@ -2,14 +2,13 @@
 // object of the hierarchy (same names, root "(Clone)" as in Unity, active flags, tags, transforms), a new component of
 // each type (its constructor and field initializers run), then the fields Unity serializes copied (SerializedFields):
 // references to objects and components of the copied hierarchy point at their copies, lists and arrays are copied,
-// [Serializable] objects deep-copied, and delegates bound to copied objects (or closures over them) re-bound to the
-// copies, as Unity's persistent listeners are. The copy goes under the given parent with the original's local position,
+// [Serializable] objects deep-copied, and delegates bound to copied objects re-bound to the copies, as Unity's
+// persistent listeners are. The copy goes under the given parent with the original's local position,
 // rotation and scale; Awake / OnEnable then run for it if it is active in the scene.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -21,21 +20,11 @@ namespace UnityEngine
         private static readonly MethodInfo CloneMethod =
             typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        internal static T Copy<T>(T original, Transform parent) where T : Object
+        internal static GameObject Copy(GameObject source, Transform parent)
         {
-            if (!original)
+            if (!source)
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject source = original as GameObject;
-            if (original is Component component)
-            {
-                source = component.gameObject;
-            }
-            if (source == null)
-            {
-                throw new ArgumentException("Only GameObjects and components can be instantiated here: " +
-                                            original.GetType().Name);
             }
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var components = new List<Component>();
@@ -58,7 +47,7 @@ namespace UnityEngine
                 copy.transform.SetParentRaw(parent, false);
             }
             Lifecycle.HierarchyChanged(copy);
-            return (T)map[original];
+            return copy;
         }
 
         private static GameObject CopyTree(GameObject source, GameObject parent, Dictionary<object, object> map,
@@ -71,7 +60,6 @@ namespace UnityEngine
             to.localPosition = from.localPosition;
             to.localRotation = from.localRotation;
             to.localScale = from.localScale;
-            ((RectTransform)to).sizeDelta = ((RectTransform)from).sizeDelta;
             if (parent != null)
             {
                 to.SetParentRaw(parent.transform, false);
@@ -104,9 +92,9 @@ namespace UnityEngine
             {
                 return null;
             }
-            if (value is Object o)
+            if (value is Object)
             {
-                return map.TryGetValue(o, out object mapped) ? mapped : o;
+                return Mapped(value, map);
             }
             Type type = value.GetType();
             if (type.IsPrimitive || type.IsEnum || value is string || value is decimal)
@@ -166,7 +154,7 @@ namespace UnityEngine
             Delegate result = null;
             foreach (Delegate part in d.GetInvocationList())
             {
-                object target = RetargetOf(part.Target, map);
+                object target = Mapped(part.Target, map);
                 Delegate copy = ReferenceEquals(target, part.Target)
                     ? part
                     : Delegate.CreateDelegate(part.GetType(), target, part.Method);
@@ -175,46 +163,10 @@ namespace UnityEngine
             return result;
         }
 
-        // The copy of a delegate's target: the copied object, or a copy of a closure whose captured objects (or
-        // captured closures) are copied; else the target itself.
-        private static object RetargetOf(object target, Dictionary<object, object> map)
+        // The copy of an engine object of the copied hierarchy, else the value itself.
+        private static object Mapped(object value, Dictionary<object, object> map)
         {
-            if (target == null)
-            {
-                return null;
-            }
-            if (target is Object o)
-            {
-                return map.TryGetValue(o, out object mapped) ? mapped : o;
-            }
-            Type type = target.GetType();
-            if (type.IsValueType || !type.IsDefined(typeof(CompilerGeneratedAttribute), false))
-            {
-                return target;
-            }
-            if (map.TryGetValue(target, out object done))
-            {
-                return done;
-            }
-            map[target] = target;
-            object clone = null;
-            foreach (FieldInfo field in type.GetFields(Declared))
-            {
-                object value = field.GetValue(target);
-                bool captured = value is Object ||
-                                (value != null && value.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false));
-                object retargeted = captured ? RetargetOf(value, map) : value;
-                if (!ReferenceEquals(retargeted, value))
-                {
-                    if (clone == null)
-                    {
-                        clone = CloneMethod.Invoke(target, null);
-                        map[target] = clone;
-                    }
-                    field.SetValue(clone, retargeted);
-                }
-            }
-            return clone ?? target;
+            return value is Object && map.TryGetValue(value, out object mapped) ? mapped : value;
         }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.Quaternion: a rotation (x, y, z, w). Euler angles in degrees, applied as Unity does
 // (z, then x, then y); eulerAngles in [0, 360).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -65,7 +64,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
             }
-            set { this = Euler(value); }
         }
 
         private static float Degrees(double radians)
@@ -98,11 +96,6 @@ namespace UnityEngine
             float cx = q.y * v.z - q.z * v.y, cy = q.z * v.x - q.x * v.z, cz = q.x * v.y - q.y * v.x;
             float dx = q.y * cz - q.z * cy, dy = q.z * cx - q.x * cz, dz = q.x * cy - q.y * cx;
             return new Vector3(v.x + 2f * (q.w * cx + dx), v.y + 2f * (q.w * cy + dy), v.z + 2f * (q.w * cz + dz));
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
         }
     }
 }

@@ -1,30 +1,15 @@
 // Stand-in for Unity's UnityEngine.TextAsset: a text file's contents (from Resources.Load or an AssetBundle).
-using System.Text;
+using System.IO;
 
 namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        private readonly byte[] data;
-
-        internal TextAsset(string name, byte[] bytes)
+        internal TextAsset(string file)
         {
-            this.name = name;
-            data = bytes;
+            text = File.ReadAllText(file);
         }
 
-        public string text
-        {
-            get
-            {
-                int start = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
-                return Encoding.UTF8.GetString(data, start, data.Length - start);
-            }
-        }
-
-        public override string ToString()
-        {
-            return text;
-        }
+        public string text { get; }
     }
 }

@@ -116,20 +116,12 @@ namespace UnityEngine
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            for (Transform t = p; t != null; t = t.parentTransform)
-            {
-                if (t == this)
-                {
-                    Debug.LogError("Cannot make " + name + " a child of itself or of one of its children");
-                    return;
-                }
-            }
             SetParentRaw(p, worldPositionStays);
             Lifecycle.HierarchyChanged(gameObject);
         }
 
         // Moves this object under p (last child) without lifecycle calls. A root object moved out of the
-        // DontDestroyOnLoad objects' root keeps that mark; an object under a prefab becomes part of the prefab.
+        // DontDestroyOnLoad objects' root keeps that mark.
         internal void SetParentRaw(Transform p, bool worldPositionStays)
         {
             Vector3 worldPosition = position;
@@ -145,10 +137,6 @@ namespace UnityEngine
             if (p != null)
             {
                 p.children.Add(this);
-                if (p.gameObject.IsAsset)
-                {
-                    Lifecycle.MarkAsset(gameObject);
-                }
             }
             if (worldPositionStays)
             {

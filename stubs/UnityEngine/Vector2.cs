@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.Vector2: a 2D point or direction (x, y), converted to and from Vector3 implicitly
 // (z dropped / 0) as in Unity.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -40,11 +39,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d)
         {
             return new Vector2(a.x * d, a.y * d);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
         }
     }
 }

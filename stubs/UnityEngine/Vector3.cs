@@ -1,12 +1,10 @@
-// Stand-in for Unity's UnityEngine.Vector3: a point or direction (x, y, z) with the arithmetic the code uses; == is
-// approximate, as in Unity.
+// Stand-in for Unity's UnityEngine.Vector3: a point or direction (x, y, z) with the arithmetic the code uses.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float x;
         public float y;
@@ -95,17 +93,7 @@ namespace UnityEngine
             return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         }
 
-        public static Vector3 operator -(Vector3 a)
-        {
-            return new Vector3(-a.x, -a.y, -a.z);
-        }
-
         public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public static Vector3 operator *(float d, Vector3 a)
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
@@ -113,37 +101,6 @@ namespace UnityEngine
         public static Vector3 operator /(Vector3 a, float d)
         {
             return new Vector3(a.x / d, a.y / d, a.z / d);
-        }
-
-        public static bool operator ==(Vector3 a, Vector3 b)
-        {
-            Vector3 d = a - b;
-            return d.x * d.x + d.y * d.y + d.z * d.z < 1e-10f;
-        }
-
-        public static bool operator !=(Vector3 a, Vector3 b)
-        {
-            return !(a == b);
-        }
-
-        public bool Equals(Vector3 other)
-        {
-            return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Vector3 v && Equals(v);
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the UnityMainThreadDispatcher package: a component that runs actions queued from any thread in its Update
 // on the engine's frames; delayed actions run on the first frame on which their delay, in realtime
-// (Time.realtimeSinceStartup), has passed. Instance() answers the live dispatcher, creating one on a DontDestroyOnLoad
-// object when the scene has none.
+// (Time.realtimeSinceStartup), has passed. Instance() answers the live dispatcher: the first one awoken, which is kept
+// across scenes.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,16 +16,6 @@ public class UnityMainThreadDispatcher : MonoBehaviour
 
     public static UnityMainThreadDispatcher Instance()
     {
-        if (instance == null)
-        {
-            instance = FindObjectOfType<UnityMainThreadDispatcher>();
-        }
-        if (instance == null)
-        {
-            GameObject go = new GameObject("UnityMainThreadDispatcher");
-            DontDestroyOnLoad(go);
-            instance = go.AddComponent<UnityMainThreadDispatcher>();
-        }
         return instance;
     }
 

@@ -3,23 +3,8 @@ namespace UnityEngine
 {
     public class Texture2D : Object
     {
-        private readonly int m_Width;
-        private readonly int m_Height;
-
         public Texture2D(int width, int height)
         {
-            m_Width = width;
-            m_Height = height;
-        }
-
-        public int width
-        {
-            get { return m_Width; }
-        }
-
-        public int height
-        {
-            get { return m_Height; }
         }
     }
 }

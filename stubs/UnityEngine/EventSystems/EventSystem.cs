@@ -1,8 +1,8 @@
 // Stand-in for Unity's UnityEngine.EventSystems.EventSystem: the scene's event system (current is the last one
-// enabled). No renderer, so RaycastAll is plain geometry: it lists the Graphics that are enabled, on active objects, a
-// raycast target, and whose RectTransform rect, taken to world space through the transform, contains the screen point.
-// Screen points are used as world points, as for a screen-space overlay canvas (one unit a pixel, origin at the
-// bottom left); a Graphic without a RectTransform is not hit. Hits come last-created first (drawn later, on top).
+// enabled). No renderer, so RaycastAll is plain geometry: it lists the Graphics that are enabled, on active objects,
+// whose RectTransform rect, taken to world space through the transform, contains the screen point. Screen points are
+// used as world points, as for a screen-space overlay canvas (one unit a pixel, origin at the bottom left). Hits come
+// last-created first (drawn later, on top).
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -10,7 +10,7 @@ namespace UnityEngine.EventSystems
 {
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; private set; }
 
         private void OnEnable()
         {
@@ -33,13 +33,13 @@ namespace UnityEngine.EventSystems
             for (int i = objects.Count - 1; i >= 0; i--)
             {
                 GameObject go = objects[i];
-                if (!go.activeInHierarchy || !(go.transform is RectTransform rectTransform))
+                if (!go.activeInHierarchy)
                 {
                     continue;
                 }
                 foreach (Graphic graphic in go.GetComponents<Graphic>())
                 {
-                    if (graphic.enabled && graphic.raycastTarget && Contains(rectTransform, point))
+                    if (graphic.enabled && Contains((RectTransform)go.transform, point))
                     {
                         raycastResults.Add(new RaycastResult { gameObject = go });
                         break;

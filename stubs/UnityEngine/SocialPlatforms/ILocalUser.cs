@@ -1,8 +1,9 @@
-// Stand-in for Unity's UnityEngine.SocialPlatforms.ILocalUser: the signed-in player (implemented by the game-services
-// stand-in).
+// Stand-in for Unity's UnityEngine.SocialPlatforms.ILocalUser: the signed-in player of the game service (implemented by
+// the game-services stand-in).
 namespace UnityEngine.SocialPlatforms
 {
-    public interface ILocalUser : IUserProfile
+    public interface ILocalUser
     {
+        string id { get; }
     }
 }

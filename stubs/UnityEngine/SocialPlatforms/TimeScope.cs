@@ -3,8 +3,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public enum TimeScope
     {
-        Today = 0,
-        Week = 1,
-        AllTime = 2
+        Week = 1
     }
 }
