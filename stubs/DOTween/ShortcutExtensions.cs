@@ -20,7 +20,7 @@ namespace DG.Tweening
             return Make(target, duration, () => start = target.position.y, p =>
             {
                 Vector3 v = target.position;
-                v.y = start + (endValue - start) * p;
+                v.y = Lerp(start, endValue, p);
                 target.position = v;
             });
         }
@@ -37,7 +37,7 @@ namespace DG.Tweening
             return Make(target, duration, () => start = target.localPosition.x, p =>
             {
                 Vector3 v = target.localPosition;
-                v.x = start + (endValue - start) * p;
+                v.x = Lerp(start, endValue, p);
                 target.localPosition = v;
             });
         }
@@ -127,7 +127,7 @@ namespace DG.Tweening
             return Make(target, duration, () => start = target.color.a, p =>
             {
                 Color c = target.color;
-                c.a = start + (endValue - start) * p;
+                c.a = Lerp(start, endValue, p);
                 target.color = c;
             });
         }
@@ -135,7 +135,7 @@ namespace DG.Tweening
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
         {
             float start = 0f;
-            return Make(target, duration, () => start = target.fillAmount, p => target.fillAmount = start + (endValue - start) * p);
+            return Make(target, duration, () => start = target.fillAmount, p => target.fillAmount = Lerp(start, endValue, p));
         }
 
         // Completes the live tweens of this target; withCallbacks also runs a sequence's inner callbacks.
@@ -147,6 +147,11 @@ namespace DG.Tweening
         static Tweener Make(UnityEngine.Object target, float duration, Action startup, Action<float> apply)
         {
             return DOTween.Add(new Tweener(target, duration, startup, apply));
+        }
+
+        static float Lerp(float a, float b, float p)
+        {
+            return a + (b - a) * p;
         }
 
         static Vector3 Lerp(Vector3 a, Vector3 b, float p)

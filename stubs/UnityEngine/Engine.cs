@@ -86,21 +86,11 @@ namespace UnityEngine
             pendingOperation = null;
             for (int pass = 0; pass < 10 && objects.Any(o => !o.Destroyed && !o.IsAsset); pass++)
             {
-                foreach (GameObject go in objects.ToArray())
-                {
-                    if (!go.Destroyed && !go.IsAsset && go.transform.parent == null)
-                    {
-                        Lifecycle.DestroyNow(go);
-                    }
-                }
+                DestroyRoots(true);
             }
             foreach (GameObject go in objects)
             {
-                go.Destroyed = true;
-                foreach (Component c in go.ComponentList)
-                {
-                    c.Destroyed = true;
-                }
+                Lifecycle.MarkDestroyed(go);
             }
             objects.Clear();
             behaviours.Clear();
@@ -346,6 +336,18 @@ namespace UnityEngine
             }
         }
 
+        // The scene's root objects (and their children) destroyed now; those marked DontDestroyOnLoad too if all.
+        private static void DestroyRoots(bool all)
+        {
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (!go.Destroyed && !go.IsAsset && go.transform.parent == null && (all || !go.KeptOnLoad))
+                {
+                    Lifecycle.DestroyNow(go);
+                }
+            }
+        }
+
         // Destroys the scene's objects (not those marked DontDestroyOnLoad), runs the scene's builder, fills the
         // serialized fields it left null as Unity's deserialization would, then runs Awake and OnEnable for what it built
         // (deferred while it runs, so it can wire fields first) and raises SceneManager.sceneLoaded.
@@ -355,13 +357,7 @@ namespace UnityEngine
             AsyncOperation operation = pendingOperation;
             pendingScene = null;
             pendingOperation = null;
-            foreach (GameObject go in objects.ToArray())
-            {
-                if (!go.Destroyed && !go.IsAsset && go.transform.parent == null && !go.KeptOnLoad)
-                {
-                    Lifecycle.DestroyNow(go);
-                }
-            }
+            DestroyRoots(false);
             ActiveScene = name;
             LevelLoadTime = GameTime;
             int firstBuilt = objects.Count;

@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         private readonly List<Component> components = new List<Component>();
         private bool active = true;
-        private bool keptOnLoad;
-        private bool isAsset;
 
         public GameObject(string name)
         {
@@ -46,23 +44,15 @@ namespace UnityEngine
         }
 
         // Marked by DontDestroyOnLoad (on root objects).
-        internal bool KeptOnLoad
-        {
-            get { return keptOnLoad; }
-            set { keptOnLoad = value; }
-        }
+        internal bool KeptOnLoad { get; set; }
 
         // A builder-made prefab (Engine.Prefab): out of the scene, no lifecycle.
-        internal bool IsAsset
-        {
-            get { return isAsset; }
-            set { isAsset = value; }
-        }
+        internal bool IsAsset { get; set; }
 
         // Active in the scene: takes part in the lifecycle.
         internal bool IsLive
         {
-            get { return !isAsset && !Destroyed && activeInHierarchy; }
+            get { return !IsAsset && !Destroyed && activeInHierarchy; }
         }
 
         internal List<Component> ComponentList

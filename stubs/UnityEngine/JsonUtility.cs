@@ -50,23 +50,7 @@ namespace UnityEngine
 
             public object GetValue(object target)
             {
-                object value = inner.GetValue(target);
-                if (value != null)
-                {
-                    return value;
-                }
-                if (type == typeof(string))
-                {
-                    return "";
-                }
-                if (type.IsArray)
-                {
-                    return Array.CreateInstance(type.GetElementType(), 0);
-                }
-                return type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
-                    Type.EmptyTypes, null) == null
-                    ? null
-                    : Activator.CreateInstance(type, true);
+                return inner.GetValue(target) ?? SerializedFields.DefaultOf(type);
             }
 
             public void SetValue(object target, object value)

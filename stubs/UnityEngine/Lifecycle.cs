@@ -16,9 +16,6 @@ namespace UnityEngine
             public MethodInfo OnApplicationPause, OnApplicationFocus, OnApplicationQuit;
         }
 
-        private const BindingFlags Declared =
-            BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-
         private static readonly Dictionary<Type, Messages> cache = new Dictionary<Type, Messages>();
         private static readonly Type[] NoArgs = new Type[0];
         private static readonly Type[] BoolArg = { typeof(bool) };
@@ -51,7 +48,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                MethodInfo method = t.GetMethod(name, Declared, null, parameters, null);
+                MethodInfo method = t.GetMethod(name, SerializedFields.Declared, null, parameters, null);
                 if (method != null)
                 {
                     return method;
@@ -98,14 +95,23 @@ namespace UnityEngine
                 behaviour.OnEnableCalled = true;
                 Call(behaviour, Of(behaviour).OnEnable);
             }
-            else if (!shouldRun && behaviour.OnEnableCalled)
+            else if (!shouldRun)
             {
-                behaviour.OnEnableCalled = false;
-                Call(behaviour, Of(behaviour).OnDisable);
+                Disable(behaviour);
             }
             if (!go.IsLive)
             {
                 Coroutine.StopAll(behaviour);
+            }
+        }
+
+        // OnDisable, if OnEnable has run since the last one.
+        private static void Disable(MonoBehaviour behaviour)
+        {
+            if (behaviour.OnEnableCalled)
+            {
+                behaviour.OnEnableCalled = false;
+                Call(behaviour, Of(behaviour).OnDisable);
             }
         }
 
@@ -170,11 +176,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in behaviours)
             {
-                if (b.OnEnableCalled)
-                {
-                    b.OnEnableCalled = false;
-                    Call(b, Of(b).OnDisable);
-                }
+                Disable(b);
             }
             foreach (MonoBehaviour b in behaviours)
             {
@@ -195,11 +197,17 @@ namespace UnityEngine
             }
             foreach (GameObject o in objects)
             {
-                o.Destroyed = true;
-                foreach (Component c in o.ComponentList)
-                {
-                    c.Destroyed = true;
-                }
+                MarkDestroyed(o);
+            }
+        }
+
+        // The object and its components are null to the code from now on.
+        internal static void MarkDestroyed(GameObject go)
+        {
+            go.Destroyed = true;
+            foreach (Component c in go.ComponentList)
+            {
+                c.Destroyed = true;
             }
         }
 
@@ -211,11 +219,7 @@ namespace UnityEngine
             }
             if (component is MonoBehaviour b)
             {
-                if (b.OnEnableCalled)
-                {
-                    b.OnEnableCalled = false;
-                    Call(b, Of(b).OnDisable);
-                }
+                Disable(b);
                 Coroutine.StopAll(b);
                 Engine.CancelInvokes(b);
                 if (b.Awoken)

@@ -7,28 +7,12 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        private bool awoken;
-        private bool onEnableCalled;
-        private bool started;
-
-        internal bool Awoken
-        {
-            get { return awoken; }
-            set { awoken = value; }
-        }
+        internal bool Awoken { get; set; }
 
         // OnEnable has run and OnDisable not since: the behaviour takes part in the frame.
-        internal bool OnEnableCalled
-        {
-            get { return onEnableCalled; }
-            set { onEnableCalled = value; }
-        }
+        internal bool OnEnableCalled { get; set; }
 
-        internal bool Started
-        {
-            get { return started; }
-            set { started = value; }
-        }
+        internal bool Started { get; set; }
 
         internal override void Attach(GameObject go)
         {

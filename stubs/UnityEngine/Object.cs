@@ -10,7 +10,6 @@ namespace UnityEngine
 
         private readonly int instanceId = ++nextInstanceId;
         private string objectName = "";
-        private bool isDestroyed;
 
         public string name
         {
@@ -26,14 +25,10 @@ namespace UnityEngine
         // Destroyed objects and components that belong to no GameObject are "null" to the game's code.
         internal virtual bool IsAlive
         {
-            get { return !isDestroyed; }
+            get { return !Destroyed; }
         }
 
-        internal bool Destroyed
-        {
-            get { return isDestroyed; }
-            set { isDestroyed = value; }
-        }
+        internal bool Destroyed { get; set; }
 
         public override bool Equals(object other)
         {

@@ -14,9 +14,6 @@ namespace UnityEngine
 {
     internal static class ObjectCopier
     {
-        private const BindingFlags Declared =
-            BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-
         private static readonly MethodInfo CloneMethod =
             typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
@@ -141,7 +138,7 @@ namespace UnityEngine
             }
             for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
             {
-                foreach (FieldInfo field in t.GetFields(Declared))
+                foreach (FieldInfo field in t.GetFields(SerializedFields.Declared))
                 {
                     field.SetValue(clone, CopyValue(field.GetValue(value), map));
                 }

@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     internal static class SerializedFields
     {
-        private const BindingFlags Declared =
+        internal const BindingFlags Declared =
             BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         private static readonly Dictionary<Type, List<FieldInfo>> cache = new Dictionary<Type, List<FieldInfo>>();
@@ -66,20 +66,7 @@ namespace UnityEngine
                 object value = field.GetValue(target);
                 if (value == null)
                 {
-                    if (type == typeof(string))
-                    {
-                        value = "";
-                    }
-                    else if (type.IsArray)
-                    {
-                        value = Array.CreateInstance(type.GetElementType(), 0);
-                    }
-                    else if (!typeof(Object).IsAssignableFrom(type) && type.GetConstructor(
-                                 BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
-                                 Type.EmptyTypes, null) != null)
-                    {
-                        value = Activator.CreateInstance(type, true);
-                    }
+                    value = DefaultOf(type);
                     field.SetValue(target, value);
                 }
                 if (value != null && !type.IsValueType && !(value is string) && !(value is Object) &&
@@ -88,6 +75,25 @@ namespace UnityEngine
                     FillDefaults(value, depth + 1);
                 }
             }
+        }
+
+        // What Unity has in place of null in a serialized field of that type: "" for a string, an empty array, a new
+        // object of a type with a parameterless constructor (not an engine object); else null.
+        internal static object DefaultOf(Type type)
+        {
+            if (type == typeof(string))
+            {
+                return "";
+            }
+            if (type.IsArray)
+            {
+                return Array.CreateInstance(type.GetElementType(), 0);
+            }
+            if (typeof(Object).IsAssignableFrom(type) || type.GetConstructor(Declared, null, Type.EmptyTypes, null) == null)
+            {
+                return null;
+            }
+            return Activator.CreateInstance(type, true);
         }
 
         // A type of .NET or of a library (its [Serializable] mark is not Unity's).

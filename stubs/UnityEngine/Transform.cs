@@ -9,9 +9,6 @@ namespace UnityEngine
     {
         private readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
-        private Vector3 m_LocalPosition = Vector3.zero;
-        private Quaternion m_LocalRotation = Quaternion.identity;
-        private Vector3 m_LocalScale = Vector3.one;
 
         internal Transform()
         {
@@ -33,36 +30,24 @@ namespace UnityEngine
             get { return children.Count; }
         }
 
-        public Vector3 localPosition
-        {
-            get { return m_LocalPosition; }
-            set { m_LocalPosition = value; }
-        }
+        public Vector3 localPosition { get; set; }
 
-        public Quaternion localRotation
-        {
-            get { return m_LocalRotation; }
-            set { m_LocalRotation = value; }
-        }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
 
-        public Vector3 localScale
-        {
-            get { return m_LocalScale; }
-            set { m_LocalScale = value; }
-        }
+        public Vector3 localScale { get; set; } = Vector3.one;
 
         public Vector3 position
         {
-            get { return parentTransform == null ? m_LocalPosition : parentTransform.TransformPoint(m_LocalPosition); }
-            set { m_LocalPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+            get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
+            set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
         }
 
         public Quaternion rotation
         {
-            get { return parentTransform == null ? m_LocalRotation : parentTransform.rotation * m_LocalRotation; }
+            get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
             set
             {
-                m_LocalRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
+                localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
             }
         }
 
@@ -76,7 +61,7 @@ namespace UnityEngine
         {
             get
             {
-                return parentTransform == null ? m_LocalScale : Vector3.Scale(parentTransform.lossyScale, m_LocalScale);
+                return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
             }
         }
 
@@ -143,7 +128,7 @@ namespace UnityEngine
                 position = worldPosition;
                 rotation = worldRotation;
                 Vector3 parentScale = p == null ? Vector3.one : p.lossyScale;
-                m_LocalScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y),
+                localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y),
                     Divide(worldScale.z, parentScale.z));
             }
         }
@@ -156,20 +141,20 @@ namespace UnityEngine
         // Rotates by the Euler angles (degrees) in local space.
         public void Rotate(Vector3 eulers)
         {
-            m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
+            localRotation = localRotation * Quaternion.Euler(eulers);
         }
 
         public Vector3 TransformPoint(Vector3 p)
         {
-            Vector3 inParent = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
+            Vector3 inParent = localPosition + localRotation * Vector3.Scale(localScale, p);
             return parentTransform == null ? inParent : parentTransform.TransformPoint(inParent);
         }
 
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 inParent = parentTransform == null ? p : parentTransform.InverseTransformPoint(p);
-            Vector3 v = Quaternion.Inverse(m_LocalRotation) * (inParent - m_LocalPosition);
-            return new Vector3(Divide(v.x, m_LocalScale.x), Divide(v.y, m_LocalScale.y), Divide(v.z, m_LocalScale.z));
+            Vector3 v = Quaternion.Inverse(localRotation) * (inParent - localPosition);
+            return new Vector3(Divide(v.x, localScale.x), Divide(v.y, localScale.y), Divide(v.z, localScale.z));
         }
 
         private static float Divide(float a, float b)
