@@ -1,6 +1,7 @@
-// Stand-in for DOTween's DG.Tweening.DOTween: creates sequences, kills tweens by id, and keeps the live tweens. As the real library does, it keeps a "[DOTween]" GameObject (DontDestroyOnLoad) whose runner advances every
-// live tween once a frame by Time.deltaTime, starting on the frame after the tween was created; destroying the runner
-// (Engine.Reset) drops all tweens.
+// Stand-in for DOTween's DG.Tweening.DOTween: creates sequences, kills tweens by id, and keeps the live tweens. As the
+// real library does, it keeps a "[DOTween]" GameObject (DontDestroyOnLoad) whose runner advances every live tween once
+// a frame by Time.deltaTime, starting on the frame after the tween was created; destroying the runner (Engine.Reset)
+// drops all tweens.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
-// Stand-in for TextMeshPro's TMPro.TextMeshPro: a text in the 3D world; its sorting order is that of the MeshRenderer
-// on the same object, as in Unity.
+// Stand-in for TextMeshPro's TMPro.TextMeshPro: a text in the 3D world.
 namespace TMPro
 {
     public class TextMeshPro : TMP_Text

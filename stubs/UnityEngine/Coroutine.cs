@@ -1,7 +1,7 @@
 // Stand-in for Unity's UnityEngine.Coroutine: a routine started by MonoBehaviour.StartCoroutine. It runs at once up to
-// its first yield, then resumes on the engine's frames: null (next frame), WaitForSeconds (game time), WaitForEndOfFrame
-// or an AsyncOperation (when done, on a later frame). It stops with an exception (printed), or when the object of its
-// behaviour is deactivated or destroyed.
+// its first yield, then resumes on the engine's frames: null (next frame), WaitForSeconds (game time),
+// WaitForEndOfFrame or an AsyncOperation (when done, on a later frame). It stops with an exception (printed), or when
+// the object of its behaviour is deactivated or destroyed.
 using System;
 using System.Collections;
 using System.Collections.Generic;

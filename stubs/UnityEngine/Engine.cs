@@ -194,7 +194,7 @@ namespace UnityEngine
         }
 
         // Turns a builder-made object (and its children) into an asset: out of the scene, no lifecycle, not found by
-        // GameObject.Find or FindObjectOfType, kept until Reset; Object.Instantiate makes live copies of it.
+        // FindObjectOfType, kept until Reset; Object.Instantiate makes live copies of it.
         public static void Prefab(GameObject go)
         {
             go.KeptOnLoad = false;

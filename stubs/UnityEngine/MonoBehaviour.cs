@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.MonoBehaviour: the base of the game's scripts. The engine calls their Awake, OnEnable,
-// Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy and OnApplication* methods, found by name (private ones
+// Stand-in for Unity's UnityEngine.MonoBehaviour: the base of the game's scripts. The engine calls their Awake,
+// OnEnable, Start, FixedUpdate, Update, OnDisable, OnDestroy and OnApplication* methods, found by name (private ones
 // included, see Lifecycle). Coroutines (StartCoroutine) and Invoke run on the engine's frames.
 using System.Collections;
 

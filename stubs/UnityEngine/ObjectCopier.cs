@@ -3,8 +3,8 @@
 // each type (its constructor and field initializers run), then the fields Unity serializes copied (SerializedFields):
 // references to objects and components of the copied hierarchy point at their copies, lists and arrays are copied,
 // [Serializable] objects deep-copied, and delegates bound to copied objects re-bound to the copies, as Unity's
-// persistent listeners are. The copy goes under the given parent with the original's local position,
-// rotation and scale; Awake / OnEnable then run for it if it is active in the scene.
+// persistent listeners are. The copy goes under the given parent with the original's local position, rotation and
+// scale; Awake / OnEnable then run for it if it is active in the scene.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -26,7 +26,8 @@ namespace UnityEngine
             string current = folder;
             for (int i = 0; i < parts.Length - 1 && current != null; i++)
             {
-                current = Directory.GetDirectories(current).FirstOrDefault(d => SameName(Path.GetFileName(d), parts[i]));
+                current = Directory.GetDirectories(current)
+                    .FirstOrDefault(d => SameName(Path.GetFileName(d), parts[i]));
             }
             return current == null
                 ? null

@@ -89,7 +89,8 @@ namespace UnityEngine
             {
                 return Array.CreateInstance(type.GetElementType(), 0);
             }
-            if (typeof(Object).IsAssignableFrom(type) || type.GetConstructor(Declared, null, Type.EmptyTypes, null) == null)
+            if (typeof(Object).IsAssignableFrom(type) ||
+                type.GetConstructor(Declared, null, Type.EmptyTypes, null) == null)
             {
                 return null;
             }

@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.WaitForSeconds: a coroutine yielding it resumes after that much game (scaled) time,
-// on a later frame.
+// Stand-in for Unity's UnityEngine.WaitForSeconds: a coroutine yielding it resumes after that much game time, on a
+// later frame.
 namespace UnityEngine
 {
     public sealed class WaitForSeconds : YieldInstruction

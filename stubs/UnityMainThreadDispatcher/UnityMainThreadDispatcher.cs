@@ -1,5 +1,5 @@
-// Stand-in for the UnityMainThreadDispatcher package: a component that runs actions queued from any thread in its Update
-// on the engine's frames; delayed actions run on the first frame on which their delay, in realtime
+// Stand-in for the UnityMainThreadDispatcher package: a component that runs actions queued from any thread in its
+// Update on the engine's frames; delayed actions run on the first frame on which their delay, in realtime
 // (Time.realtimeSinceStartup), has passed. Instance() answers the live dispatcher: the first one awoken, which is kept
 // across scenes.
 using System;

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.Events.UnityAction delegates (no argument, one and two arguments, as the code uses them).
+// Stand-in for Unity's UnityEngine.Events.UnityAction delegates (no argument, one and two arguments, as the code uses
+// them).
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
