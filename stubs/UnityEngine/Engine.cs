@@ -1,9 +1,8 @@
 // Part of the stand-in for the Unity engine (not Unity API): the host API through which the Player, the tests and the
 // other stand-ins drive it (scene builders, frames, time, pointer, application pause and quit, prefabs). A frame runs:
-// Start -> FixedUpdate -> Update -> due Invokes and coroutines -> scheduled actions -> LateUpdate -> WaitForEndOfFrame
-// coroutines -> pending Destroy -> pending scene load -> time advances by FrameTime.
+// Start -> FixedUpdate -> Update -> due Invokes and coroutines -> scheduled actions -> WaitForEndOfFrame coroutines ->
+// pending Destroy -> pending scene load -> time advances by FrameTime.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -87,21 +86,11 @@ namespace UnityEngine
             pendingOperation = null;
             for (int pass = 0; pass < 10 && objects.Any(o => !o.Destroyed && !o.IsAsset); pass++)
             {
-                foreach (GameObject go in objects.ToArray())
-                {
-                    if (!go.Destroyed && !go.IsAsset && go.transform.parent == null)
-                    {
-                        Lifecycle.DestroyNow(go);
-                    }
-                }
+                DestroyRoots(true);
             }
             foreach (GameObject go in objects)
             {
-                go.Destroyed = true;
-                foreach (Component c in go.ComponentList)
-                {
-                    c.Destroyed = true;
-                }
+                Lifecycle.MarkDestroyed(go);
             }
             objects.Clear();
             behaviours.Clear();
@@ -131,10 +120,7 @@ namespace UnityEngine
                 if (b.OnEnableCalled && !b.Started && !b.Destroyed)
                 {
                     b.Started = true;
-                    if (Lifecycle.Call(b, Lifecycle.Of(b).Start) is IEnumerator routine)
-                    {
-                        b.StartCoroutine(routine);
-                    }
+                    Lifecycle.Call(b, Lifecycle.Of(b).Start);
                 }
             }
             CallStarted(m => m.FixedUpdate);
@@ -142,7 +128,6 @@ namespace UnityEngine
             RunInvokes();
             Coroutine.ResumeDue(false);
             RunScheduled();
-            CallStarted(m => m.LateUpdate);
             Coroutine.ResumeDue(true);
             RunDestroys();
             if (pendingScene != null)
@@ -209,13 +194,9 @@ namespace UnityEngine
         }
 
         // Turns a builder-made object (and its children) into an asset: out of the scene, no lifecycle, not found by
-        // GameObject.Find or FindObjectOfType, kept until Reset; Object.Instantiate makes live copies of it.
+        // FindObjectOfType, kept until Reset; Object.Instantiate makes live copies of it.
         public static void Prefab(GameObject go)
         {
-            if (go.transform.parent != null)
-            {
-                go.transform.SetParentRaw(null, true);
-            }
             go.KeptOnLoad = false;
             Lifecycle.MarkAsset(go);
             foreach (GameObject o in Lifecycle.Subtree(go))
@@ -259,16 +240,10 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour behaviour, string methodName, float time)
         {
-            var method = Lifecycle.Find(behaviour.GetType(), methodName, Type.EmptyTypes);
-            if (method == null)
-            {
-                Debug.LogError("Trying to Invoke method: " + behaviour.GetType().Name + "." + methodName +
-                               " couldn't be called.");
-                return;
-            }
             invokes.Add(new Timed
             {
-                Due = GameTime + time, Order = ++order, Behaviour = behaviour, MethodInfo = method
+                Due = GameTime + time, Order = ++order, Behaviour = behaviour,
+                MethodInfo = Lifecycle.Find(behaviour.GetType(), methodName, Type.EmptyTypes)
             });
         }
 
@@ -289,11 +264,7 @@ namespace UnityEngine
             {
                 if (b.OnEnableCalled && b.Started && !b.Destroyed)
                 {
-                    var method = message(Lifecycle.Of(b));
-                    if (method != null)
-                    {
-                        Lifecycle.Call(b, method);
-                    }
+                    Lifecycle.Call(b, message(Lifecycle.Of(b)));
                 }
             }
         }
@@ -304,11 +275,7 @@ namespace UnityEngine
             {
                 if (!b.Destroyed && b.Awoken && b.gameObject.IsLive)
                 {
-                    var method = message(Lifecycle.Of(b));
-                    if (method != null)
-                    {
-                        Lifecycle.Call(b, method, value);
-                    }
+                    Lifecycle.Call(b, message(Lifecycle.Of(b)), value);
                 }
             }
         }
@@ -362,13 +329,21 @@ namespace UnityEngine
                 {
                     Lifecycle.DestroyNow(go);
                 }
-                else if (destroy.Target is Component component)
-                {
-                    Lifecycle.DestroyNow(component);
-                }
                 else
                 {
-                    destroy.Target.Destroyed = true;
+                    Lifecycle.DestroyNow((Component)destroy.Target);
+                }
+            }
+        }
+
+        // The scene's root objects (and their children) destroyed now; those marked DontDestroyOnLoad too if all.
+        private static void DestroyRoots(bool all)
+        {
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (!go.Destroyed && !go.IsAsset && go.transform.parent == null && (all || !go.KeptOnLoad))
+                {
+                    Lifecycle.DestroyNow(go);
                 }
             }
         }
@@ -382,13 +357,7 @@ namespace UnityEngine
             AsyncOperation operation = pendingOperation;
             pendingScene = null;
             pendingOperation = null;
-            foreach (GameObject go in objects.ToArray())
-            {
-                if (!go.Destroyed && !go.IsAsset && go.transform.parent == null && !go.KeptOnLoad)
-                {
-                    Lifecycle.DestroyNow(go);
-                }
-            }
+            DestroyRoots(false);
             ActiveScene = name;
             LevelLoadTime = GameTime;
             int firstBuilt = objects.Count;

@@ -50,23 +50,7 @@ namespace UnityEngine
 
             public object GetValue(object target)
             {
-                object value = inner.GetValue(target);
-                if (value != null)
-                {
-                    return value;
-                }
-                if (type == typeof(string))
-                {
-                    return "";
-                }
-                if (type.IsArray)
-                {
-                    return Array.CreateInstance(type.GetElementType(), 0);
-                }
-                return type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
-                    Type.EmptyTypes, null) == null
-                    ? null
-                    : Activator.CreateInstance(type, true);
+                return inner.GetValue(target) ?? SerializedFields.DefaultOf(type);
             }
 
             public void SetValue(object target, object value)
@@ -83,16 +67,11 @@ namespace UnityEngine
 
         public static string ToJson(object obj)
         {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
             if (obj == null)
             {
                 return "";
             }
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, Settings);
+            return JsonConvert.SerializeObject(obj, Formatting.None, Settings);
         }
 
         public static T FromJson<T>(string json)

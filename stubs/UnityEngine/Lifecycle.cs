@@ -12,12 +12,9 @@ namespace UnityEngine
     {
         internal sealed class Messages
         {
-            public MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy;
+            public MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, OnDisable, OnDestroy;
             public MethodInfo OnApplicationPause, OnApplicationFocus, OnApplicationQuit;
         }
-
-        private const BindingFlags Declared =
-            BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         private static readonly Dictionary<Type, Messages> cache = new Dictionary<Type, Messages>();
         private static readonly Type[] NoArgs = new Type[0];
@@ -35,7 +32,6 @@ namespace UnityEngine
                     Start = Find(type, "Start", NoArgs),
                     FixedUpdate = Find(type, "FixedUpdate", NoArgs),
                     Update = Find(type, "Update", NoArgs),
-                    LateUpdate = Find(type, "LateUpdate", NoArgs),
                     OnDisable = Find(type, "OnDisable", NoArgs),
                     OnDestroy = Find(type, "OnDestroy", NoArgs),
                     OnApplicationPause = Find(type, "OnApplicationPause", BoolArg),
@@ -52,7 +48,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                MethodInfo method = t.GetMethod(name, Declared, null, parameters, null);
+                MethodInfo method = t.GetMethod(name, SerializedFields.Declared, null, parameters, null);
                 if (method != null)
                 {
                     return method;
@@ -61,21 +57,20 @@ namespace UnityEngine
             return null;
         }
 
-        // Calls the method; an exception is printed and null returned.
-        internal static object Call(MonoBehaviour behaviour, MethodInfo method, params object[] args)
+        // Calls the method (none: nothing); an exception is printed.
+        internal static void Call(MonoBehaviour behaviour, MethodInfo method, params object[] args)
         {
             if (method == null)
             {
-                return null;
+                return;
             }
             try
             {
-                return method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, args, null);
+                method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, args, null);
             }
             catch (Exception e)
             {
                 Debug.LogException(e);
-                return null;
             }
         }
 
@@ -100,14 +95,23 @@ namespace UnityEngine
                 behaviour.OnEnableCalled = true;
                 Call(behaviour, Of(behaviour).OnEnable);
             }
-            else if (!shouldRun && behaviour.OnEnableCalled)
+            else if (!shouldRun)
             {
-                behaviour.OnEnableCalled = false;
-                Call(behaviour, Of(behaviour).OnDisable);
+                Disable(behaviour);
             }
             if (!go.IsLive)
             {
                 Coroutine.StopAll(behaviour);
+            }
+        }
+
+        // OnDisable, if OnEnable has run since the last one.
+        private static void Disable(MonoBehaviour behaviour)
+        {
+            if (behaviour.OnEnableCalled)
+            {
+                behaviour.OnEnableCalled = false;
+                Call(behaviour, Of(behaviour).OnDisable);
             }
         }
 
@@ -172,11 +176,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in behaviours)
             {
-                if (b.OnEnableCalled)
-                {
-                    b.OnEnableCalled = false;
-                    Call(b, Of(b).OnDisable);
-                }
+                Disable(b);
             }
             foreach (MonoBehaviour b in behaviours)
             {
@@ -197,11 +197,17 @@ namespace UnityEngine
             }
             foreach (GameObject o in objects)
             {
-                o.Destroyed = true;
-                foreach (Component c in o.ComponentList)
-                {
-                    c.Destroyed = true;
-                }
+                MarkDestroyed(o);
+            }
+        }
+
+        // The object and its components are null to the code from now on.
+        internal static void MarkDestroyed(GameObject go)
+        {
+            go.Destroyed = true;
+            foreach (Component c in go.ComponentList)
+            {
+                c.Destroyed = true;
             }
         }
 
@@ -211,18 +217,9 @@ namespace UnityEngine
             {
                 return;
             }
-            if (component is Transform)
-            {
-                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-                return;
-            }
             if (component is MonoBehaviour b)
             {
-                if (b.OnEnableCalled)
-                {
-                    b.OnEnableCalled = false;
-                    Call(b, Of(b).OnDisable);
-                }
+                Disable(b);
                 Coroutine.StopAll(b);
                 Engine.CancelInvokes(b);
                 if (b.Awoken)

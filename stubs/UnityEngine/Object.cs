@@ -10,12 +10,11 @@ namespace UnityEngine
 
         private readonly int instanceId = ++nextInstanceId;
         private string objectName = "";
-        private bool isDestroyed;
 
         public string name
         {
             get { return GetName(); }
-            set { SetName(value); }
+            set { objectName = value; }
         }
 
         internal virtual string GetName()
@@ -23,22 +22,13 @@ namespace UnityEngine
             return objectName;
         }
 
-        internal virtual void SetName(string value)
-        {
-            objectName = value;
-        }
-
         // Destroyed objects and components that belong to no GameObject are "null" to the game's code.
         internal virtual bool IsAlive
         {
-            get { return !isDestroyed; }
+            get { return !Destroyed; }
         }
 
-        internal bool Destroyed
-        {
-            get { return isDestroyed; }
-            set { isDestroyed = value; }
-        }
+        internal bool Destroyed { get; set; }
 
         public override bool Equals(object other)
         {
@@ -110,12 +100,12 @@ namespace UnityEngine
         }
 
         // A copy under parent, keeping the original's local position, rotation and scale.
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent)
         {
             return ObjectCopier.Copy(original, parent);
         }
 
-        // The first object or component of type T on an active object of the scene.
+        // The first component of type T on an active object of the scene.
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (GameObject go in Engine.SceneObjects)
@@ -123,10 +113,6 @@ namespace UnityEngine
                 if (!go.activeInHierarchy)
                 {
                     continue;
-                }
-                if (go is T found)
-                {
-                    return found;
                 }
                 foreach (Component c in go.ComponentList)
                 {
