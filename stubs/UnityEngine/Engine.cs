@@ -78,7 +78,7 @@ namespace UnityEngine
         }
 
         // Destroys every object (OnDisable / OnDestroy run), drops coroutines, invokes and scheduled actions; Time back
-        // to 0, pointer released, no active scene. PlayerPrefs and the registered scenes stay.
+        // to 0, pointer released, no active scene, no sceneLoaded listener. PlayerPrefs and the registered scenes stay.
         public static void Reset()
         {
             buildDepth = 0;
@@ -98,6 +98,7 @@ namespace UnityEngine
             invokes.Clear();
             scheduled.Clear();
             Coroutine.Clear();
+            SceneManagement.SceneManager.ClearListeners();
             GameTime = 0;
             RealTime = 0;
             LevelLoadTime = 0;

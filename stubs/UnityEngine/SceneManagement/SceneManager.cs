@@ -32,6 +32,12 @@ namespace UnityEngine.SceneManagement
             return operation;
         }
 
+        // Engine.Reset: a new start has no listeners.
+        internal static void ClearListeners()
+        {
+            sceneLoaded = null;
+        }
+
         internal static void RaiseSceneLoaded(string sceneName)
         {
             try
