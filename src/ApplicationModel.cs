@@ -756,12 +756,12 @@ public class ApplicationModel : MonoBehaviour
 		} else {
 			StageGiftClickTime = 0;
 		}
-		// When no login time is stored, the current time is used but not saved here, so the offer
-		// slots below are counted from this launch.
+		// The first launch's time is saved once, so the offer slots below are counted from it.
 		if (PlayerPrefs.HasKey ("loginTime")) {
 			loginTime = PlayerPrefs.GetInt ("loginTime");
 		} else {
 			loginTime = (int)GameUtils.GetUTCCurrentTimeStamp (false);
+			PlayerPrefs.SetInt ("loginTime", loginTime);
 		}
 
 

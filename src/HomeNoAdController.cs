@@ -274,8 +274,6 @@ public class HomeNoAdController : MonoBehaviour
                 if (dis <= 0)
                 {
                     ApplicationModel.SetDaliySPRemoveAdEndCutDown();
-                    removeAdPTName = "removead";
-                    cutDownImg.SetActive(false);
                 }
                 else
                 {
@@ -284,6 +282,8 @@ public class HomeNoAdController : MonoBehaviour
 
                 yield return new WaitForSeconds(0.3f);
             }
+            removeAdPTName = "removead";
+            cutDownImg.SetActive(false);
         }
     }
 

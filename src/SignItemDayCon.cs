@@ -43,8 +43,8 @@ public class SignItemDayCon : MonoBehaviour {
     public void ChangeSignStar(int star) {
         // The active and pending images show the star count; the claimed image's text is not set
         // here.
-        curr_sign_img.GetComponentInChildren<TMPro.TextMeshProUGUI>().text = $"{star}";
-        not_sign_img.GetComponentInChildren<TMPro.TextMeshProUGUI>().text = $"{star}";
+        curr_sign_img.GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text = $"{star}";
+        not_sign_img.GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text = $"{star}";
     }
 
     // Update is called once per frame

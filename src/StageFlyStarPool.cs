@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Pool of the stage stars (StageFlyController) that fly into the stage box. The copies of the
-/// prefab are made in Awake and kept inactive under the pool; a star is free while it is inactive,
-/// and StageFlyController.Destory hands it back.
+/// Pool of the stage stars (StageFlyController) that fly into the stage box. Copies of the prefab
+/// are made as needed and kept inactive under the pool; a star is free while it is inactive, and
+/// StageFlyController.Destory hands it back.
 /// </summary>
 public class StageFlyStarPool : MonoBehaviour
 {
@@ -12,17 +12,11 @@ public class StageFlyStarPool : MonoBehaviour
 
     [SerializeField]
     private GameObject pooledObject;//星星预设
-    [SerializeField]
-    private int pooledAmount = 5;
     private List<GameObject> pooledObjects = new List<GameObject>();
 
     void Awake()
     {
         Instance = this;
-        for (int i = 0; i < pooledAmount; i++)
-        {
-            CreateObject();
-        }
     }
 
     /// <summary>

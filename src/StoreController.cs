@@ -319,9 +319,6 @@ public class StoreController : GameParentScript
 				if (dis <= 0)
 				{
 					ApplicationModel.SetDaliySPRemoveAdEndCutDown();
-					removeAdPTName = "removead";
-					removeADRoot.SetActive(true);
-					removeADSpRoot.SetActive(false);
 				}
 				else
 				{
@@ -330,6 +327,9 @@ public class StoreController : GameParentScript
 				}
 				yield return new WaitForSeconds(0.3f);
 			}
+			removeAdPTName = "removead";
+			removeADRoot.SetActive(true);
+			removeADSpRoot.SetActive(false);
 		}
 	}
 

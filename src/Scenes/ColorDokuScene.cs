@@ -23,9 +23,9 @@ public static class ColorDokuScene
         SceneKit.Wire(manager, "levelSelectPanel", levelSelect);
         SceneKit.Wire(manager, "gamePanel", gamePanel);
         SceneKit.Wire(manager, "horizontalScrollSnap", scrollSnap);
-        StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel, out GameObject adWarning);
-        OfferPanels.Build(canvas, manager, rewardStarPanel, adWarning);
-        GiftBox(gamePanel, rewardStarPanel, adWarning);
+        StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel);
+        OfferPanels.Build(canvas, manager, rewardStarPanel);
+        GiftBox(gamePanel, rewardStarPanel);
         // The pause menu, opened by the game panel's pause button, goes back to level select.
         var pause = PausePanel.Build<DokuGamePauseController>(canvas, "DokuGamePause", manager, out GameObject menu);
         SceneKit.Button("DokuGamePauseController.OnClickedSelectLevel", menu, pause.OnClickedSelectLevel);
@@ -84,7 +84,7 @@ public static class ColorDokuScene
     }
 
     // The gift box (DokuGiftBoxManager): its fill, effects and full mark; the "ad not loaded" toast goes inside it.
-    private static void GiftBox(GameObject gamePanel, GameObject rewardStarPanel, GameObject adWarning)
+    private static void GiftBox(GameObject gamePanel, GameObject rewardStarPanel)
     {
         var box = SceneKit.Add<DokuGiftBoxManager>("DokuGiftBox", gamePanel);
         GameObject go = box.gameObject;
@@ -102,7 +102,7 @@ public static class ColorDokuScene
         SceneKit.Wire(box, "starfull", starfull);
         SceneKit.Wire(box, "boxFillPercentImg", SceneKit.Add<Image>("BoxFill", go));
         box.rewardStarPanel = rewardStarPanel;
-        adWarning.transform.SetParent(go.transform, false);
+        StorePanel.AdWarning(go);
         SceneKit.Button("DokuGiftBoxManager.OnClicked", go, box.OnClicked);
     }
 }

@@ -2,10 +2,13 @@
 // the shooter at (0, -3.6) with the tutorial finger, the "NX" chain label, the floating score texts and the side
 // colliders; the camera's view edges are the walls. On the canvas: the header (star count and star button,
 // score panel, HP toggles, stage bar and stage gift box, pause button) and bottom (2K bomb button and price, next
-// value) that slide in, the pause menu, the store, the remove-ads offer, and the game-over set.
+// value) that slide in, the pause menu, the store, the remove-ads offer, and the game-over set. The event system lets
+// the shooter tell a touch on a button or on an open pop-up from a shot.
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class ColorPopsScene
@@ -13,12 +16,13 @@ public static class ColorPopsScene
     public static void Build()
     {
         SceneKit.MainCamera();
+        SceneKit.Add<EventSystem>("EventSystem");
         GameObject canvas = SceneKit.Object("Canvas");
         var game = SceneKit.Add<PopsGameManager>("PopsGameManager");
 
         GameObject header = SceneKit.Object("Header", canvas);
         GameObject starNum = SceneKit.Text("StarNum", header).gameObject;
-        SceneKit.Button("PopsGameManager.OnclickStarBtn", header, game.OnclickStarBtn);
+        TouchButton("PopsGameManager.OnclickStarBtn", header, game.OnclickStarBtn, 100f, 1840f);
         ScorePanel(header);
         GameObject hp = SceneKit.Object("HP", header);
         for (int i = 0; i < 3; i++)
@@ -29,10 +33,10 @@ public static class ColorPopsScene
         SceneKit.Wire(stage, "stageBar", SceneKit.Add<Image>("StageBar", stage.gameObject));
         SceneKit.Wire(stage, "stageText", SceneKit.Text("StageText", stage.gameObject));
         game.stageController = stage;
-        SceneKit.Button("PopsGameManager.OnPauseClick", header, game.OnPauseClick);
+        TouchButton("PopsGameManager.OnPauseClick", header, game.OnPauseClick, 980f, 1840f);
 
         GameObject bottom = SceneKit.Object("Bottom", canvas);
-        GameObject bombBtn = SceneKit.Button("PopsGameManager.OnClickBombBtn", bottom, game.OnClickBombBtn).gameObject;
+        GameObject bombBtn = TouchButton("PopsGameManager.OnClickBombBtn", bottom, game.OnClickBombBtn, 140f, 120f);
         var bombPrice = SceneKit.Text("BombPrice", bombBtn);
         var nextNum = SceneKit.Text("NextNum", bottom);
         var ani = SceneKit.Add<GameInAniController>("GameInAni", canvas);
@@ -47,10 +51,10 @@ public static class ColorPopsScene
         SceneKit.Wire(SceneKit.Add<PopsAddScoreTextPoop>("AddScoreTextPool"), "pooledObject", ScoreTextPrefab());
 
         game.PauseGame = PauseMenu(canvas, game);
-        StorePanel.Build(canvas, starNum, game, out GameObject rewardStarPanel, out GameObject adWarning);
-        OfferPanels.Build(canvas, game, rewardStarPanel, adWarning);
-        SceneKit.Wire(stage, "stageBoxController", StageBoxPanel.Build(header, game, rewardStarPanel, adWarning));
-        GameObject gameoverPanel = GameOverPanels.Build(canvas, game, adWarning);
+        StorePanel.Build(canvas, starNum, game, out GameObject rewardStarPanel);
+        OfferPanels.Build(canvas, game, rewardStarPanel);
+        SceneKit.Wire(stage, "stageBoxController", StageBoxPanel.Build(header, game, rewardStarPanel));
+        GameObject gameoverPanel = GameOverPanels.Build(canvas, game);
         SceneKit.Button("PopsGameManager.onCliclGoon", gameoverPanel, game.onCliclGoon);
 
         SceneKit.Wire(game, "anchor", anchor);
@@ -64,6 +68,17 @@ public static class ColorPopsScene
         SceneKit.Wire(game, "rightCollider", SceneKit.Add<BoxCollider2D>("Right"));
         SceneKit.Wire(game, "canvasHeaderGO", header);
         SceneKit.Wire(game, "canvasBottomGO", bottom);
+    }
+
+    // A play-screen button marked with ButtonTouch (press feedback), its image at (x, y) on the screen: a touch there
+    // is the button's, and fires no shot.
+    private static GameObject TouchButton(string name, GameObject parent, UnityAction onClick, float x, float y)
+    {
+        GameObject button = SceneKit.Button(name, parent, onClick).gameObject;
+        button.AddComponent<Image>();
+        button.AddComponent<ButtonTouch>();
+        button.transform.localPosition = new Vector3(x, y, 0f);
+        return button;
     }
 
     // Score, best score and level (PopsScoreManager).

@@ -6,6 +6,6 @@ public static class CubesScene
 {
     public static void Build()
     {
-        PlayScene.Build<CubesPlayManagerController>("CubesPlayManager", out _, out _);
+        PlayScene.Build<CubesPlayManagerController>("CubesPlayManager", out _);
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 public static class DailyCheckPanel
 {
     // gameOverController is the game-over panel it returns to (null on Home).
-    public static DailyCheckController Build(GameObject canvas, GameObject rewardStarPanel, GameObject adWarning,
+    public static DailyCheckController Build(GameObject canvas, GameObject rewardStarPanel,
         GameOverController gameOverController)
     {
         var daily = SceneKit.Add<DailyCheckController>("DailyCheck", canvas, false);
@@ -34,7 +34,7 @@ public static class DailyCheckPanel
             SceneKit.Button("DailyCheckController.OnVideoDoubleBtnClick", element, daily.OnVideoDoubleBtnClick).gameObject);
         SceneKit.Button("DailyCheckController.OnCloseBtnClick", element, daily.OnCloseBtnClick);
         SceneKit.Wire(daily, "rewardStarPanel", rewardStarPanel);
-        SceneKit.Wire(daily, "adwarning", adWarning);
+        SceneKit.Wire(daily, "adwarning", StorePanel.AdWarning(daily.gameObject));
         SceneKit.Wire(daily, "gameOverController", gameOverController);
         return daily;
     }

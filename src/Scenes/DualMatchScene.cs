@@ -8,9 +8,8 @@ public static class DualMatchScene
 {
     public static void Build()
     {
-        var manager = PlayScene.Build<DualMatchGameManager>("DualMatchGameManager", out GameObject canvas,
-            out GameObject adWarning);
-        StageBoxController stageBox = StageBoxPanel.Build(canvas, manager, manager.rewardStarPanel, adWarning);
+        var manager = PlayScene.Build<DualMatchGameManager>("DualMatchGameManager", out GameObject canvas);
+        StageBoxController stageBox = StageBoxPanel.Build(canvas, manager, manager.rewardStarPanel);
 
         var target = SceneKit.Add<DualMatchScoreController>("Target", canvas, false);
         SceneKit.Wire(target, "image", SceneKit.Add<Image>("TargetBar", target.gameObject));

@@ -10,11 +10,11 @@ using UnityEngine.UI;
 public static class GameOverPanels
 {
     // Runs after StorePanel.Build, whose store and reward-star panel the game-over panel opens. Returns the game-over
-    // panel. adWarning is the toast that StorePanel.Build made.
-    public static GameObject Build(GameObject canvas, PlayController playController, GameObject adWarning)
+    // panel.
+    public static GameObject Build(GameObject canvas, PlayController playController)
     {
         playController.Resurrection = Resurrection(canvas, playController);
-        GameObject gameOver = GameOver(canvas, playController, adWarning);
+        GameObject gameOver = GameOver(canvas, playController);
         RewardStarOffer(canvas, gameOver);
         return gameOver;
     }
@@ -49,7 +49,7 @@ public static class GameOverPanels
 
     // The game-over panel: stage, score, best score and star count, the native ad's place, its buttons, the level bar,
     // the gift; beside it the share page, the network tips and the sign-in panel it opens.
-    private static GameObject GameOver(GameObject canvas, PlayController playController, GameObject adWarning)
+    private static GameObject GameOver(GameObject canvas, PlayController playController)
     {
         var over = SceneKit.Add<GameOverController>("GameOver", canvas, false);
         GameObject panel = over.gameObject;
@@ -69,13 +69,13 @@ public static class GameOverPanels
         SceneKit.Wire(over, "gradeController", Grade(panel, starNum));
         SceneKit.Wire(over, "networkTips", NetworkTips(canvas));
         SceneKit.Wire(over, "signPanel",
-            DailyCheckPanel.Build(canvas, playController.rewardStarPanel, adWarning, over).gameObject);
+            DailyCheckPanel.Build(canvas, playController.rewardStarPanel, over).gameObject);
         SceneKit.Button("GameOverController.ReStartGameButtonClick", panel, over.ReStartGameButtonClick);
         SceneKit.Button("GameOverController.HomeButtonClick", panel, over.HomeButtonClick);
         SceneKit.Button("GameOverController.OnShareBtnClick", panel, over.OnShareBtnClick);
         SceneKit.Button("GameOverController.ShoppingButtonClick", panel, over.ShoppingButtonClick);
         SceneKit.Button("GameOverController.OnStarBtnClick", panel, over.OnStarBtnClick);
-        Gift(panel, over, playController.rewardStarPanel, adWarning);
+        Gift(panel, over, playController.rewardStarPanel);
         return panel;
     }
 
@@ -97,7 +97,7 @@ public static class GameOverPanels
     }
 
     // The game-over gift: a video for 15 stars, with its glow and the spinning video star.
-    private static void Gift(GameObject panel, GameOverController over, GameObject rewardStarPanel, GameObject adWarning)
+    private static void Gift(GameObject panel, GameOverController over, GameObject rewardStarPanel)
     {
         var gift = SceneKit.Add<GameOverGiftController>("Gift", panel);
         GameObject go = gift.gameObject;
@@ -106,7 +106,7 @@ public static class GameOverPanels
         SceneKit.Wire(gift, "overGift", SceneKit.Object("OverGift", go));
         SceneKit.Wire(gift, "rewardStarPanel", rewardStarPanel);
         SceneKit.Wire(gift, "over_foguang2", SceneKit.Object("Foguang", go));
-        SceneKit.Wire(gift, "warningBg", adWarning);
+        SceneKit.Wire(gift, "warningBg", StorePanel.AdWarning(go));
         SceneKit.Wire(gift, "desc", SceneKit.Text("GiftDesc", go).gameObject);
         SceneKit.Wire(gift, "overgiftbtn", button);
         SceneKit.Wire(gift, "videoIcon", SceneKit.Add<GameOvervideoStar>("VideoStar", button).gameObject);

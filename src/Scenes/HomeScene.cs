@@ -25,8 +25,7 @@ public static class HomeScene
         ModeSelect(canvas, "RingsModeSelect", ModeSelectController.SelectGameType.RINGS);
         UnlockMode(canvas, scrollView);
 
-        StoreController store = StorePanel.Build(canvas, starNum, null, out GameObject rewardStarPanel,
-            out GameObject adWarning);
+        StoreController store = StorePanel.Build(canvas, starNum, null, out GameObject rewardStarPanel);
         SceneKit.Opener(canvas, store.gameObject);
         var noAd = SceneKit.Add<HomeNoAdController>("HomeNoAd", canvas);
         GameObject cutDownImg = SceneKit.Object("CutDownImg", noAd.gameObject, false);
@@ -35,7 +34,10 @@ public static class HomeScene
         SceneKit.Wire(noAd, "cutDownText", SceneKit.Text("CutDownText", cutDownImg).gameObject);
         SceneKit.Button("HomeNoAdController.HomeNoADBtnClick", noAd.gameObject, noAd.HomeNoADBtnClick);
         SPOffer(canvas, rewardStarPanel);
-        SceneKit.Opener(canvas, DailyCheckPanel.Build(canvas, rewardStarPanel, adWarning, null).gameObject);
+        // The sign-in opens as GameOverController.SignPanelChange allows: a day or more after the last check-in.
+        GameObject sign = DailyCheckPanel.Build(canvas, rewardStarPanel, null).gameObject;
+        SceneKit.Button(sign.name + ".SetActive", canvas,
+            () => sign.SetActive(sign.activeSelf || DaySinceLastDailyCheck() > 0));
     }
 
     // "Level N" (GradeChangeController) and the level bar (GradePanel, GradeController HOME).

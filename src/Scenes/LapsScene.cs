@@ -6,7 +6,7 @@ public static class LapsScene
 {
     public static void Build()
     {
-        PlayScene.Build<LapsPlayManager>("LapsPlayManager", out GameObject canvas, out _);
+        PlayScene.Build<LapsPlayManager>("LapsPlayManager", out GameObject canvas);
         var select = SceneKit.Add<LapsModelSelectController>("LapsModelSelect", canvas, false);
         ModeSelectPanel.Build(canvas, select, select.EndLessModelButtonClick, select.ChangleModelButtonClick,
             select.CloseButtonClick);

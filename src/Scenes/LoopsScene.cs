@@ -10,7 +10,7 @@ public static class LoopsScene
 {
     public static void Build()
     {
-        var manager = PlayScene.Build<PlayManagerController>("PlayManager", out GameObject canvas, out _);
+        var manager = PlayScene.Build<PlayManagerController>("PlayManager", out GameObject canvas);
         var arrows = SceneKit.Add<LoopsArrowController>("Board", canvas);
         var arrowList = new List<GameObject>();
         for (int i = 0; i < 9; i++)

@@ -6,9 +6,8 @@ using UnityEngine.UI;
 
 public static class OfferPanels
 {
-    // rewardStarPanel and adWarning are those StorePanel.Build gives the scene.
-    public static void Build(GameObject canvas, PlayController playController,
-        GameObject rewardStarPanel, GameObject adWarning)
+    // rewardStarPanel is the one StorePanel.Build gives the scene.
+    public static void Build(GameObject canvas, PlayController playController, GameObject rewardStarPanel)
     {
         playController.Canvas = canvas;
         playController.SpRemoveAdPopPre = SpRemoveAdPrefab();
@@ -16,7 +15,7 @@ public static class OfferPanels
         var freeStar = SceneKit.Add<PlayFreeVideoStarCon>("PlayFreeVideoStar", canvas);
         SceneKit.Button("PlayFreeVideoStarCon.OnVideoStarBtnClick", freeStar.gameObject, freeStar.OnVideoStarBtnClick);
         SceneKit.Wire(freeStar, "rewardStarPanel", rewardStarPanel);
-        SceneKit.Wire(freeStar, "warningBg", adWarning);
+        SceneKit.Wire(freeStar, "warningBg", StorePanel.AdWarning(freeStar.gameObject));
     }
 
     // The offer's prefab: dimmed panel, the sliding Bg with Buy and Close, and its own "ads removed" pop-up.

@@ -8,6 +8,7 @@ public static class PausePanel
         where T : PauseController
     {
         var pause = SceneKit.Add<T>(name, canvas, false);
+        SceneKit.FullScreen(pause.gameObject);
         menu = SceneKit.Object("Menu", pause.gameObject);
         SceneKit.Wire(pause, "playmanager", playController);
         SceneKit.Wire(pause, "MusicIcon", SceneKit.Object("MusicIcon", menu));

@@ -5,17 +5,16 @@ using UnityEngine;
 
 public static class PlayScene
 {
-    // adWarning is the toast that StorePanel.Build made.
-    public static T Build<T>(string name, out GameObject canvas, out GameObject adWarning) where T : PlayController
+    public static T Build<T>(string name, out GameObject canvas) where T : PlayController
     {
         SceneKit.MainCamera();
         canvas = SceneKit.Object("Canvas");
         var manager = SceneKit.Add<T>(name);
         manager.gameInAniController = SceneKit.Add<GameInAniController>("GameInAni", canvas);
         GameObject starNum = SceneKit.Text("StarNum", canvas, ApplicationModel.StarNum + string.Empty).gameObject;
-        StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel, out adWarning);
-        OfferPanels.Build(canvas, manager, rewardStarPanel, adWarning);
-        GameOverPanels.Build(canvas, manager, adWarning);
+        StorePanel.Build(canvas, starNum, manager, out GameObject rewardStarPanel);
+        OfferPanels.Build(canvas, manager, rewardStarPanel);
+        GameOverPanels.Build(canvas, manager);
         return manager;
     }
 }

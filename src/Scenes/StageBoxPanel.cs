@@ -6,8 +6,7 @@ using UnityEngine.UI;
 
 public static class StageBoxPanel
 {
-    public static StageBoxController Build(GameObject parent, PlayController playController, GameObject rewardStarPanel,
-        GameObject adWarning)
+    public static StageBoxController Build(GameObject parent, PlayController playController, GameObject rewardStarPanel)
     {
         var box = SceneKit.Add<StageBoxController>("StageBox", parent, false);
         GameObject go = box.gameObject;
@@ -22,7 +21,7 @@ public static class StageBoxPanel
         box.starfull.AddComponent<Animator>();
         box.rewardStarPanel = rewardStarPanel;
         SceneKit.Wire(box, "stageBoxPop", SceneKit.Object("StageBoxPop", parent, false));
-        SceneKit.Wire(box, "warningBg", adWarning);
+        SceneKit.Wire(box, "warningBg", StorePanel.AdWarning(go));
         SceneKit.Button("StageBoxController.OnStageBoxClicked", go, box.OnStageBoxClicked);
         go.SetActive(true);
 

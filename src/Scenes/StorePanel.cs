@@ -1,6 +1,6 @@
 // The star store, shared by Home and the game scenes: StoreController (hidden until opened) with its item buttons, the
 // restore pop-up and the store video pop-up; beside it, under the canvas, the reward-star panel (GameOverFlyStarCon
-// with its FlyStarModel) and the "ad not loaded / no network" toast, which other panels open too.
+// with its FlyStarModel). Each panel that offers a video has its own "ad not loaded / no network" toast (AdWarning).
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,10 +9,11 @@ public static class StorePanel
     // starNum is the scene's star counter (a text) that flown stars land on. A game scene passes its PlayController,
     // which is handed the store and the reward-star panel; Home passes null.
     public static StoreController Build(GameObject canvas, GameObject starNum, PlayController playController,
-        out GameObject rewardStarPanel, out GameObject adWarning)
+        out GameObject rewardStarPanel)
     {
         var store = SceneKit.Add<StoreController>("Store", canvas, false);
         GameObject panel = store.gameObject;
+        SceneKit.FullScreen(panel);
         GameObject items = SceneKit.Object("Items", panel);
         SceneKit.Button("StoreController.Buy120Star", items, store.Buy120Star);
         SceneKit.Button("StoreController.Buy660Star", items, store.Buy660Star);
@@ -34,11 +35,10 @@ public static class StorePanel
         SceneKit.Button("StoreVideoPopController.OnCloseBtnClick", videoPop.gameObject, videoPop.OnCloseBtnClick);
 
         rewardStarPanel = RewardStarPanel(canvas, starNum, playController);
-        adWarning = AdWarning(canvas);
         SceneKit.Wire(store, "items", items);
         SceneKit.Wire(store, "playManager", playController == null ? null : playController.gameObject);
         SceneKit.Wire(store, "adPop", RestorePop(panel));
-        SceneKit.Wire(store, "warningBg", adWarning);
+        SceneKit.Wire(store, "warningBg", AdWarning(panel));
         SceneKit.Wire(store, "StoreVideoPop", videoPop.gameObject);
         SceneKit.Wire(store, "cutDownTxt", cutDown.gameObject);
         SceneKit.Wire(store, "removeADSpRoot", removeAdSp);
@@ -83,10 +83,10 @@ public static class StorePanel
         return panel.gameObject;
     }
 
-    // The warning toast (AdUnLoadWarningCon): its banner shows one of the two texts, slides and hides.
-    private static GameObject AdWarning(GameObject canvas)
+    // A panel's warning toast (AdUnLoadWarningCon): its banner shows one of the two texts, slides and hides.
+    public static GameObject AdWarning(GameObject panel)
     {
-        var warning = SceneKit.Add<AdUnLoadWarningCon>("AdUnLoadWarning", canvas);
+        var warning = SceneKit.Add<AdUnLoadWarningCon>("AdUnLoadWarning", panel);
         GameObject bg = SceneKit.Object("WarningBg", warning.gameObject, false);
         SceneKit.Wire(warning, "warningBg", bg);
         SceneKit.Wire(warning, "adUnloadText", SceneKit.Text("AdUnloadText", bg, "Ad not loaded").gameObject);

@@ -4,7 +4,8 @@
 // restore restores nothing (RestoreCompleted with no product). Prints one "[iap] ..." line per result.
 // Test switch (a test's own call only; no start, setting, date or key reaches it):
 //   InAppPurchasing.PayNextPurchaseForTest();  the next Purchase completes on a later frame
-//     (PurchaseCompleted, then PurchaseCompletedWithProduct with a Google-style JSON receipt).
+//     (PurchaseCompleted, then PurchaseCompletedWithProduct with a Google-style JSON receipt);
+//     PayNextPurchaseForTest(false) takes that back.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -24,9 +25,9 @@ namespace EasyMobile
 
         static bool payNextPurchase;
 
-        public static void PayNextPurchaseForTest()
+        public static void PayNextPurchaseForTest(bool pay = true)
         {
-            payNextPurchase = true;
+            payNextPurchase = pay;
         }
 
         public static void Purchase(string productName)

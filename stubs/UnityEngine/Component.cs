@@ -37,9 +37,9 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return owner.GetComponentInChildren<T>();
+            return owner.GetComponentInChildren<T>(includeInactive);
         }
     }
 }

@@ -117,30 +117,30 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        // Depth first, this object first; objects inactive in the hierarchy are skipped.
-        public T GetComponentInChildren<T>()
+        // Depth first, this object first; objects inactive in the hierarchy are skipped unless includeInactive.
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            T[] found = GetComponentsInChildren<T>();
+            T[] found = GetComponentsInChildren<T>(includeInactive);
             return found.Length > 0 ? found[0] : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>()
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var result = new List<T>();
-            CollectInChildren(result);
+            CollectInChildren(result, includeInactive);
             return result.ToArray();
         }
 
-        private void CollectInChildren<T>(List<T> result)
+        private void CollectInChildren<T>(List<T> result, bool includeInactive)
         {
-            if (!activeInHierarchy)
+            if (!activeInHierarchy && !includeInactive)
             {
                 return;
             }
             result.AddRange(GetComponents<T>());
             for (int i = 0; i < transform.childCount; i++)
             {
-                transform.GetChild(i).gameObject.CollectInChildren(result);
+                transform.GetChild(i).gameObject.CollectInChildren(result, includeInactive);
             }
         }
     }

@@ -100,6 +100,7 @@ public class AdsTest : GameTest
     [Fact]
     public void WarningToastTellsNoNetworkOrAdNotLoadedSlidesAndHides()
     {
+        Tap("Store.SetActive");
         var toast = Find("AdUnLoadWarning").GetComponent<AdUnLoadWarningCon>();
         SceneKit.Wire(toast, "moveType", AdUnLoadWarningCon.MoveType.UP);
         GameObject bg = Find("WarningBg");

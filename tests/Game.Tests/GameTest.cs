@@ -32,6 +32,8 @@ public abstract class GameTest
         ADTrader.FailNextLoad = MobileAds.FailNextLoad = AdSettings.FailNextLoad = null;
         ADTrader.SkipNextVideo = MobileAds.SkipNextVideo = AdSettings.SkipNextVideo = false;
         Monetization.FailNextLoad = Monetization.SkipNextVideo = false;
+        InAppPurchasing.PayNextPurchaseForTest(false);
+        UnityEngine.Random.InitState(1); // the same draws in every test, whatever ran before it
         PlayerPrefs.DeleteAll();
         ReadModelsAfresh();
         Player = new GamePlayer(Output);

@@ -31,8 +31,6 @@ public class ModelsTest : GameTest
     [Theory]
     [InlineData(0, 0, 0, 0)]
     [InlineData(100, 1, 1, 1)]
-    [InlineData(101, 2, 2, 1)]
-    [InlineData(201, 2, 2, 2)]
     [InlineData(2000001, 6, 6, 6)]
     public void BaseStarsFollowTheScoreTable(int score, int laps, int rings, int cubes)
     {

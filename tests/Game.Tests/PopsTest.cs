@@ -222,20 +222,31 @@ public class PopsTest : GameTest
         Assert.True(Find("Store").activeSelf);
     }
 
-    // J7: the pause menu saves the music switch, continues, restarts (play counted) and goes home (logged once).
+    // J7: the pause menu takes the touches behind it, saves the music switch, continues, restarts (play counted) and
+    // goes home (logged once). A touch on the pause button shrinks it while pressed (ButtonTouch) and fires no shot.
     [Fact]
     public void PauseMenuTogglesMusicContinuesRestartsAndGoesHome()
     {
         PlayerPrefs.SetString(PopsFinalData.PopsFirstEnter, "false");
         Tap("HomeModeController.OnColorPosBtnClick");
         Engine.Run(1f);
+        string grid = Grid();
         Tap("PopsGameManager.OnPauseClick");
+        Run("touch 540 1500 wait 1");
+        Assert.Equal(grid, Grid());
         Tap("PauseController.MusicButtonClick");
         Assert.Equal(1, PlayerPrefs.GetInt(GameFinalData.musicOpenKey));
         Assert.True(Find("MusicCloseIcon").activeSelf);
         Tap("PauseController.CloseButtonClick");
         Engine.Run(0.5f);
         Assert.False(Find("PauseGame").activeSelf);
+        Engine.SetPointer(true, new Vector2(980, 1840));
+        Engine.Run(0.2f);
+        Assert.Equal(0.9f, Find("PopsGameManager.OnPauseClick").transform.localScale.x, 3);
+        Engine.SetPointer(false, new Vector2(980, 1840));
+        Engine.Run(1f);
+        Assert.Equal(1f, Find("PopsGameManager.OnPauseClick").transform.localScale.x, 3);
+        Assert.Equal(grid, Grid());
 
         Tap("PopsGameManager.OnPauseClick");
         Tap("PauseController.ReStartGameBtnClick");

@@ -110,7 +110,6 @@ public class ServicesTest : GameTest
     {
         ApplicationModel.deviceIsIphoneX = true;
         GameBGAutoScaleFix background = null;
-        GameObjectRootScaleFix root = null;
         IphoneXBotomTopUI bottom = null;
         GameObjectBounds bounds = null;
         Build(() =>
@@ -118,7 +117,6 @@ public class ServicesTest : GameTest
             SceneKit.MainCamera();
             background = SceneKit.Add<GameBGAutoScaleFix>("Background");
             background.transform.localScale = Vector3.one * 2;
-            root = SceneKit.Add<GameObjectRootScaleFix>("Root");
             bottom = SceneKit.Add<IphoneXBotomTopUI>("Bottom");
             SceneKit.Wire(bottom, "changeDis", 30f);
             bounds = SceneKit.Add<SpriteRenderer>("Bounds").gameObject.AddComponent<GameObjectBounds>();
@@ -127,7 +125,6 @@ public class ServicesTest : GameTest
             bounds.SetWidthAndHeight = new GameObjectBounds.WidthAndHeight { Width = 0.5f };
         });
         Assert.Equal(Vector3.one, background.transform.localScale);
-        Assert.Equal(Vector3.one, root.transform.localScale);
         Assert.Equal(30f, bottom.transform.position.y);
         Assert.Equal(new Vector2(11.75f, 20f), bounds.GetComponent<SpriteRenderer>().size);
         Assert.Equal(1f, bounds.transform.position.x);

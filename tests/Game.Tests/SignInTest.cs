@@ -19,11 +19,16 @@ public class SignInTest : GameTest
         Restart();
     }
 
-    // J18: the first check-in shows the seven days' stars with day 1 current; a single claim adds its 10 stars, saves
-    // the streak and the date, flies the stars and closes the panel.
+    // J18: the first check-in shows the seven days' stars with day 1 current, also when opened again; a single claim
+    // adds its 10 stars, saves the streak and the date, flies the stars and closes the panel, which does not open
+    // again that day.
     [Fact]
     public void SingleClaimGrantsTheDaysStarsAndSavesTheStreak()
     {
+        Tap("DailyCheck.SetActive");
+        Engine.Run(1f);
+        Tap("DailyCheckController.OnCloseBtnClick");
+        Engine.Run(1.5f);
         Tap("DailyCheck.SetActive");
         Engine.Run(1f);
         Assert.Contains("Day1Star: 10", Shown());
@@ -38,6 +43,8 @@ public class SignInTest : GameTest
         Assert.Contains("StarNum: 10", Shown());
         Assert.DoesNotContain("Day1Star", Shown());
         Assert.Contains("[analytics] sign_result gametype=all gamemode=home days=1 status=success", Output.ToString());
+        Tap("DailyCheck.SetActive");
+        Assert.False(Find("DailyCheck").activeSelf);
     }
 
     // J18: the video button doubles the grant when the video completes; an interrupted video grants the single amount.

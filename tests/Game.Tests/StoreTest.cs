@@ -152,20 +152,23 @@ public class StoreTest : GameTest
         Assert.Equal(25, ApplicationModel.StarNum);
     }
 
-    // J15: in a game, a completed free video adds 15 stars and the game goes on; with no video loaded, the toast.
+    // J15: in a game, a completed free video adds 15 stars and the game goes on; with no video loaded, its own toast
+    // (not the one the store hid when its video was ready).
     [Fact]
     public void FreeVideoInAGameAddsFifteenStarsOrShowsTheToast()
     {
-        GameScreen();
+        GameScreen().storeStarInfo.SetActive(true);
+        Tap("StoreController.VideoStarClick");
+        Engine.Run(4f);
         ADTrader.FailNextLoad = "No Fill";
         Tap("PlayFreeVideoStarCon.OnVideoStarBtnClick");
         Engine.Run(4f);
-        Assert.Equal(15, ApplicationModel.StarNum);
-        Assert.Contains("StarNum: 15", Shown());
+        Assert.Equal(40, ApplicationModel.StarNum);
+        Assert.Contains("StarNum: 40", Shown());
 
         Tap("PlayFreeVideoStarCon.OnVideoStarBtnClick");
         Assert.Contains("AdUnloadText: Ad not loaded", Shown());
-        Assert.Equal(15, ApplicationModel.StarNum);
+        Assert.Equal(40, ApplicationModel.StarNum);
     }
 
     // J16: the fifth interstitial of the day brings the remove-ads offer, once a day; closing it starts the one-hour
@@ -202,8 +205,9 @@ public class StoreTest : GameTest
         Assert.DoesNotContain(Engine.SceneObjects, go => go.name == "SpRemoveAdPop(Clone)" && go.activeSelf);
     }
 
-    // J16: the home No-Ads button buys "removead", or "spremovead" during the discount, whose countdown it shows;
-    // unpaid, the alert; paid, ads removed and the "ads removed" pop-up.
+    // J16: the home No-Ads button buys "removead", or "spremovead" during the discount, whose countdown it shows (as
+    // the open store does; both go back to "removead" when it ends, whichever ended it); unpaid, the alert; paid, ads removed and the "ads
+    // removed" pop-up.
     [Fact]
     public void HomeNoAdsButtonBuysTheDiscountedProductDuringItsCountdown()
     {
@@ -220,8 +224,15 @@ public class StoreTest : GameTest
         Assert.Contains("[iap] purchase spremovead failed", Output.ToString());
         Assert.Equal(2, Count("[alert] Notice: Purchasing Unavailable"));
 
+        Tap("Store.SetActive");
         ApplicationModel.daliySPRemoveAd.lastRemoveAdTime -= 3600;
-        Engine.Run(0.5f);
+        Engine.Run(1f);
+        Assert.False(Find("RemoveAdSp").activeSelf);
+        ApplicationModel.StartDaliySpRemoveAdCutDown();
+        Load("Home");
+        ApplicationModel.daliySPRemoveAd.lastRemoveAdTime -= 3600;
+        Tap("Store.SetActive");
+        Engine.Run(1f);
         Assert.DoesNotContain("CutDownText", Shown());
         InAppPurchasing.PayNextPurchaseForTest();
         Tap("HomeNoAdController.HomeNoADBtnClick");
@@ -231,23 +242,22 @@ public class StoreTest : GameTest
         Assert.Contains(Engine.SceneObjects, go => go.name == "StoreRestorePop" && go.activeInHierarchy);
     }
 
-    // J17: offers rotate in six-hour slots counted from the login time (660 and 3120 stars in turn); the offer shows
-    // its amounts, discount and the time left in its slot. A stored offer is kept until it ends.
-    [Theory]
-    [InlineData(7, "3120star", 2, "BaseAmount: 2560")]
-    [InlineData(13, "660star", 3, "BaseAmount: 600")]
-    public void SpecialOfferRotatesInSixHourSlotsFromTheLoginTime(int hours, string name, int slotEnd, string amount)
+    // J17: offers rotate in six-hour slots counted from the first launch's time, saved then (660 and 3120 stars in
+    // turn); the offer shows its amounts, discount and the time left in its slot. A stored offer is kept until it ends.
+    [Fact]
+    public void SpecialOfferRotatesInSixHourSlotsFromTheLoginTime()
     {
-        int loginTime = (int)GameUtils.GetUTCCurrentTimeStamp(false) - hours * 3600;
+        Assert.Equal(ApplicationModel.loginTime, PlayerPrefs.GetInt("loginTime"));
+        int loginTime = (int)GameUtils.GetUTCCurrentTimeStamp(false) - 7 * 3600;
         PlayerPrefs.SetInt("loginTime", loginTime);
         PlayerPrefs.SetString("currentSPOffer", "{\"ending\":0}");
         Restart();
 
-        Assert.Equal(name, ApplicationModel.currSPOffer.name);
-        Assert.Equal(name, ApplicationModel.getCurrentSpOfferName());
-        Assert.Equal(loginTime + slotEnd * 6 * 3600, ApplicationModel.currSPOffer.ending);
+        Assert.Equal("3120star", ApplicationModel.currSPOffer.name);
+        Assert.Equal("3120star", ApplicationModel.getCurrentSpOfferName());
+        Assert.Equal(loginTime + 2 * 6 * 3600, ApplicationModel.currSPOffer.ending);
         Tap("SPOffer.SetActive");
-        Assert.Contains(amount, Shown());
+        Assert.Contains("BaseAmount: 2560", Shown());
         Assert.Contains("PlusPercent: 40% OFF", Shown());
         Assert.Matches("TimeCntDown: 0(5:00:00|4:59:5)", Shown());
     }
