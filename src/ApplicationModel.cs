@@ -746,7 +746,7 @@ public class ApplicationModel : MonoBehaviour
 		}
 		else
 		{
-			openBgMusic = true;
+			openBgMusic = false;
 		}
 
 		if (PlayerPrefs.HasKey ("stageGiftClickTime")) {
@@ -922,9 +922,9 @@ public class ApplicationModel : MonoBehaviour
 
 	public static void ChangeDaliySPRemoveAdAdTime()
 	{
-		// The counters reset only when more than a full day (86400 s) has passed since the last
-		// reset, and then dailyAdShowTime counts this call as 1.
-		if (GameUtils.GetLocalCurrentDateSeconds () - daliySPRemoveAd.lastDailyCheckDate > 24 * 60 * 60) {
+		// The counters reset once a full day (86400 s) or more has passed since the last reset's
+		// local date, and then dailyAdShowTime counts this call as 1.
+		if (GameUtils.GetLocalCurrentDateSeconds () - daliySPRemoveAd.lastDailyCheckDate >= 24 * 60 * 60) {
 			daliySPRemoveAd.SetLastDailyCheckDate (GameUtils.GetLocalCurrentDateSeconds ())
 				.SetCountDownSecond(3600)
 				.SetDailyAdShowTime(0)

@@ -51,7 +51,8 @@ public class LightShawTweenController : MonoBehaviour
         Vector3 oriPos = lightShadowImageOriPos;
         float coverdElementWidth = coverdElement.gameObject.GetComponent<RectTransform>().rect.width;
         float lightShawImageWidth = storeBtnShadowImage.GetComponent<RectTransform>().rect.width;
-        storeBtnShadowImage.transform.localPosition = new Vector3(coverdElement.transform.position.x- coverdElementWidth/2 - lightShawImageWidth, oriPos.y, oriPos.z);
+        float coverdElementX = storeBtnShadowImage.transform.parent.InverseTransformPoint(coverdElement.transform.position).x;
+        storeBtnShadowImage.transform.localPosition = new Vector3(coverdElementX- coverdElementWidth/2 - lightShawImageWidth, oriPos.y, oriPos.z);
 
         int repeatLoop = -1;
         if (seqStart != null)

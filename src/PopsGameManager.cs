@@ -526,8 +526,8 @@ public class PopsGameManager : PlayController {
 
     /// <summary>
     /// Snaps a shot bubble next to hitBall. A bubble of 2048 or more takes the nearest free slot
-    /// and explodes immediately. A normal bubble with no free neighbour is destroyed and shooting
-    /// unlocks.
+    /// and explodes immediately. A bubble of either kind with no free neighbour is destroyed and
+    /// shooting unlocks.
     /// </summary>
     public void InsertBall(GameObject flyball, GameObject hitBall) {
         flyball.transform.SetParent(anchor.transform);
@@ -537,7 +537,7 @@ public class PopsGameManager : PlayController {
         tweakRowDespListByHitRow(hitSlot.row);
         List<SlotDesp> neighbors = getNearSlotDesp(hitSlot);
         List<SlotDesp> allowedNeighBors = getAllowedSlotList(neighbors);
-        if (checkIs2KPop(flyball)) {
+        if (checkIs2KPop(flyball) && allowedNeighBors.Count > 0) {
             SlotDesp sd = getNearestSlot(allowedNeighBors, flyball.transform.position);
             sd.row.rowObjects[sd.col] = flyball;
             hit2KPop(flyball);

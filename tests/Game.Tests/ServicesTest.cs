@@ -141,20 +141,23 @@ public class ServicesTest : GameTest
         {
             effect = SceneKit.Add<Animator>("Effect");
             effect.gameObject.AddComponent<AnimationAutoDestory>();
-            var light = SceneKit.Add<LightShawTweenController>("StoreButton");
+            var canvas = SceneKit.Object("Canvas");
+            canvas.transform.localPosition = new Vector3(540, 960, 0);
+            var light = SceneKit.Add<LightShawTweenController>("StoreButton", canvas);
             shadow = SceneKit.Object("Shadow", light.gameObject);
             shadow.transform.localPosition = new Vector3(0, 50, 0);
             SceneKit.Wire(light, "coverdElement", light.gameObject);
             SceneKit.Wire(light, "storeBtnShadowImage", shadow);
             light.scale = 1;
             light.duration = 1;
+            light.startWaitTime = 2;
             learn = SceneKit.Add<LearnPannelController>("LearnPanel");
             finger = SceneKit.Object("Finger", learn.gameObject, false);
             learn.learnFingerLittle = finger;
             SceneKit.Wire(learn, "playController", SceneKit.Add<LapsPlayManager>("Play", null, false));
             helper = SceneKit.Add<BehaviorHelper>("NativePanel");
         });
-        Assert.Equal(50f, shadow.transform.localPosition.y);
+        Assert.Equal(new Vector3(-150, 50, 0), shadow.transform.localPosition);
         shadow.transform.parent.gameObject.SetActive(false);
         Assert.Equal(new Vector3(0, 50, 0), shadow.transform.localPosition);
         bool disabled = false;

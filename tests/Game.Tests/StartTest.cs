@@ -3,11 +3,13 @@ using Xunit;
 
 public class StartTest : GameTest
 {
-    // J1: a start with saved data shows Home with the star count, the level and each game's best score.
+    // J1: a start with saved data shows Home with the star count, the level and each game's best score, and keeps the
+    // background music switched off.
     [Fact]
     public void StartShowsSavedStarsLevelAndBestScores()
     {
         PlayerPrefs.SetInt(GameFinalData.totalStarNumName, 120);
+        PlayerPrefs.SetInt(GameFinalData.musicBgOpenKey, 1);
         PlayerPrefs.SetInt("currentGrade", 3);
         PlayerPrefs.SetInt(LapsFinalData.EndLessHighScoreKey, 40);
         PlayerPrefs.SetInt(PopsFinalData.PopsHighScoreKey, 512);
@@ -22,5 +24,6 @@ public class StartTest : GameTest
         Assert.Contains("PopsScore: 512", shown);
         Assert.Contains("DokuScore: 7/" + ColorDokuApplicationModel.getTotalLevels(), shown);
         Assert.DoesNotContain("LapsChallengeScore", shown);
+        Assert.False(ApplicationModel.openBgMusic);
     }
 }

@@ -171,11 +171,14 @@ public class StoreTest : GameTest
         Assert.Equal(40, ApplicationModel.StarNum);
     }
 
-    // J16: the fifth interstitial of the day brings the remove-ads offer, once a day; closing it starts the one-hour
-    // discount and hands the game back. The offer then bought fails unpaid; paid, it removes ads.
+    // J16: the fifth interstitial of the day (yesterday's count left behind) brings the remove-ads offer, once a day;
+    // closing it starts the one-hour discount and hands the game back. The offer then bought fails unpaid; paid, it
+    // removes ads.
     [Fact]
     public void FifthInterstitialBringsTheOfferWhoseCloseStartsTheDiscount()
     {
+        ApplicationModel.daliySPRemoveAd.SetLastDailyCheckDate(GameUtils.GetLocalCurrentDateSeconds() - 24 * 60 * 60)
+            .SetDailyAdShowTime(4);
         PlayController manager = GameScreen();
         for (int i = 1; i <= 6; i++)
         {
