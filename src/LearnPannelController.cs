@@ -56,8 +56,12 @@ public class LearnPannelController : MonoBehaviour
     public void SetfingerlittleunableTrue()
     {
         // Re-arms the little finger, then after 5 seconds hides it, stops its pulse and cancels
-        // the prop hint effect.
+        // the prop hint effect. A countdown still running from an earlier hint is dropped.
         this.fingerlittleunable = false;
+        if (LittleFingerCountdownSequence != null)
+        {
+            LittleFingerCountdownSequence.Kill(false);
+        }
         LittleFingerCountdownSequence = DOTween.Sequence().AppendInterval(5).OnComplete(() =>
        {
            this.fingerlittleunable = true;
@@ -110,6 +114,7 @@ public class LearnPannelController : MonoBehaviour
         if (this.learnFingerLittleSequence != null)
         {
             learnFingerLittleSequence.Kill(false);
+            learnFingerLittleSequence = null;
         }
         // Setting the flag stops LearnFingerLittleTween from restarting the pulse.
         this.fingerlittleunable = true;

@@ -151,8 +151,7 @@ public class ModeSelectController : MonoBehaviour {
         int time = (int)Time.timeSinceLevelLoad;
         ApplicationLapsModel.addPlayLapsTimeNotBackHome(time);
         ApplicationModel.LapsPlayTime++;
-        // Only the endless paths update playTime, which feeds the ad check. The challenge paths
-        // leave it at its previous value, 0 on first use.
+        // playTime, the new count, feeds the ad check; the challenge paths set it the same way.
         playTime = ApplicationModel.LapsPlayTime;
         ApplicationModel.LastPlayGame = GameFinalData.LapsName;
 
@@ -197,6 +196,7 @@ public class ModeSelectController : MonoBehaviour {
         int time = (int)Time.timeSinceLevelLoad;
         ApplicationLapsModel.addPlayLapsTimeNotBackHome(time);
         ApplicationModel.LapsPlayTime++;
+        playTime = ApplicationModel.LapsPlayTime;
         ApplicationModel.LastPlayGame = GameFinalData.LapsName;
         ApplicationLapsModel.CurrentModel = LapsFinalData.ModelNumberOfTrunsName;
     }
@@ -205,6 +205,7 @@ public class ModeSelectController : MonoBehaviour {
         int time = (int)Time.timeSinceLevelLoad;
         ApplicationCubesModel.addPlayCubesTimeNotBackHome(time);
         ApplicationModel.CubesPlayTime++;
+        playTime = ApplicationModel.CubesPlayTime;
         ApplicationModel.LastPlayGame = GameFinalData.CubesName;
         ApplicationCubesModel.CurrentModel = CubeFinalData.ModelRotateName;
     }
@@ -213,6 +214,7 @@ public class ModeSelectController : MonoBehaviour {
         int time = (int)Time.timeSinceLevelLoad;
         ApplicationRingModel.addPlayRingsTimeNotBackHome(time);
         ApplicationModel.RingsPlayTime ++;
+        playTime = ApplicationModel.RingsPlayTime;
         ApplicationRingModel.CurrentModel = RingsFinalData.ModelTimeName;
         ApplicationModel.LastPlayGame = GameFinalData.RingsName;
     }

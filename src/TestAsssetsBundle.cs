@@ -31,6 +31,8 @@ public class TestAsssetsBundle : MonoBehaviour {
         var asset = asseBundle.LoadAssetAsync<TextAsset>(objectNameToLoad);
         yield return asset;
         var textasset = asset.asset as TextAsset;
+        // The text asset stays loaded; the bundle is freed so that it can be loaded again.
+        asseBundle.Unload(false);
         switch (gameType) {
             case ApplicationModel.GameType.CUBES:
                 break;

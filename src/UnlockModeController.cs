@@ -33,7 +33,7 @@ public class UnlockModeController : MonoBehaviour
         Vector3 pos = bg.transform.localPosition;
         float width = bg.GetComponent<RectTransform>().rect.width;
         bg.transform.localPosition = new Vector3(-ApplicationModel.screenW / 2f - width, pos.y, pos.z);
-        bg.transform.Rotate(new Vector3(0, 0, 30));
+        bg.transform.eulerAngles = new Vector3(0, 0, 30);
         Sequence s = DOTween.Sequence();
         s.Append(bg.transform.DORotate(new Vector3(0, 0, 0), 0.6f).SetEase(Ease.InOutBack));
         s.Join(bg.transform.DOLocalMove(new Vector3(0, pos.y, pos.z), 0.6f).SetEase(Ease.InOutBack));

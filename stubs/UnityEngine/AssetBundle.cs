@@ -28,5 +28,10 @@ namespace UnityEngine
             request.Complete();
             return request;
         }
+
+        // Nothing is held open here, so there is nothing to free.
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+        }
     }
 }
