@@ -330,9 +330,14 @@ namespace UnityEngine
                 {
                     Lifecycle.DestroyNow(go);
                 }
+                else if (destroy.Target is Component component)
+                {
+                    Lifecycle.DestroyNow(component);
+                }
                 else
                 {
-                    Lifecycle.DestroyNow((Component)destroy.Target);
+                    // An asset, such as a texture, is only marked destroyed.
+                    destroy.Target.Destroyed = true;
                 }
             }
         }
