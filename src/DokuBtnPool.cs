@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Pool of the ColorDoku level buttons (DokuBtnController). SelectLevelPanel takes 50 for each page
-/// it fills and waits for FinishedInstantiateObject before it renders the first page. A button is
+/// Pool of the ColorDoku level buttons (DokuBtnController). SelectLevelPanel takes up to 50 for each
+/// page it fills and waits for FinishedInstantiateObject before it renders the first page. A button is
 /// free while it is inactive; DokuBtnController.Destroy hands it back.
 /// </summary>
 public class DokuBtnPool : MonoBehaviour

@@ -400,8 +400,10 @@ public class GameOverController : GameParentScript
 		// Waits for the end of the frame so the capture includes the fully drawn UI, and the share
 		// page shown just before it.
 		yield return new WaitForEndOfFrame();
+		if (text2dForShare != null)
+			Destroy(text2dForShare);
 		text2dForShare = Sharing.CaptureScreenshot();
-		Sharing.ShareTexture2D(text2dForShare, "High Score", "I have got 1000 score in this game ", string.Empty);
+		Sharing.ShareTexture2D(text2dForShare, "High Score", "I have got " + ApplicationModel.Score + " score in this game ", string.Empty);
 		// The share page is hidden 2 seconds later whatever the share result is.
 		yield return new WaitForSeconds(2f);
 		sharePage.SetActive (false);

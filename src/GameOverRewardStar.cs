@@ -127,11 +127,15 @@ public class GameOverRewardStar : MonoBehaviour
 
 	private void GameOverFun(){
 		buttonNotCanCick = true;
+		// A drop still running is finished first, so that oriPos is the panel's place.
+		item.transform.DOComplete();
 		Vector3 oriPos = item.transform.localPosition;
 		// Target x puts the panel's centre half its width past ScreenW, so it leaves fully off
 		// screen before the game-over view is shown.
 		item.transform.DOLocalMove(new Vector3(ApplicationModel.screenW + item.GetComponent<RectTransform>().rect.width / 2,oriPos.y,oriPos.z),itemMoveTime).SetEase(Ease.InOutBack).OnComplete(()=>{
 			buttonNotCanCick = false;
+			// Put back in its place, so that the next showing drops in on screen.
+			item.transform.localPosition = oriPos;
 			gameObject.SetActive(false);
 			GameOver.SetActive(true);
 		});

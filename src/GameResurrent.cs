@@ -175,7 +175,7 @@ public class GameResurrent : GameParentScript
     public void VideoBtnChange()
     {
         // A restarted tween keeps its existing OnComplete; a new one is built only after the
-        // previous one completed and cleared the field.
+        // previous one completed or was killed and cleared the field.
         if (videoBtnTween != null)
         {
             videoBtnTween.Restart();
@@ -300,6 +300,7 @@ public class GameResurrent : GameParentScript
         {
             // Kill(false) skips OnComplete, so NorMalGameOver below runs only once.
             videoBtnTween.Kill(false);
+            videoBtnTween = null;
         }
         MusicController.PlaySoundByName("button");
         this.clickable = false;
@@ -326,6 +327,7 @@ public class GameResurrent : GameParentScript
             if (videoBtnTween != null)
             {
                 videoBtnTween.Kill(false);
+                videoBtnTween = null;
             }
             ReturnPlayGame();
         }
@@ -338,6 +340,7 @@ public class GameResurrent : GameParentScript
             if (videoBtnTween != null)
             {
                 videoBtnTween.Kill(false);
+                videoBtnTween = null;
             }
             NorMalGameOver();
         }

@@ -42,8 +42,7 @@ public class GradeController : GameParentScript
         ApplicationModel.CurrentGrade++;
         LogController.ObtainPluseStarLog("level_gift", "level", addStarNum);
 
-        // Star count grows in steps with the reward; 21 to 29 keeps the default of 1, and 0 gives
-        // no stars and no payout text updates.
+        // Star count grows in steps with the reward; 0 gives no stars and no payout text updates.
         var maxStarCount = 1;
         if (addStarNum <= 2)
         {
@@ -61,7 +60,7 @@ public class GradeController : GameParentScript
         {
             maxStarCount = 5;
         }
-        else if (addStarNum >= 30)
+        else if (addStarNum > 20)
         {
             maxStarCount = 6;
         }
@@ -175,11 +174,13 @@ public class GradeController : GameParentScript
     public void OnDisable()
     {
         // Kills by shared id, so every running star sequence stops together; addStarIndex is reset
-        // so the next payout counts from zero.
+        // so the next payout counts from zero, and the killed pulse is dropped so the next one is
+        // built anew.
         DOTween.Kill("gradeSequence");
         DOTween.Kill("gradeBarTween");
         DOTween.Kill("singlestartween");
         DOTween.Kill("starImageSequence");
+        starImageSequence = null;
         if (flyStarList != null)
         {
             foreach (var item in flyStarList)

@@ -108,8 +108,10 @@ public class RingGameOver : MonoBehaviour
         // Waits until the frame, including the share page just activated, has finished rendering,
         // since the screen can only be read after that.
         yield return new WaitForEndOfFrame();
+        if (text2dForShare != null)
+            Destroy(text2dForShare);
         text2dForShare = Sharing.CaptureScreenshot();
-        Sharing.ShareTexture2D(text2dForShare, "High Score", "I have got 1000 score in this game ", "");
+        Sharing.ShareTexture2D(text2dForShare, "High Score", "I have got " + ApplicationModel.Score + " score in this game ", "");
         // The share page is hidden after a fixed two seconds, whatever the share sheet is doing.
         yield return new WaitForSeconds(2f);
         sharePage.SetActive(false);

@@ -61,8 +61,8 @@ public class SelectLevelPanel : MonoBehaviour {
         starNumText.GetComponent<TextMeshProUGUI>().text = ApplicationModel.StarNum + "";
     }
     /// <summary>
-    /// Takes 50 buttons from the pool for the page, colours and locks each one by progress, and
-    /// parents it to the page.
+    /// Takes up to 50 buttons from the pool for the page, colours and locks each one by progress,
+    /// and parents it to the page.
     /// </summary>
     private void instantiatBtns(GameObject page, int currentPageIndex) {
         var group = page.GetComponent<DokuPageController>().currentGroup;
@@ -73,10 +73,9 @@ public class SelectLevelPanel : MonoBehaviour {
         var currGroupLevelNum = PlayerPrefs.GetInt(group.category);
         DokuBtnController btnController;
 
-        // Each page holds a fixed block of 50 levels starting at its start index; a group whose
-        // level count is not a multiple of 50 would index past the end of group.levels on its last
-        // page.
-        for (int i = startPageIndex; i < startPageIndex + 50; i++) {
+        // Each page holds a block of up to 50 levels starting at its start index; the last page of
+        // a group whose level count is not a multiple of 50 holds the rest.
+        for (int i = startPageIndex; i < startPageIndex + 50 && i < group.levels.Count; i++) {
             var level = group.levels[i];
             var obj = DokuBtnPool.Instance.GetPooledObject();
             btnController = obj.GetComponent<DokuBtnController>();
@@ -128,9 +127,9 @@ public class SelectLevelPanel : MonoBehaviour {
         curModelText.text =  Mgl.I18n.Instance.__(group.category+"{0}","");
 
         if (to <= pages.Count-1) {
-            // A page that already has 50 children was filled earlier, so its pooled buttons are
+            // A page that already has its buttons was filled earlier, so its pooled buttons are
             // only recoloured in place instead of new ones being taken from the pool.
-            if (pages[to].transform.childCount == 50) {
+            if (pages[to].transform.childCount > 0) {
                 var group1 = pages[to].GetComponent<DokuPageController>().currentGroup;
                 var startPageIndex = pages[to].GetComponent<DokuPageController>().currentPageLevelStartIndex;
                 var currGroupLevelNum = PlayerPrefs.GetInt(group1.category, 0);
@@ -179,7 +178,7 @@ public class SelectLevelPanel : MonoBehaviour {
         else {
             // Besides the shown page, the next page is filled ahead of time so it already has
             // buttons when it scrolls into view; page 0 returns before this step.
-            if (to + 1 < pages.Count && pages[to + 1].transform.childCount == 50) {
+            if (to + 1 < pages.Count && pages[to + 1].transform.childCount > 0) {
                 return;
             } else {
                 if(to + 1 < pages.Count)

@@ -61,11 +61,13 @@ public class DokuTest : GameTest
     }
 
     // Rule: saved progress below a level marks it done, equal current, above grey and locked; a group with none saved
-    // is all locked but "simple 1" level 1. A page change saves "playerCurrPage", the first entry does not.
+    // is all locked but "simple 1" level 1. A page change saves "playerCurrPage", the first entry does not. The last
+    // page of a group of 30 levels holds those 30, shown again too.
     [Fact]
     public void PagesAreColouredAndLockedByProgress()
     {
         PlayerPrefs.SetInt("medium 1", 3);
+        ColorDokuApplicationModel.groups[3].levels.RemoveRange(30, 20);
         Load("ColorDoku");
         AssertLevel(0, 0, "#ff97c8", true);
         AssertLevel(0, 1, "#444655", false);
@@ -82,6 +84,12 @@ public class DokuTest : GameTest
 
         Tap("HorizontalScrollSnap.GoToScreen.2");
         Assert.All(Enumerable.Range(0, 50), i => AssertLevel(2, i, "#444655", false));
+        Tap("HorizontalScrollSnap.GoToScreen.3");
+        Tap("HorizontalScrollSnap.GoToScreen.2");
+        Tap("HorizontalScrollSnap.GoToScreen.3");
+        Assert.Equal(30, Find("Content").transform.GetChild(3).childCount);
+        AssertLevel(3, 29, "#444655", false);
+        Assert.DoesNotContain("Exception", Output.ToString());
     }
 
     // J19: the gift box fills towards 45 stars and is locked below; full, a completed video pays 15 stars and empties

@@ -67,8 +67,8 @@ public class GameOverTest : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt(GameFinalData.PopsPlayTimeKey));
     }
 
-    // J9: share captures and shares; the cart opens the store from game over; Home shows the interstitial and loads
-    // Home when it closes.
+    // J9: share captures and shares the game's score; the cart opens the store from game over; Home shows the
+    // interstitial and loads Home when it closes.
     [Fact]
     public void GameOverSharesOpensTheStoreAndGoesHomeAfterAnInterstitial()
     {
@@ -76,7 +76,7 @@ public class GameOverTest : GameTest
         Tap("GameOverController.OnShareBtnClick");
         Assert.True(Find("SharePage").activeSelf);
         Engine.Run(2.5f);
-        Assert.Contains("[share] ", Output.ToString());
+        Assert.Contains("[share] High Score: I have got " + ApplicationModel.Score + " score", Output.ToString());
         Assert.False(Find("SharePage").activeSelf);
 
         Tap("GameOverController.ShoppingButtonClick");
@@ -126,18 +126,24 @@ public class GameOverTest : GameTest
         Assert.Equal(15, ApplicationModel.StarNum);
     }
 
-    // J9/J10: a Laps game ends at 500 points (3 stars) with the revive panel (the game's own end is not in this commit,
-    // nor what opens the double-stars offer after it): a watched video doubles them, and the game-over panel credits
-    // the 6, flies them in and grades after.
+    // J8/J9/J10: a Laps game ends at 500 points (3 stars) with the revive panel (the game's own end is not in this
+    // commit, nor what opens the double-stars offer after it); closed, the revive offered again on the same screen
+    // counts down and ends by itself. A watched video doubles the stars, the game-over panel credits the 6, flies them
+    // in and grades after; the offer shown again drops in on screen.
     [Fact]
     public void TheDoubledStarsOfAGameAreCreditedAndFlownIn()
     {
         ApplicationModel.lastDailyCheckDate = DateTime.Now;
         Load("Laps");
         ApplicationModel.Score = 500;
-        Find("LapsPlayManager").GetComponent<LapsPlayManager>().Resurrection.SetActive(true);
+        GameObject revive = Find("LapsPlayManager").GetComponent<LapsPlayManager>().Resurrection;
+        revive.SetActive(true);
         Run("wait 3 tap GameResurrent.OnCloseBtnClick wait 1");
         Assert.Equal(3, ApplicationModel.addStar);
+        revive.SetActive(true);
+        Engine.Run(10f);
+        Assert.False(revive.activeSelf);
+        Assert.Contains("[analytics] revive_close ", Output.ToString());
 
         Find("RewardStarOffer").SetActive(true);
         Assert.Contains("ExtraStar: 3", Shown());
@@ -152,6 +158,11 @@ public class GameOverTest : GameTest
         Assert.Contains("StarNum: 6", Shown());
         Assert.Equal(1, ApplicationModel.CurrentGradePlayTime);
         Assert.Contains("gameover_ad_double", Output.ToString());
+
+        Find("RewardStarOffer").SetActive(true);
+        Engine.Run(1f);
+        Assert.Equal(0f, Find("ExtraStar").transform.parent.localPosition.x);
+        Assert.Equal(0f, Find("ExtraStar").transform.parent.localPosition.y, 2);
     }
 
     // J11: the game that fills the level bar pays the grade's stars, raises the grade (saved) and the labels follow.
