@@ -18,7 +18,7 @@ public class AdmobBannerBroker : BannerBroker
     }
     public override bool IsLoaded()
     {
-        return bannerView != null;
+        return mIsReady;
     }
     public override void LoadAD()
     {
@@ -32,7 +32,11 @@ public class AdmobBannerBroker : BannerBroker
         bannerView = new BannerView(mAdUnit.unitId, AdSize.Banner, adPosition);
 
         // Register for ad events.
-        bannerView.OnAdLoaded += new EventHandler<EventArgs>(HandleAdLoaded);
+        bannerView.OnAdLoaded += (sender, args) =>
+        {
+            mIsReady = true;
+            HandleAdLoaded(sender, args);
+        };
         bannerView.OnAdFailedToLoad += new EventHandler<GoogleMobileAds.Api.AdFailedToLoadEventArgs>(HandleAdFailedToLoad);
         bannerView.OnAdOpening += new EventHandler<EventArgs>(HandleAdOpened);
         bannerView.OnAdClosed += new EventHandler<EventArgs>(HandleAdClosed);
@@ -59,6 +63,7 @@ public class AdmobBannerBroker : BannerBroker
     public override void Hide()
     {
         DebugUtils.DebugLog("Broker log   AdmobBannerBroker  Hide");
+        mIsReady = false;
         if (bannerView != null)
         {
             bannerView.Hide();

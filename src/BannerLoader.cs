@@ -111,7 +111,8 @@ public class BannerLoader : SandwichLoader
 	public override void Hide()
 	{
 		DebugUtils.DebugLog("Broker log  BannerLoader  Hide!");
-		if (mShowADBroker != null)
+		// Only a banner still showing is logged and hidden, so a second Hide logs nothing more.
+		if (mShowADBroker != null && mIsShowing)
 		{
 			// The time shown is measured from mStartShowTime, which is set by Show.
 			StatisticsController.Instance.LogBannerDuration(mShowADBroker.AdUnit, Time.realtimeSinceStartup - mStartShowTime);

@@ -12,6 +12,7 @@ public class FacebookInterstitialBroker : InterstitialBroker
 
 	//too fast load ad may case program close
 	private float mLastRequestTime = -1;
+	private bool mLoadQueued;
 
 	/// <summary>
 	/// A little over 15 seconds of real time between load requests.
@@ -92,18 +93,22 @@ public class FacebookInterstitialBroker : InterstitialBroker
 			// Initiate the request to load the ad.
 			interstitial.LoadAd();
 			base.LoadAD();
+			mLastRequestTime = Time.realtimeSinceStartup;
 		}
-		else
+		else if (!mLoadQueued)
 		{
+			// The queued load sends the ad current when it runs, so calls made while it waits queue
+			// no other; the time saved is the one it goes out at.
+			mLoadQueued = true;
+			float delay = this.mLoadInterval - (Time.realtimeSinceStartup - mLastRequestTime);
 			UnityMainThreadDispatcher.Instance().Enqueue(() =>
 			{
+				mLoadQueued = false;
 				interstitial.LoadAd();
 				base.LoadAD();
-			}, this.mLoadInterval - (Time.realtimeSinceStartup - mLastRequestTime));
+			}, delay);
+			mLastRequestTime = Time.realtimeSinceStartup + delay;
 		}
-		// The time is saved even when the load is queued, so calls close together push each later
-		// request further back.
-		mLastRequestTime = Time.realtimeSinceStartup;
 	}
 
 	public override void Show()
@@ -130,7 +135,7 @@ public class FacebookInterstitialBroker : InterstitialBroker
 		FailedEventArgs fea = new FailedEventArgs();
 		fea.Message = subStr.Length != 2 ? error : subStr[1];
 		// Connection failures are reported under one shared message.
-		fea.Message = fea.Message == "No network connection" ? "Network Error" : fea.Message;
+		fea.Message = fea.Message.Trim() == "No network connection" ? "Network Error" : fea.Message;
 		this.HandleAdFailedToLoad(this, fea);
 	}
 }

@@ -15,6 +15,7 @@ public class FacebookNativeBroker : NativeBroker
 
 	//too fast load ad may case program close
 	private float mLastRequestTime = -1;
+	private bool mLoadQueued;
 
 	private float mLoadInterval = 15.1f;
 
@@ -81,16 +82,24 @@ public class FacebookNativeBroker : NativeBroker
 		{
 			mNativeAd.LoadAd();
 			base.LoadAD();
+			mLastRequestTime = Time.realtimeSinceStartup;
 		}
-		else
+		else if (!mLoadQueued)
 		{
+			mLoadQueued = true;
+			float delay = this.mLoadInterval - (Time.realtimeSinceStartup - mLastRequestTime);
 			UnityMainThreadDispatcher.Instance().Enqueue(() =>
 			{
-				mNativeAd.LoadAd();
-				base.LoadAD();
-			}, this.mLoadInterval - (Time.realtimeSinceStartup - mLastRequestTime));
+				mLoadQueued = false;
+				// Hide drops the ad a queued load was for.
+				if (mNativeAd != null)
+				{
+					mNativeAd.LoadAd();
+					base.LoadAD();
+				}
+			}, delay);
+			mLastRequestTime = Time.realtimeSinceStartup + delay;
 		}
-		mLastRequestTime = Time.realtimeSinceStartup;
 	}
 
 	public override void Show(GameObject template)
@@ -112,16 +121,24 @@ public class FacebookNativeBroker : NativeBroker
 		mNativeAd.RegisterGameObjectsForInteraction(mTemplate.transform.Find("Media View").GetComponent<RectTransform>(), mTemplate.gameObject.GetComponent<RectTransform>(), mTemplate.transform.Find("Icon View") as RectTransform);
 
 		var adChoicesGO = mTemplate.transform.Find("AdChoices").gameObject;
-		// Every call to Show adds another AdChoices component and another button listener to the
-		// template.
-		var adChoices = adChoicesGO.AddComponent<AudienceNetwork.AdChoices>();
+		// The first Show on a template adds its AdChoices component and button listener; later
+		// ones set the new ad on that same component.
+		var adChoices = adChoicesGO.GetComponent<AudienceNetwork.AdChoices>();
+		bool firstShow = adChoices == null;
+		if (firstShow)
+		{
+			adChoices = adChoicesGO.AddComponent<AudienceNetwork.AdChoices>();
+		}
 		adChoices.image = adChoicesGO.transform.Find("AdChoicesImage").gameObject.GetComponent<Image>();
 		adChoices.text = adChoicesGO.transform.Find("AdChoicesText").gameObject.GetComponent<Text>();
 		adChoices.canvasGroup = adChoicesGO.GetComponent<CanvasGroup>();
 		adChoices.SetAd(mNativeAd);
 
 		var adChoicesButton = adChoicesGO.transform.Find("AdChoices Button").gameObject;
-		adChoicesButton.GetComponent<Button>().onClick.AddListener(() => { adChoices.AdChoicesTapped(); });
+		if (firstShow)
+		{
+			adChoicesButton.GetComponent<Button>().onClick.AddListener(() => { adChoices.AdChoicesTapped(); });
+		}
 
 		mTemplate.transform.Find("Advertiser Name").gameObject.GetComponent<Text>().text = mNativeAd.AdvertiserName;
 		mTemplate.transform.Find("Social Context").gameObject.GetComponent<Text>().text = mNativeAd.SocialContext;
@@ -132,8 +149,14 @@ public class FacebookNativeBroker : NativeBroker
 		callToActionButton.GetComponentInChildren<Text>().text = mNativeAd.CallToAction;
 		base.Show(mTemplate);
 		// The disable handler is added last, so turning the panel off only reports a close after
-		// the panel has been filled.
-		mTemplate.AddComponent<BehaviorHelper>().OnDisableHandler += this.onPanelDisable;
+		// the panel has been filled; the template keeps one helper with this handler once.
+		BehaviorHelper helper = mTemplate.GetComponent<BehaviorHelper>();
+		if (helper == null)
+		{
+			helper = mTemplate.AddComponent<BehaviorHelper>();
+		}
+		helper.OnDisableHandler -= this.onPanelDisable;
+		helper.OnDisableHandler += this.onPanelDisable;
 	}
 
 	public override void Show()

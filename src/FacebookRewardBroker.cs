@@ -14,6 +14,7 @@ public class FacebookRewardBroker : RewardVideoBroker
 
 	//too fast load ad may case program close
 	private float mLastRequestTime = -1;
+	private bool mLoadQueued;
 
 	private float mLoadInterval = 15.1f;
 
@@ -80,6 +81,7 @@ public class FacebookRewardBroker : RewardVideoBroker
 			if (rewardedVideo != null)
 			{
 				rewardedVideo.Dispose();
+				isLoaded = false;
 			}
 
 		});
@@ -101,16 +103,20 @@ public class FacebookRewardBroker : RewardVideoBroker
 			// Initiate the request to load the ad.
 			rewardedVideo.LoadAd();
 			base.LoadAD();
+			mLastRequestTime = Time.realtimeSinceStartup;
 		}
-		else
+		else if (!mLoadQueued)
 		{
+			mLoadQueued = true;
+			float delay = this.mLoadInterval - (Time.realtimeSinceStartup - mLastRequestTime);
 			UnityMainThreadDispatcher.Instance().Enqueue(() =>
 			{
+				mLoadQueued = false;
 				rewardedVideo.LoadAd();
 				base.LoadAD();
-			}, this.mLoadInterval - (Time.realtimeSinceStartup - mLastRequestTime));
+			}, delay);
+			mLastRequestTime = Time.realtimeSinceStartup + delay;
 		}
-		mLastRequestTime = Time.realtimeSinceStartup;
 	}
 
 

@@ -44,9 +44,11 @@ public class GameServiceOption : MonoBehaviour {
     public delegate void UserLoginFail();
 
     /// <summary>
-    /// Call once per Init; adding twice without a result in between makes each result fire twice.
+    /// Removes the listeners first, so an Init called again before a result still gets each result
+    /// once.
     /// </summary>
     public void AddUserLoginListener() {
+        RemoveUserLoginListener();
         GameServices.UserLoginSucceeded += OnUserLoginSucceeded;
         GameServices.UserLoginFailed += OnUserLoginFaild;
     }
@@ -78,10 +80,14 @@ public class GameServiceOption : MonoBehaviour {
 
     void Awake() {
         DebugUtils.DebugLog("gameservice option awake start");
-        // The first instance becomes Instance; a later one is kept alive too but does not replace
-        // it.
+        // The first instance becomes Instance; a later one, made when its scene loads again, is
+        // destroyed with its object.
         if (Instance == null) {
             Instance = this;
+        }
+        else if (Instance != this) {
+            Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(this);
         InitResetDailyGameServiceInitPassive();

@@ -148,8 +148,8 @@ public class LogModel : MonoBehaviour
 
 
     /// <summary>
-    /// Only the first instance assigns Instance and builds the label objects. Any later copy still
-    /// runs DontDestroyOnLoad and persists, but it does not replace Instance.
+    /// Only the first instance assigns Instance and builds the label objects. A later copy, made
+    /// when its scene loads again, is destroyed with its object.
     /// </summary>
     void Awake()
     {
@@ -162,6 +162,9 @@ public class LogModel : MonoBehaviour
             Instance.adGamemode = new AdGamemode();
             // Each scene that loads tags later events with its game type and mode.
             SceneManager.sceneLoaded += (scene, mode) => LogController.InstantiateLogAndAdObject();
+        }else if(Instance != this){
+            Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(this);
         // Calling the dispatcher here creates it on the main thread, before any other code needs

@@ -74,9 +74,10 @@ public class QuotaAllocator
     }
 
     /// <summary>
-    /// With a free slot, the callback runs inside the lock before the count drops, so a callback
-    /// that re-enters allocate on the same thread still sees the old count. Otherwise the callback
-    /// waits in a per-type FIFO. A null callback queued here throws when it is later run.
+    /// With a free slot, the count drops before the callback runs inside the lock, so a callback
+    /// that re-enters allocate on the same thread sees the slot taken. Otherwise the callback
+    /// waits in a per-type FIFO, its type counted with no ready ads until marked ready. A null
+    /// callback queued here takes its slot later without a call.
     /// </summary>
     public void allocate(string adType, System.Action callback) {
         lock (mAdQuotaHold)
@@ -91,16 +92,20 @@ public class QuotaAllocator
                 {
                     mAdQuotaHold[adType] = 1;
                 }
+                mQuota--;
                 if (callback != null) {
                     callback();
                 }
-                mQuota--;
             }
             else
             {
                 if (!mAdCallQueue.ContainsKey(adType))
                 {
                     mAdCallQueue[adType] = new Queue<System.Action>();
+                }
+                if (!mAdReserve.ContainsKey(adType))
+                {
+                    mAdReserve[adType] = 0;
                 }
                 mAdCallQueue[adType].Enqueue(callback);
             }
@@ -144,7 +149,7 @@ public class QuotaAllocator
         // 按照少->多 (key為少的優先) -> mAdTypePriority (ADType 優先)
         foreach (var kvp in reservePriority.OrderBy(i => i.Key))
         {
-            while (kvp.Value.Count > 0)
+            while (mQuota > 0 && kvp.Value.Count > 0)
             {
                 string ADType = kvp.Value.Dequeue();
                 if (mAdCallQueue.ContainsKey(ADType))
@@ -152,15 +157,14 @@ public class QuotaAllocator
                     if (mAdCallQueue[ADType].Count > 0)
                     {
                         System.Action action = mAdCallQueue[ADType].Dequeue();
-                        action();
                         mQuota--;
+                        action?.Invoke();
                     }
                 }
                 if (mQuota <= 0)
                 {
-                    // Only ends the current group, so the outer loop still visits groups with more
-                    // ready ads. Those groups then take one more callback each as mQuota falls
-                    // below zero.
+                    // Ends the current group; the loop condition keeps the groups with more ready
+                    // ads from taking a callback while no slot is free.
                     break;
                 }
             }

@@ -93,7 +93,9 @@ public class RemoteConfigSingleton : MonoBehaviourSingleton<RemoteConfigSingleto
         // Set as soon as the fetch starts, not when it finishes, so the getters stop returning
         // fallbacks from here on, even before new values are activated.
         isFirebaseInitialized = true;
-        return fetchTask.ContinueWith(FetchComplete);
+        // The task continues on a worker thread; FetchComplete reads Unity's time, so it runs on
+        // the main thread through the dispatcher.
+        return fetchTask.ContinueWith(task => UnityMainThreadDispatcher.Instance().Enqueue(() => FetchComplete(task)));
       }
       catch (Exception e)
       {

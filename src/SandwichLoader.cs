@@ -124,9 +124,12 @@ public abstract class SandwichLoader
 		DebugUtils.DebugLog("Broker log SandwichLoader HandleAdLoaded:" + mReadyQueue.Count + " ad:" + broker.AdUnit);
 		lock (mReadyQueue)
 		{
+			// Enqueued before OnAdReady fires, so a listener that calls Show or IsLoaded inside
+			// OnAdReady finds this broker ready.
+			mReadyQueue.Enqueue(broker, broker.AdUnit.priority);
 			// Only the transition from empty to non-empty logs failure time and raises OnAdReady,
 			// so listeners hear once per refill, not per loaded ad.
-			if (mReadyQueue.Count == 0)
+			if (mReadyQueue.Count == 1)
 			{
 				//统计广告加载失败时间
 				StatisticsController.Instance.LogAdFailureTime(mAdType.ToString(), Time.realtimeSinceStartup - mFailureTime, mFirstLoaded);
@@ -138,9 +141,6 @@ public abstract class SandwichLoader
 					OnAdReady(this, args);
 				}
 			}
-			// Enqueued after OnAdReady fires, so a listener that calls Show inside OnAdReady still
-			// finds the queue empty.
-			mReadyQueue.Enqueue(broker, broker.AdUnit.priority);			
 		}
 		if (OnAdLoaded != null)
 		{

@@ -174,9 +174,12 @@ public abstract class UnitLoadScheduler : LoaderInterface
     {
         if (!mTryLoadCount.ContainsKey(broker))
         {
-            // The first retry exponent starts at twice the number of units still queued. With 2
-            // units queued, the first delay is 14.9 * 2^4 = 238.4s.
-            mTryLoadCount[broker] = mUnitQueue.Count * 2;
+            // The first retry exponent starts at twice the number of units still queued, at most
+            // the cap of the error's kind below. With 2 units queued, the first delay after an
+            // error other than a network one is 14.9 * 2^4 = 238.4s.
+            int cap = args.Message.Contains("Network Error") || args.Message.Contains("Internal error")
+                ? mMaxNetDetectIndex : mMaxDecayIndex;
+            mTryLoadCount[broker] = Math.Min(mUnitQueue.Count * 2, cap);
         }
 
         // The delay is taken from the count before it is raised. The counts go 0, 1, 2 and so on,

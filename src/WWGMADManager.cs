@@ -52,17 +52,24 @@ public class WWGMADManager : MonoBehaviour
 
     protected string CurrentScene = "";
 
+    protected string CurrentRewardScene = "";
+
     private SandwichScheduler scheduler;
 
     void Awake()
     {
         AdSettings.AddTestDevice("TEST_DEVICE_ID");
         
-        // Only the first instance becomes Instance. A later one is still kept alive by
-        // DontDestroyOnLoad below.
+        // Only the first instance becomes Instance. A later one, made when its scene loads again,
+        // is destroyed with its object.
         if (WWGMADManager.Instance == null)
         {
             WWGMADManager.Instance = this;
+        }
+        else if (WWGMADManager.Instance != this)
+        {
+            Destroy(gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this);
@@ -143,11 +150,10 @@ public class WWGMADManager : MonoBehaviour
 
     private void HandleRewardClose(System.Object sender, EventArgs args)
     {
-        DebugUtils.DebugLog("AdSample-reward-call OnRewardClick:" + CurrentScene);
+        DebugUtils.DebugLog("AdSample-reward-call OnRewardClick:" + CurrentRewardScene);
 
-        // Reload the placement last passed to ShowRewardVideo. It is empty if a close comes before
-        // any show.
-        CalnebexBroker.Instance.LoadRewardAd(CurrentScene);
+        // Reload the placement last shown by ShowRewardVideo, kept apart from the interstitial's.
+        CalnebexBroker.Instance.LoadRewardAd(CurrentRewardScene);
         
         if (OnRewardClose != null)
         {
@@ -274,7 +280,7 @@ public class WWGMADManager : MonoBehaviour
         if (IsRewardAdReady(scense))
         {
             // Set only when the ad is actually shown. The close handler reloads this scene.
-            CurrentScene = scense;
+            CurrentRewardScene = scense;
             CalnebexBroker.Instance.ShowRewardAd(scense);
         }
     }

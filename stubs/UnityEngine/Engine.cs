@@ -41,6 +41,8 @@ namespace UnityEngine
         internal static double RealTime;
         internal static double LevelLoadTime;
         internal static int FrameCount;
+        // The thread that starts the engine and runs its frames: Unity's main thread.
+        internal static int MainThread;
         internal static string ActiveScene = "";
         internal static bool FramePointerDown;
         internal static bool LastFramePointerDown;
@@ -81,6 +83,7 @@ namespace UnityEngine
         // to 0, pointer released, no active scene, no sceneLoaded listener. PlayerPrefs and the registered scenes stay.
         public static void Reset()
         {
+            MainThread = Environment.CurrentManagedThreadId;
             buildDepth = 0;
             pendingScene = null;
             pendingOperation = null;
@@ -112,6 +115,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            MainThread = Environment.CurrentManagedThreadId;
             FrameCount++;
             LastFramePointerDown = FramePointerDown;
             FramePointerDown = pointerDown;

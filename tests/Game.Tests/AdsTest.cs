@@ -163,6 +163,8 @@ public class AdsTest : GameTest
             Engine.Run(0.2f);
             broker.Show();
             Engine.Run(0.2f);
+            // A shown video is used up (Admob's is one shared by every Admob reward broker, which others may reload).
+            Assert.False(platform != "admob" && broker.IsLoaded());
             MobileAds.SkipNextVideo = platform == "admob";
             AdSettings.SkipNextVideo = platform == "facebook";
             Monetization.SkipNextVideo = platform == "unity";
@@ -183,6 +185,50 @@ public class AdsTest : GameTest
         Engine.Run(0.2f);
         Assert.Equal("failed No Fill", Events);
         Assert.Equal(1, Count("[analytics] ad_request_fail ad_type=inter ad_platform=admob unit_id=admob-inter msg=No Fill"));
+
+        // Facebook sends loads 15.1 s apart: loads asked in between go out once, at the next turn, with the newest ad.
+        events.Clear();
+        ADBroker facebookInter = Broker("facebook", "inter");
+        foreach (float wait in new[] { 4f, 1f, 11f })
+        {
+            facebookInter.LoadAD();
+            Engine.Run(wait);
+        }
+        facebookInter.LoadAD();
+        string interLoad = "[analytics] ad_request_load ad_type=inter ad_platform=facebook unit_id=facebook-inter";
+        Engine.Run(14f);
+        Assert.Equal(2, Count(interLoad));
+        Engine.Run(1f);
+        Assert.Equal(3, Count(interLoad));
+        Assert.Equal("loaded,loaded,loaded", Events);
+
+        // A native ad hidden while its next load waits for its turn: that load is not sent.
+        events.Clear();
+        ADBroker native = Broker("facebook", "native");
+        native.LoadAD();
+        Engine.Run(0.2f);
+        native.Show(NativeTemplate(new GameObject("template")));
+        Engine.Run(0.2f);
+        native.LoadAD();
+        native.Hide();
+        Engine.Run(16f);
+        Assert.Equal("loaded,opening,closed", Events);
+        Assert.Equal(1, Count("[analytics] ad_request_load ad_type=native"));
+        Assert.DoesNotContain("Exception", Output.ToString());
+    }
+
+    // A native ad template with the views the Facebook native broker fills.
+    private static GameObject NativeTemplate(GameObject panel)
+    {
+        foreach (string name in new[] { "Media View", "Icon View", "Advertiser Name", "Social Context", "Body", "Sponsored Label", "Call To Action Button" })
+        {
+            SceneKit.Add<Text>(name, panel);
+        }
+        GameObject adChoices = SceneKit.Object("AdChoices", panel);
+        SceneKit.Add<Image>("AdChoicesImage", adChoices);
+        SceneKit.Add<Text>("AdChoicesText", adChoices);
+        SceneKit.Add<Button>("AdChoices Button", adChoices);
+        return panel;
     }
 
     [Fact]
@@ -190,15 +236,7 @@ public class AdsTest : GameTest
     {
         FacebookADMediation facebook = SceneKit.Add<FacebookADMediation>("FacebookADMediation");
         facebook.statusLabel = SceneKit.Add<Text>("statusLabel", facebook.gameObject);
-        facebook.NativePanel = SceneKit.Object("NativePanel", facebook.gameObject);
-        foreach (string name in new[] { "Media View", "Icon View", "Advertiser Name", "Social Context", "Body", "Sponsored Label", "Call To Action Button" })
-        {
-            SceneKit.Add<Text>(name, facebook.NativePanel);
-        }
-        GameObject adChoices = SceneKit.Object("AdChoices", facebook.NativePanel);
-        SceneKit.Add<Image>("AdChoicesImage", adChoices);
-        SceneKit.Add<Text>("AdChoicesText", adChoices);
-        SceneKit.Add<Button>("AdChoices Button", adChoices);
+        facebook.NativePanel = NativeTemplate(SceneKit.Object("NativePanel", facebook.gameObject));
         AdmobMediation admob = SceneKit.Add<AdmobMediation>("AdmobMediation");
         UnityMediation unity = SceneKit.Add<UnityMediation>("UnityMediation");
         AdSample sample = SceneKit.Add<AdSample>("AdSample");
@@ -229,6 +267,7 @@ public class AdsTest : GameTest
 
     private void Record(SandwichLoader loader)
     {
+        loader.OnAdReady += (s, e) => events.Add("ready " + loader.IsLoaded());
         loader.OnAdOpening += (s, e) => events.Add("opening " + ((ADBroker)s).AdUnit.adPlatform);
         loader.OnAdRewarded += (s, e) => events.Add("rewarded " + ((ADBroker)s).AdUnit.adPlatform);
         loader.OnAdClosed += (s, e) => events.Add("closed " + ((ADBroker)s).AdUnit.adPlatform);
@@ -254,7 +293,7 @@ public class AdsTest : GameTest
         Assert.Equal("admob", waterfall.RewardLoader.Show().adPlatform);
         Assert.Equal("facebook", waterfall.RewardLoader.ReadyPlatform);
         Engine.Run(0.2f);
-        Assert.Equal("opening admob,rewarded admob,closed admob", Events);
+        Assert.Equal("ready True,opening admob,rewarded admob,closed admob", Events);
     }
 
     [Fact]
@@ -326,6 +365,19 @@ public class AdsTest : GameTest
         Assert.Equal("inter,reward", Events);
         quota.deallocate("reward");
         Assert.Equal("inter,reward,banner", Events);
+
+        // A type never marked ready waits as one with none ready; a freed slot serves one callback, the fewest ready
+        // first; a null callback takes its slot without a call.
+        quota.ADReady("reward");
+        quota.allocate("reward", null);
+        quota.allocate("reward", () => events.Add("reward"));
+        quota.allocate("native", () => events.Add("native"));
+        quota.deallocate("banner");
+        Assert.Equal("inter,reward,banner,native", Events);
+        quota.deallocate("native");
+        Assert.Equal("inter,reward,banner,native", Events);
+        quota.deallocate("reward");
+        Assert.Equal("inter,reward,banner,native,reward", Events);
     }
 
     [Fact]
@@ -336,6 +388,13 @@ public class AdsTest : GameTest
         ABTestUtils test = MonoBehaviourSingleton<ABTestUtils>.Instance;
         Engine.Frame();
         Assert.Equal(0, config.getLongValue("stars", 7));
+        // The fetch ends on a worker thread; its result is taken on the main thread's frames.
+        for (int i = 0; i < 100 && Count("[analytics] remote_fetch_delay") == 0; i++)
+        {
+            System.Threading.Thread.Sleep(10);
+            Engine.Frame();
+        }
+        Assert.Contains("[analytics] remote_fetch_delay", Output.ToString());
         Assert.Equal("", config.getStringValue("adunit_android", "default"));
 
         ABTestUtils.Variant variant = test.variant;
