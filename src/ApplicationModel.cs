@@ -495,9 +495,9 @@ public class ApplicationModel : MonoBehaviour
 	{
 		// lastGiftCoolTime is a UTC timestamp while lastDailyCheckDate is a local day value;
 		// GetHomeGiftWFCnt compares each only with the same kind of clock.
-		daliyHomeGift.lastGiftCoolTime = (long) GameUtils.GetUTCCurrentTimeStamp (false);
+		daliyHomeGift.lastGiftCoolTime = GameUtils.GetUTCCurrentTimeStamp (false);
 		daliyHomeGift.currentNum = daliyHomeGift.currentNum + 1;
-		daliyHomeGift.lastDailyCheckDate = (long) GameUtils.GetLocalCurrentDateSeconds ();
+		daliyHomeGift.lastDailyCheckDate = GameUtils.GetLocalCurrentDateSeconds ();
 		PlayerPrefs.SetString ("daliyHomeGift", JsonUtility.ToJson (daliyHomeGift));
 		OnGiftStateChange (false);
 

@@ -28,7 +28,7 @@ public class DeviceScreenModel : MonoBehaviour
         int height = Screen.height;
         // For example, 2340/1080 = 2.17, which selects HVSWGL2, while 1920/1080 = 1.78 selects
         // NOMARL. The division assumes the width is not zero.
-        float rate = (float)height / (float)width;
+        float rate = (float)height / width;
         if (deviceIsIpad)
         {
             screenModel = ScreenModel.IPAD;
@@ -60,7 +60,7 @@ public class DeviceScreenModel : MonoBehaviour
 
         int width = Screen.width;
         int height = Screen.height;
-        float rate = (float)height / (float)width;
+        float rate = (float)height / width;
         if (deviceIsIpad)
         {
             screenModel = ScreenModel.IPAD;
