@@ -105,7 +105,6 @@ public class FasterSoundController : MonoBehaviour
         if (NotRealDevice()) {
             return;
         }
-        NativeAudioPointer ap = NativeAudio.Load(ac);
-        audioPointers[name] = ap;
+        audioPointers[name] = NativeAudio.Load(ac);
     }
 }

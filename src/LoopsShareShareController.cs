@@ -62,8 +62,7 @@ public class LoopsShareShareController : MonoBehaviour
 		
 		// The translation key must match the i18n table exactly; {0} is the score and {1} is the
 		// percentage.
-		string moreTnan = Mgl.I18n.Instance.__("我得到了{0}分，超越了{1}%的用户", ApplicationModel.Score,moreThanPercent());
-		desp.GetComponent<TextMeshProUGUI>().text = moreTnan;
+		desp.GetComponent<TextMeshProUGUI>().text = Mgl.I18n.Instance.__("我得到了{0}分，超越了{1}%的用户", ApplicationModel.Score,moreThanPercent());
 	}
 
 }

@@ -49,8 +49,7 @@ public class ModeSelectController : MonoBehaviour {
 	/// </summary>
 	public  void OnEnable () {
         boolClick = false;
-        var s = SceneManager.GetActiveScene();
-        sinceName = s.name;
+        sinceName = SceneManager.GetActiveScene().name;
         gamemode = "all";
         position = "mode_select";
 

@@ -457,8 +457,7 @@ public class PopsGameManager : PlayController {
         }
         int _index = rowDespList.IndexOf(desp.row);
         Vector3 _localPos = getPosByRowAndColAndMargin(_index, desp.col, desp.row.marginLeft);
-        Vector3 worldp = anchor.transform.TransformPoint(_localPos);
-        return worldp;
+        return anchor.transform.TransformPoint(_localPos);
     }
     public List<SlotDesp> getAllowedSlotList(List<SlotDesp> neighbor) {
         List<SlotDesp> ret = new List<SlotDesp>();
@@ -808,7 +807,6 @@ public class PopsGameManager : PlayController {
     /// </summary>
     SlotDesp getStickPoint(SlotDesp startPoint, List<SlotDesp> samePops) {
         Dictionary<int, SlotDesp> rowMaxCol = new Dictionary<int, SlotDesp>();
-        SlotDesp ret;
         int maxRow = -1;
         foreach (SlotDesp sd in samePops) {
             int rowNum = rowDespList.IndexOf(sd.row);
@@ -826,8 +824,7 @@ public class PopsGameManager : PlayController {
                 }
             }
         }
-        ret = maxRow >= rowDespList.IndexOf(startPoint.row) ? startPoint : rowMaxCol[maxRow];
-        return ret;
+        return maxRow >= rowDespList.IndexOf(startPoint.row) ? startPoint : rowMaxCol[maxRow];
     }
 
     private void doMergePops(List<SlotDesp> samePops, SlotDesp start, int lastmergeScore) {
@@ -1009,8 +1006,7 @@ public class PopsGameManager : PlayController {
     }
     void setcontinousMultiple(int multiple) {
         pops2X.transform.DOComplete(true);
-        Color appearColor = Color.white;
-        pops2X.color = appearColor;
+        pops2X.color = Color.white;
         pops2X.text = multiple + "X";
         pops2X.transform.localScale = Vector3.zero;
         pops2X.transform.DOScale(0.86f, 0.25f).OnComplete(() => {
