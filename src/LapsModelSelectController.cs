@@ -85,19 +85,19 @@ public class LapsModelSelectController : MonoBehaviour
         ApplicationModel.LapsPlayTime++;
 
         //save Play Model
-        var lapsPlayModelNamesKey = GameUtils.GetPreString(GameFinalData.LapsPlayModelNamesKey);
+        var lapsPlayModelNames = GameUtils.GetPreString(GameFinalData.LapsPlayModelNamesKey);
         ApplicationModel.LastPlayGame = GameFinalData.LapsName;
         // A null string means no mode has been recorded yet, so the list starts with this mode and
         // the count with 1.
-        if (lapsPlayModelNamesKey == null)
+        if (lapsPlayModelNames == null)
         {
-            lapsPlayModelNamesKey = LapsFinalData.ModelEndlessName;
-            GameUtils.SavePreString(GameFinalData.LapsPlayModelNamesKey, lapsPlayModelNamesKey);
+            lapsPlayModelNames = LapsFinalData.ModelEndlessName;
+            GameUtils.SavePreString(GameFinalData.LapsPlayModelNamesKey, lapsPlayModelNames);
             GameUtils.SavePrefInt(GameFinalData.LapsPlayModelNumKey, 1);
-        }else if (!lapsPlayModelNamesKey.Contains(LapsFinalData.ModelEndlessName))
+        }else if (!lapsPlayModelNames.Contains(LapsFinalData.ModelEndlessName))
         {
-            lapsPlayModelNamesKey += "," + LapsFinalData.ModelEndlessName;
-            GameUtils.SavePreString(GameFinalData.LapsPlayModelNamesKey, lapsPlayModelNamesKey);
+            lapsPlayModelNames += "," + LapsFinalData.ModelEndlessName;
+            GameUtils.SavePreString(GameFinalData.LapsPlayModelNamesKey, lapsPlayModelNames);
             // The count goes up in step with the list, e.g. "A" with count 1 becomes "A,B" with
             // count 2.
             GameUtils.SavePrefInt(GameFinalData.LapsPlayModelNumKey, GameUtils.GetPreInt(GameFinalData.LapsPlayModelNumKey) + 1);
@@ -129,17 +129,17 @@ public class LapsModelSelectController : MonoBehaviour
         ApplicationModel.LapsPlayTime++;
 
         //save Play Model
-        var lapsPlayModelNamesKey = GameUtils.GetPreString(GameFinalData.LapsPlayModelNamesKey);
+        var lapsPlayModelNames = GameUtils.GetPreString(GameFinalData.LapsPlayModelNamesKey);
         ApplicationModel.LastPlayGame = GameFinalData.LapsName;
-        if (lapsPlayModelNamesKey == null)
+        if (lapsPlayModelNames == null)
         {
-            lapsPlayModelNamesKey = LapsFinalData.ModelNumberOfTrunsName;
-            GameUtils.SavePreString(GameFinalData.LapsPlayModelNamesKey, lapsPlayModelNamesKey);
+            lapsPlayModelNames = LapsFinalData.ModelNumberOfTrunsName;
+            GameUtils.SavePreString(GameFinalData.LapsPlayModelNamesKey, lapsPlayModelNames);
             GameUtils.SavePrefInt(GameFinalData.LapsPlayModelNumKey, 1);
-        }else if (!lapsPlayModelNamesKey.Contains(LapsFinalData.ModelNumberOfTrunsName))
+        }else if (!lapsPlayModelNames.Contains(LapsFinalData.ModelNumberOfTrunsName))
         {
-            lapsPlayModelNamesKey += "," + LapsFinalData.ModelNumberOfTrunsName;
-            GameUtils.SavePreString(GameFinalData.LapsPlayModelNamesKey, lapsPlayModelNamesKey);
+            lapsPlayModelNames += "," + LapsFinalData.ModelNumberOfTrunsName;
+            GameUtils.SavePreString(GameFinalData.LapsPlayModelNamesKey, lapsPlayModelNames);
             GameUtils.SavePrefInt(GameFinalData.LapsPlayModelNumKey, GameUtils.GetPreInt(GameFinalData.LapsPlayModelNumKey) + 1);
         }
         ApplicationLapsModel.CurrentModel = LapsFinalData.ModelNumberOfTrunsName;

@@ -79,17 +79,17 @@ public class LoopsModelSelectController : MonoBehaviour
       
         ApplicationModel.LastPlayGame = GameFinalData.RingsName;
         //save Play Model
-        var lapsPlayModelNamesKey = GameUtils.GetPreString(GameFinalData.RingsPlayModelNamesKey);
+        var ringsPlayModelNames = GameUtils.GetPreString(GameFinalData.RingsPlayModelNamesKey);
         // A null list means first recorded mode: store its name alone and set the count to 1.
-        if (lapsPlayModelNamesKey == null)
+        if (ringsPlayModelNames == null)
         {
-            lapsPlayModelNamesKey = RingsFinalData.ModelEndlessName;
-            GameUtils.SavePreString(GameFinalData.RingsPlayModelNamesKey, lapsPlayModelNamesKey);
+            ringsPlayModelNames = RingsFinalData.ModelEndlessName;
+            GameUtils.SavePreString(GameFinalData.RingsPlayModelNamesKey, ringsPlayModelNames);
             GameUtils.SavePrefInt(GameFinalData.RingsPlayModelNumKey, 1);
-        }else if (!lapsPlayModelNamesKey.Contains(RingsFinalData.ModelEndlessName))
+        }else if (!ringsPlayModelNames.Contains(RingsFinalData.ModelEndlessName))
         {
-            lapsPlayModelNamesKey += "," + RingsFinalData.ModelEndlessName;
-            GameUtils.SavePreString(GameFinalData.RingsPlayModelNamesKey, lapsPlayModelNamesKey);
+            ringsPlayModelNames += "," + RingsFinalData.ModelEndlessName;
+            GameUtils.SavePreString(GameFinalData.RingsPlayModelNamesKey, ringsPlayModelNames);
             GameUtils.SavePrefInt(GameFinalData.RingsPlayModelNumKey, GameUtils.GetPreInt(GameFinalData.RingsPlayModelNumKey) + 1);
         }
         
@@ -106,18 +106,18 @@ public class LoopsModelSelectController : MonoBehaviour
       
         ApplicationModel.LastPlayGame = GameFinalData.RingsName;
         //save Play Model
-        var lapsPlayModelNamesKey = GameUtils.GetPreString(GameFinalData.RingsPlayModelNamesKey);
-        if (lapsPlayModelNamesKey == null)
+        var ringsPlayModelNames = GameUtils.GetPreString(GameFinalData.RingsPlayModelNamesKey);
+        if (ringsPlayModelNames == null)
         {
-            lapsPlayModelNamesKey = RingsFinalData.ModelTimeName;
-            GameUtils.SavePreString(GameFinalData.RingsPlayModelNamesKey, lapsPlayModelNamesKey);
+            ringsPlayModelNames = RingsFinalData.ModelTimeName;
+            GameUtils.SavePreString(GameFinalData.RingsPlayModelNamesKey, ringsPlayModelNames);
             GameUtils.SavePrefInt(GameFinalData.RingsPlayModelNumKey, 1);
-        }else if (!lapsPlayModelNamesKey.Contains(RingsFinalData.ModelTimeName))
+        }else if (!ringsPlayModelNames.Contains(RingsFinalData.ModelTimeName))
         {
             // Appending and incrementing together keeps the count equal to the number of names,
             // e.g. one name and 1 become two names and 2.
-            lapsPlayModelNamesKey += "," + RingsFinalData.ModelTimeName;
-            GameUtils.SavePreString(GameFinalData.RingsPlayModelNamesKey, lapsPlayModelNamesKey);
+            ringsPlayModelNames += "," + RingsFinalData.ModelTimeName;
+            GameUtils.SavePreString(GameFinalData.RingsPlayModelNamesKey, ringsPlayModelNames);
             GameUtils.SavePrefInt(GameFinalData.RingsPlayModelNumKey, GameUtils.GetPreInt(GameFinalData.RingsPlayModelNumKey) + 1);
         }
 
