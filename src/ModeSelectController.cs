@@ -98,10 +98,10 @@ public class ModeSelectController : MonoBehaviour {
 
     public Tween ItemMoveOutTween(){
         boolClick = true;
-        Vector3 tmp = items.transform.localPosition;
+        Vector3 pos = items.transform.localPosition;
         // Target x is the screen width plus half the panel width, so the panel ends fully
         // off-screen to the right. For a width of 1080 and a panel of 600, x is 1380.
-        Vector3 to = new Vector3(ApplicationModel.screenW + items.GetComponent<RectTransform>().rect.width/2, tmp.y , tmp.z);
+        Vector3 to = new Vector3(ApplicationModel.screenW + items.GetComponent<RectTransform>().rect.width/2, pos.y , pos.z);
         return items.transform.DOLocalMove(to,0.4f);
     }
 
@@ -121,10 +121,10 @@ public class ModeSelectController : MonoBehaviour {
     }
 
     public void ItemsDoMoveIn(){
-        Vector3 tmp = items.transform.localPosition;
+        Vector3 pos = items.transform.localPosition;
         // Starts the panel one screen width to the left, then slides it to x = 0 over 0.3 s.
-        items.transform.localPosition = new Vector3(-ApplicationModel.screenW,tmp.y , tmp.z);
-        items.transform.DOLocalMove(new Vector3(0, tmp.y , tmp.z) , 0.3f);
+        items.transform.localPosition = new Vector3(-ApplicationModel.screenW,pos.y , pos.z);
+        items.transform.DOLocalMove(new Vector3(0, pos.y , pos.z) , 0.3f);
     }
 
     public void ChangeEndLessScoreText(){
