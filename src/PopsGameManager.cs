@@ -908,9 +908,9 @@ public class PopsGameManager : PlayController {
             getScoreText.text = _addScore + string.Empty;
             getScoreText.transform.position = targetPos.position;
             getScoreText.transform.DOMove(targetPos.position + getScoreTextOffset * 0.7f, 0.5f).SetEase(Ease.OutExpo).OnComplete(delegate () {
-                Color temp = getScoreText.color;
-                temp.a = 0;
-                getScoreText.DOColor(temp, 0.4f).OnComplete(() => {
+                Color color = getScoreText.color;
+                color.a = 0;
+                getScoreText.DOColor(color, 0.4f).OnComplete(() => {
                     scoretxt.SetActive(false);
                 });
             });
@@ -922,11 +922,11 @@ public class PopsGameManager : PlayController {
         if (_textGo == null) {
             yield break;
         }
-        Color temp = _textGo.color;
-        temp.a = 1;
+        Color color = _textGo.color;
+        color.a = 1;
         for (float offset = 0; offset <= 1; offset += 0.1f) {
-            temp.a = temp.a - offset;
-            _textGo.color = temp;
+            color.a = color.a - offset;
+            _textGo.color = color;
             yield return new WaitForSeconds(0.08f);
         }
         _textGo.gameObject.SetActive(false);
