@@ -746,9 +746,9 @@ public class PopsGameManager : PlayController {
         for (int i = 0; i < rowDespList.Count; i++) {
             for (int j = 0; j < rowDespList[i].rowObjects.Length; j++) {
                 if (rowDespList[i].rowObjects[j]) {
-                    PopsController ppcc = rowDespList[i].rowObjects[j].GetComponent<PopsController>();
-                    ppcc.connectDectectWalked = false;
-                    ppcc.connected = false;
+                    PopsController pops = rowDespList[i].rowObjects[j].GetComponent<PopsController>();
+                    pops.connectDectectWalked = false;
+                    pops.connected = false;
                 }
             }
         }
