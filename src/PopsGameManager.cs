@@ -364,9 +364,9 @@ public class PopsGameManager : PlayController {
 
         if (_index == rowDespList.Count - 1) {
 
-            RowDesp nrd = new RowDesp();
-            nrd.marginLeft = _newLeft;
-            rowDespList.Add(nrd);
+            RowDesp newRow = new RowDesp();
+            newRow.marginLeft = _newLeft;
+            rowDespList.Add(newRow);
         }
     }
 
