@@ -800,20 +800,20 @@ public class PopsGameManager : PlayController {
     }
 
     /// <summary>
-    /// Picks the bubble that the others of a merge group fly into. maxRow actually ends up as the
+    /// Picks the bubble that the others of a merge group fly into. topRow ends up as the
     /// smallest row index, which is the topmost row in the group. If start is already in that
     /// topmost row or higher, start is kept. Otherwise the rightmost bubble of the topmost row is
     /// used. This keeps the merged bubble near the ceiling, so it stays attached.
     /// </summary>
     SlotDesp getStickPoint(SlotDesp startPoint, List<SlotDesp> samePops) {
         Dictionary<int, SlotDesp> rowMaxCol = new Dictionary<int, SlotDesp>();
-        int maxRow = -1;
+        int topRow = -1;
         foreach (SlotDesp sd in samePops) {
             int rowNum = rowDespList.IndexOf(sd.row);
-            if (maxRow < 0) {
-                maxRow = rowNum;
+            if (topRow < 0) {
+                topRow = rowNum;
             } else {
-                maxRow = maxRow >= rowNum ? rowNum : maxRow;
+                topRow = topRow >= rowNum ? rowNum : topRow;
             }
 
             if (!rowMaxCol.ContainsKey(rowNum)) {
@@ -824,7 +824,7 @@ public class PopsGameManager : PlayController {
                 }
             }
         }
-        return maxRow >= rowDespList.IndexOf(startPoint.row) ? startPoint : rowMaxCol[maxRow];
+        return topRow >= rowDespList.IndexOf(startPoint.row) ? startPoint : rowMaxCol[topRow];
     }
 
     private void doMergePops(List<SlotDesp> samePops, SlotDesp start, int lastmergeScore) {
