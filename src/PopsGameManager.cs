@@ -364,9 +364,9 @@ public class PopsGameManager : PlayController {
 
         if (_index == rowDespList.Count - 1) {
 
-            RowDesp nrd = new RowDesp();
-            nrd.marginLeft = _newLeft;
-            rowDespList.Add(nrd);
+            RowDesp newRow = new RowDesp();
+            newRow.marginLeft = _newLeft;
+            rowDespList.Add(newRow);
         }
     }
 
@@ -457,8 +457,7 @@ public class PopsGameManager : PlayController {
         }
         int _index = rowDespList.IndexOf(desp.row);
         Vector3 _localPos = getPosByRowAndColAndMargin(_index, desp.col, desp.row.marginLeft);
-        Vector3 worldp = anchor.transform.TransformPoint(_localPos);
-        return worldp;
+        return anchor.transform.TransformPoint(_localPos);
     }
     public List<SlotDesp> getAllowedSlotList(List<SlotDesp> neighbor) {
         List<SlotDesp> ret = new List<SlotDesp>();
@@ -747,9 +746,9 @@ public class PopsGameManager : PlayController {
         for (int i = 0; i < rowDespList.Count; i++) {
             for (int j = 0; j < rowDespList[i].rowObjects.Length; j++) {
                 if (rowDespList[i].rowObjects[j]) {
-                    PopsController ppcc = rowDespList[i].rowObjects[j].GetComponent<PopsController>();
-                    ppcc.connectDectectWalked = false;
-                    ppcc.connected = false;
+                    PopsController pops = rowDespList[i].rowObjects[j].GetComponent<PopsController>();
+                    pops.connectDectectWalked = false;
+                    pops.connected = false;
                 }
             }
         }
@@ -801,21 +800,20 @@ public class PopsGameManager : PlayController {
     }
 
     /// <summary>
-    /// Picks the bubble that the others of a merge group fly into. maxRow actually ends up as the
+    /// Picks the bubble that the others of a merge group fly into. topRow ends up as the
     /// smallest row index, which is the topmost row in the group. If start is already in that
     /// topmost row or higher, start is kept. Otherwise the rightmost bubble of the topmost row is
     /// used. This keeps the merged bubble near the ceiling, so it stays attached.
     /// </summary>
     SlotDesp getStickPoint(SlotDesp startPoint, List<SlotDesp> samePops) {
         Dictionary<int, SlotDesp> rowMaxCol = new Dictionary<int, SlotDesp>();
-        SlotDesp ret;
-        int maxRow = -1;
+        int topRow = -1;
         foreach (SlotDesp sd in samePops) {
             int rowNum = rowDespList.IndexOf(sd.row);
-            if (maxRow < 0) {
-                maxRow = rowNum;
+            if (topRow < 0) {
+                topRow = rowNum;
             } else {
-                maxRow = maxRow >= rowNum ? rowNum : maxRow;
+                topRow = topRow >= rowNum ? rowNum : topRow;
             }
 
             if (!rowMaxCol.ContainsKey(rowNum)) {
@@ -826,8 +824,7 @@ public class PopsGameManager : PlayController {
                 }
             }
         }
-        ret = maxRow >= rowDespList.IndexOf(startPoint.row) ? startPoint : rowMaxCol[maxRow];
-        return ret;
+        return topRow >= rowDespList.IndexOf(startPoint.row) ? startPoint : rowMaxCol[topRow];
     }
 
     private void doMergePops(List<SlotDesp> samePops, SlotDesp start, int lastmergeScore) {
@@ -911,9 +908,9 @@ public class PopsGameManager : PlayController {
             getScoreText.text = _addScore + string.Empty;
             getScoreText.transform.position = targetPos.position;
             getScoreText.transform.DOMove(targetPos.position + getScoreTextOffset * 0.7f, 0.5f).SetEase(Ease.OutExpo).OnComplete(delegate () {
-                Color temp = getScoreText.color;
-                temp.a = 0;
-                getScoreText.DOColor(temp, 0.4f).OnComplete(() => {
+                Color color = getScoreText.color;
+                color.a = 0;
+                getScoreText.DOColor(color, 0.4f).OnComplete(() => {
                     scoretxt.SetActive(false);
                 });
             });
@@ -925,11 +922,11 @@ public class PopsGameManager : PlayController {
         if (_textGo == null) {
             yield break;
         }
-        Color temp = _textGo.color;
-        temp.a = 1;
+        Color color = _textGo.color;
+        color.a = 1;
         for (float offset = 0; offset <= 1; offset += 0.1f) {
-            temp.a = temp.a - offset;
-            _textGo.color = temp;
+            color.a = color.a - offset;
+            _textGo.color = color;
             yield return new WaitForSeconds(0.08f);
         }
         _textGo.gameObject.SetActive(false);
@@ -1009,8 +1006,7 @@ public class PopsGameManager : PlayController {
     }
     void setcontinousMultiple(int multiple) {
         pops2X.transform.DOComplete(true);
-        Color appearColor = Color.white;
-        pops2X.color = appearColor;
+        pops2X.color = Color.white;
         pops2X.text = multiple + "X";
         pops2X.transform.localScale = Vector3.zero;
         pops2X.transform.DOScale(0.86f, 0.25f).OnComplete(() => {
