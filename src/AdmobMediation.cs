@@ -99,12 +99,11 @@ if (interBroker == null)
   /// </summary>
   private void initAdmobAppId()
   {
-    string appid = this.appid_and;
     // This must run before Initialize so the iOS pause setting applies from the first ad.
     MobileAds.SetiOSAppPauseOnBackground(true);
 
     // Initialize the Google Mobile Ads SDK.
-    MobileAds.Initialize(appid);
+    MobileAds.Initialize(appid_and);
   }
 
   /// <summary>

@@ -37,22 +37,19 @@ public class FacebookADMediation : MonoBehaviour
 
 		//inter init
 		_adUnit = new AdUnit { unitId = "YOUR_INTERSTITIAL_PLACEMENT_ID", adPlatform = "facebook", adType = "inter", priority = 0 };
-		var _adUnit1 = _adUnit;
-		inter = new FacebookInterstitialBroker(_adUnit1, this.gameObject);
+		inter = new FacebookInterstitialBroker(_adUnit, this.gameObject);
 		inter.OnAdFailedToLoad += (sender, args) => { statusLabel.text = "Load inter failed:" + args.Message; };
 		inter.OnAdLoaded += (sender, args) => { statusLabel.text = "inter loaded!"; };
 
 		//reward init
 		_adUnit = new AdUnit { unitId = "YOUR_REWARDED_PLACEMENT_ID", adPlatform = "facebook", adType = "reward", priority = 0 };
-		var _adUnit2 = _adUnit;
-		rewardBroker = new FacebookRewardBroker(_adUnit2, this.gameObject);
+		rewardBroker = new FacebookRewardBroker(_adUnit, this.gameObject);
 		rewardBroker.OnAdFailedToLoad += (sender, args) => { statusLabel.text = "Load reward failed:" + args.Message; };
 		rewardBroker.OnAdLoaded += (sender, args) => { statusLabel.text = " reward loaded!"; };
 
 		//native init
 		_adUnit = new AdUnit { unitId = "YOUR_NATIVE_PLACEMENT_ID", adPlatform = "facebook", adType = "native", priority = 0 };
-		var _adUnit3 = _adUnit;
-		nativeBroker = new FacebookNativeBroker(_adUnit3, this.gameObject);
+		nativeBroker = new FacebookNativeBroker(_adUnit, this.gameObject);
 		nativeBroker.OnAdLoaded += (sender, args) => { statusLabel.text = " native loaded!"; };
 		nativeBroker.OnAdFailedToLoad += (sender, args) => { statusLabel.text = "Loaded native failed:" + args.Message; };
 		nativeBroker.OnAdClosed += (sender, args) => { statusLabel.text = "Loaded native OnAdClosed!"; };

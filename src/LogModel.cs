@@ -169,7 +169,7 @@ public class LogModel : MonoBehaviour
         DontDestroyOnLoad(this);
         // Calling the dispatcher here creates it on the main thread, before any other code needs
         // it.
-        var m = UnityMainThreadDispatcher.Instance();
+        UnityMainThreadDispatcher.Instance();
     }
 
     /// <summary>
