@@ -43,7 +43,7 @@ public class SandwichScheduler
 			if (t == null || t.text == null)
 			{
 				Debug.Log("load config default file:" + configPath + configName);
-				t = (TextAsset)Resources.Load<TextAsset>(configPath + configName);
+				t = Resources.Load<TextAsset>(configPath + configName);
 
 			}
 			else
