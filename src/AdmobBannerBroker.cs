@@ -37,10 +37,10 @@ public class AdmobBannerBroker : BannerBroker
             mIsReady = true;
             HandleAdLoaded(sender, args);
         };
-        bannerView.OnAdFailedToLoad += new EventHandler<GoogleMobileAds.Api.AdFailedToLoadEventArgs>(HandleAdFailedToLoad);
-        bannerView.OnAdOpening += new EventHandler<EventArgs>(HandleAdOpened);
-        bannerView.OnAdClosed += new EventHandler<EventArgs>(HandleAdClosed);
-        bannerView.OnAdLeavingApplication += new EventHandler<EventArgs>(HandleAdLeftApplication);
+        bannerView.OnAdFailedToLoad += HandleAdFailedToLoad;
+        bannerView.OnAdOpening += HandleAdOpened;
+        bannerView.OnAdClosed += HandleAdClosed;
+        bannerView.OnAdLeavingApplication += HandleAdLeftApplication;
         // Load a banner ad.
         bannerView.LoadAd(CreateAdRequest());
         base.LoadAD();

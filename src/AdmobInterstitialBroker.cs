@@ -24,11 +24,11 @@ public class AdmobInterstitialBroker : InterstitialBroker
         interstitial = new InterstitialAd(mAdUnit.unitId);
 
         // Register for ad events.
-        interstitial.OnAdLoaded += new EventHandler<EventArgs>(HandleAdLoaded);
-        interstitial.OnAdFailedToLoad += new EventHandler<GoogleMobileAds.Api.AdFailedToLoadEventArgs>(HandleAdFailedToLoad);
-        interstitial.OnAdOpening += new EventHandler<EventArgs>(HandleAdOpened);
-        interstitial.OnAdClosed += new EventHandler<EventArgs>(HandleAdClosed);
-        interstitial.OnAdLeavingApplication += new EventHandler<EventArgs>(HandleAdLeftApplication);
+        interstitial.OnAdLoaded += HandleAdLoaded;
+        interstitial.OnAdFailedToLoad += HandleAdFailedToLoad;
+        interstitial.OnAdOpening += HandleAdOpened;
+        interstitial.OnAdClosed += HandleAdClosed;
+        interstitial.OnAdLeavingApplication += HandleAdLeftApplication;
 
         // Load an interstitial ad.
         interstitial.LoadAd(CreateAdRequest());

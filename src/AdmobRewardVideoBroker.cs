@@ -17,12 +17,12 @@ public class AdmobRewardVideoBroker : RewardVideoBroker
     }
     protected void addListener()
     {
-        rewardVideo.OnAdLoaded += new EventHandler<EventArgs>(HandleAdLoaded);
-        rewardVideo.OnAdFailedToLoad += new EventHandler<GoogleMobileAds.Api.AdFailedToLoadEventArgs>(HandleAdFailedToLoad);
-        rewardVideo.OnAdOpening += new EventHandler<EventArgs>(HandleAdOpened);
-        rewardVideo.OnAdClosed += new EventHandler<EventArgs>(HandleAdClosed);
-        rewardVideo.OnAdRewarded += new EventHandler<GoogleMobileAds.Api.Reward>(HandleRewardBasedVideoRewarded);
-        rewardVideo.OnAdLeavingApplication += new EventHandler<EventArgs>(HandleAdLeftApplication);
+        rewardVideo.OnAdLoaded += HandleAdLoaded;
+        rewardVideo.OnAdFailedToLoad += HandleAdFailedToLoad;
+        rewardVideo.OnAdOpening += HandleAdOpened;
+        rewardVideo.OnAdClosed += HandleAdClosed;
+        rewardVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        rewardVideo.OnAdLeavingApplication += HandleAdLeftApplication;
     }
 
     /// <summary>
@@ -31,12 +31,12 @@ public class AdmobRewardVideoBroker : RewardVideoBroker
     /// </summary>
     protected void removeListener()
     {
-        rewardVideo.OnAdLoaded -= new EventHandler<EventArgs>(HandleAdLoaded);
-        rewardVideo.OnAdFailedToLoad -= new EventHandler<GoogleMobileAds.Api.AdFailedToLoadEventArgs>(HandleAdFailedToLoad);
-        rewardVideo.OnAdOpening -= new EventHandler<EventArgs>(HandleAdOpened);
-        rewardVideo.OnAdClosed -= new EventHandler<EventArgs>(HandleAdClosed);
-        rewardVideo.OnAdRewarded -= new EventHandler<GoogleMobileAds.Api.Reward>(HandleRewardBasedVideoRewarded);
-        rewardVideo.OnAdLeavingApplication -= new EventHandler<EventArgs>(HandleAdLeftApplication);
+        rewardVideo.OnAdLoaded -= HandleAdLoaded;
+        rewardVideo.OnAdFailedToLoad -= HandleAdFailedToLoad;
+        rewardVideo.OnAdOpening -= HandleAdOpened;
+        rewardVideo.OnAdClosed -= HandleAdClosed;
+        rewardVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardVideo.OnAdLeavingApplication -= HandleAdLeftApplication;
     }
     /// <summary>
     /// The load listeners are dropped once a load succeeds, so later load events on the shared
@@ -44,8 +44,8 @@ public class AdmobRewardVideoBroker : RewardVideoBroker
     /// </summary>
     public new void HandleAdLoaded(object sender, EventArgs args)
     {
-        rewardVideo.OnAdFailedToLoad -= new EventHandler<GoogleMobileAds.Api.AdFailedToLoadEventArgs>(HandleAdFailedToLoad);
-        rewardVideo.OnAdLoaded -= new EventHandler<EventArgs>(HandleAdLoaded);
+        rewardVideo.OnAdFailedToLoad -= HandleAdFailedToLoad;
+        rewardVideo.OnAdLoaded -= HandleAdLoaded;
         base.HandleAdLoaded(sender, args);
     }
     protected void HandleAdFailedToLoad(object sender, GoogleMobileAds.Api.AdFailedToLoadEventArgs args)
@@ -60,7 +60,7 @@ public class AdmobRewardVideoBroker : RewardVideoBroker
 
     public new void HandleRewardBasedVideoRewarded(object sender, EventArgs args)
     {
-        rewardVideo.OnAdFailedToLoad -= new EventHandler<GoogleMobileAds.Api.AdFailedToLoadEventArgs>(HandleRewardBasedVideoRewarded);
+        rewardVideo.OnAdFailedToLoad -= HandleRewardBasedVideoRewarded;
         base.HandleRewardBasedVideoRewarded(sender, args);
     }
     protected new void HandleAdClosed(object sender, EventArgs args)
@@ -71,7 +71,7 @@ public class AdmobRewardVideoBroker : RewardVideoBroker
 
     protected new void HandleAdLeftApplication(object sender, EventArgs args)
     {
-        rewardVideo.OnAdLeavingApplication -= new EventHandler<EventArgs>(HandleAdLeftApplication);
+        rewardVideo.OnAdLeavingApplication -= HandleAdLeftApplication;
         base.HandleAdLeftApplication(sender, args);
     }
 
