@@ -44,9 +44,9 @@ public class CheckApplicationExit : MonoBehaviour {
     /// <summary>
     /// Unity passes true here when the app is pausing, whatever the parameter is called.
     /// </summary>
-    void OnApplicationPause(bool hasFocus) {
-        Debug.Log("CheckApplicationExit hasFocus==" + hasFocus);
-        if (hasFocus == true) {
+    void OnApplicationPause(bool pauseStatus) {
+        Debug.Log("CheckApplicationExit hasFocus==" + pauseStatus);
+        if (pauseStatus == true) {
             if (Input.GetKey (KeyCode.Home)) {
                 Debug.Log("CheckApplicationExit OnApplicationPause  home keydown");
             }
@@ -57,9 +57,9 @@ public class CheckApplicationExit : MonoBehaviour {
     /// <summary>
     /// Unity passes true when focus is gained, so every focus gain logs a resume.
     /// </summary>
-    void OnApplicationFocus(bool pauseStatus) {
-        Debug.Log("CheckApplicationExit OnApplicationFocus pauseStatus===" + pauseStatus);
-        if (pauseStatus) {
+    void OnApplicationFocus(bool hasFocus) {
+        Debug.Log("CheckApplicationExit OnApplicationFocus pauseStatus===" + hasFocus);
+        if (hasFocus) {
             ResumeApp();
         }
     }

@@ -128,9 +128,9 @@ public class NetworkTipsController : GameParentScript
 	}
 
 
-	private void OnApplicationPause(bool hasFocus)
+	private void OnApplicationPause(bool pauseStatus)
 	{
-		if(hasFocus)
+		if(pauseStatus)
 		{
 			PauseTime();
 		}
@@ -140,10 +140,10 @@ public class NetworkTipsController : GameParentScript
 	/// Unity passes true here when the app regains focus, so this runs on return from the settings
 	/// screen.
 	/// </summary>
-	private void OnApplicationFocus(bool pauseStatus)
+	private void OnApplicationFocus(bool hasFocus)
 	{
 		
-		if (pauseStatus) {
+		if (hasFocus) {
 			ResumeApp();
 		}
 	}
