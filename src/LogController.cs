@@ -161,24 +161,23 @@ public class LogController : UnityEngine.MonoBehaviour
     }
     public static void GameOverObtainStarEvent(int _addStar, string gametype, string gamemode)
     {
-        string origin = "unknow";
-        string product_type = gametype + "_" + gamemode + "_game_over";
+        string product_type = "unknow";
+        string origin = gametype + "_" + gamemode + "_game_over";
 
         // Reads a shared static flag rather than a parameter, so the double/single label reflects
         // whatever ApplicationModel holds at call time; set or clear it before calling.
         if (ApplicationModel.gameOverAddStarDouble)
         {
-            origin = "gameover_ad_double";
+            product_type = "gameover_ad_double";
         }
         else
         {
-            origin = "game_over";
+            product_type = "game_over";
         }
-        // Parameters are passed swapped relative to the locals' names: the
-        // "gametype_gamemode_game_over" string goes into origin and
+        // The "gametype_gamemode_game_over" string goes into origin and
         // "gameover_ad_double"/"game_over" goes into product_type. A caller filtering by origin
         // sees the game name, not the ad-double flag.
-        ObtainPluseStarLog(product_type, origin, _addStar);
+        ObtainPluseStarLog(origin, product_type, _addStar);
     }
     #endregion
 
