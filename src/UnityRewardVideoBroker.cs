@@ -7,7 +7,7 @@ using UnityEngine.Monetization;
 /// </summary>
 public class UnityRewardVideoBroker : RewardVideoBroker
 {
-    protected ShowAdPlacementContent interstitial;
+    protected ShowAdPlacementContent rewardVideo;
     protected bool mRequestLoaded = false;
     protected bool isLoaded = false;
     protected PlacementContentState mCurrentState = PlacementContentState.Waiting;
@@ -94,7 +94,7 @@ public class UnityRewardVideoBroker : RewardVideoBroker
             if (args.newState == PlacementContentState.Ready)
             {
                 // Keeps the ready content for Show.
-                interstitial = args.placementContent as ShowAdPlacementContent;
+                rewardVideo = args.placementContent as ShowAdPlacementContent;
             }
 
             currentState = args.newState;
@@ -121,7 +121,7 @@ public class UnityRewardVideoBroker : RewardVideoBroker
             // Picks up content that was already ready before the subscription.
             if (Monetization.IsReady(mAdUnit.unitId))
             {
-                interstitial = Monetization.GetPlacementContent(mAdUnit.unitId) as ShowAdPlacementContent;
+                rewardVideo = Monetization.GetPlacementContent(mAdUnit.unitId) as ShowAdPlacementContent;
                 // Set on the field so the result is reported once, on the next line.
                 mCurrentState = PlacementContentState.Ready;
             }
@@ -140,7 +140,7 @@ public class UnityRewardVideoBroker : RewardVideoBroker
         DebugUtils.DebugLog("Broker log Show:" + mAdUnit);
         if (isLoaded)
         {
-            interstitial.Show(HandleShowResult);
+            rewardVideo.Show(HandleShowResult);
             // Cleared so a second Show cannot replay the same content.
             isLoaded = false;            
         }
