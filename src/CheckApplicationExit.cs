@@ -42,10 +42,10 @@ public class CheckApplicationExit : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unity passes true here when the app is pausing, whatever the parameter is called.
+    /// Unity passes true here when the app is pausing.
     /// </summary>
     void OnApplicationPause(bool pauseStatus) {
-        Debug.Log("CheckApplicationExit hasFocus==" + pauseStatus);
+        Debug.Log("CheckApplicationExit pauseStatus==" + pauseStatus);
         if (pauseStatus == true) {
             if (Input.GetKey (KeyCode.Home)) {
                 Debug.Log("CheckApplicationExit OnApplicationPause  home keydown");
@@ -58,7 +58,7 @@ public class CheckApplicationExit : MonoBehaviour {
     /// Unity passes true when focus is gained, so every focus gain logs a resume.
     /// </summary>
     void OnApplicationFocus(bool hasFocus) {
-        Debug.Log("CheckApplicationExit OnApplicationFocus pauseStatus===" + hasFocus);
+        Debug.Log("CheckApplicationExit OnApplicationFocus hasFocus===" + hasFocus);
         if (hasFocus) {
             ResumeApp();
         }
