@@ -41,7 +41,7 @@ public class DualScoreManager : MonoBehaviour
             addScoreLst.Enqueue((int)minBaseNum);
         }
         if (score % (int)minBaseNum != 0) {
-            addScoreLst.Enqueue((int)score% (int)minBaseNum);
+            addScoreLst.Enqueue(score% (int)minBaseNum);
         }
       
         currScore += score;
