@@ -162,9 +162,7 @@ public class GameOverController : GameParentScript
 
         Vector3 pos = this.transform.localPosition;
         Vector3 targetPos = new Vector3(xTargetPos, pos.y, pos.z);
-        Tween cameraToTop = this.transform.DOLocalMove(targetPos, 0.5f);
-
-        return cameraToTop;
+        return this.transform.DOLocalMove(targetPos, 0.5f);
     }
 
     void OnEnable()

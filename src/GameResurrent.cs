@@ -129,8 +129,7 @@ public class GameResurrent : GameParentScript
         var tmpWidth = resModel.bg.GetComponent<RectTransform>().rect.width;
         var pos = resModel.bg.transform.localPosition;
         var tarPos = new Vector3(0, pos.y, pos.z);
-        var tween = resModel.bg.transform.DOLocalMove(tarPos, 0.5f, false);
-        return tween;
+        return resModel.bg.transform.DOLocalMove(tarPos, 0.5f, false);
     }
 
     /// <summary>
@@ -142,8 +141,7 @@ public class GameResurrent : GameParentScript
         var tmpWidth = resModel.bg.GetComponent<RectTransform>().rect.width;
         var pos = resModel.bg.transform.localPosition;
         var tarPos = new Vector3(-ApplicationModel.screenW - tmpWidth / 2, pos.y, pos.z);
-        var tween = resModel.bg.transform.DOLocalMove(tarPos, 0.5f, false);
-        return tween;
+        return resModel.bg.transform.DOLocalMove(tarPos, 0.5f, false);
     }
 
     void OnEanbleChangeScore()
