@@ -47,12 +47,12 @@ public class RingGameOver : MonoBehaviour
     public void SetEventGameTimeAndScore()
     {
         // Whole seconds since the scene loaded, truncated: 37.9 s is logged as 37.
-        int kp = (int)Time.timeSinceLevelLoad;
+        int playSeconds = (int)Time.timeSinceLevelLoad;
         if (ApplicationRingModel.CurrentModel == RingsFinalData.ModelEndlessName) {
-            StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingsEndLessPlayTime, kp);
+            StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingsEndLessPlayTime, playSeconds);
             StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingEndLessScore, ApplicationModel.Score);
         }   else {
-            StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingChallengePlayTime, kp);
+            StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingChallengePlayTime, playSeconds);
             StatisticsController.Instance.LogEventCalculate(AnalyseEventId.EventRingChallengeScore, ApplicationModel.Score);
         }
     }
