@@ -48,10 +48,10 @@ public class GameResurrent : GameParentScript
         resModel.layerImg.transform.rotation = Quaternion.Euler(0, 180, 180);
         resModel.layerImg.GetComponent<Image>().fillAmount = 1;
 
-        var tmpWidth = resModel.bg.GetComponent<RectTransform>().rect.width;
+        var bgWidth = resModel.bg.GetComponent<RectTransform>().rect.width;
         // Parks the panel fully off the right edge (screen width plus half its own width) so
         // BgDoMoveIn can slide it to x = 0.
-        resModel.bg.transform.localPosition = new Vector3(ApplicationModel.screenW + tmpWidth / 2, resModel.bg.transform.localPosition.y, resModel.bg.transform.localPosition.z);
+        resModel.bg.transform.localPosition = new Vector3(ApplicationModel.screenW + bgWidth / 2, resModel.bg.transform.localPosition.y, resModel.bg.transform.localPosition.z);
         resModel.finger.SetActive(false);
         tweenStringIdList = new List<string>();
         this.clickable = false;
@@ -126,7 +126,7 @@ public class GameResurrent : GameParentScript
 
     public Tween BgDoMoveIn()
     {
-        var tmpWidth = resModel.bg.GetComponent<RectTransform>().rect.width;
+        var bgWidth = resModel.bg.GetComponent<RectTransform>().rect.width;
         var pos = resModel.bg.transform.localPosition;
         var tarPos = new Vector3(0, pos.y, pos.z);
         return resModel.bg.transform.DOLocalMove(tarPos, 0.5f, false);
@@ -138,9 +138,9 @@ public class GameResurrent : GameParentScript
     /// </summary>
     public Tween BgDoMoveOut()
     {
-        var tmpWidth = resModel.bg.GetComponent<RectTransform>().rect.width;
+        var bgWidth = resModel.bg.GetComponent<RectTransform>().rect.width;
         var pos = resModel.bg.transform.localPosition;
-        var tarPos = new Vector3(-ApplicationModel.screenW - tmpWidth / 2, pos.y, pos.z);
+        var tarPos = new Vector3(-ApplicationModel.screenW - bgWidth / 2, pos.y, pos.z);
         return resModel.bg.transform.DOLocalMove(tarPos, 0.5f, false);
     }
 
