@@ -89,7 +89,7 @@ public class GameOverFlyStarCon : MonoBehaviour
         rewardStar.SetActive(false);
 
         Vector3 pos = starImage.transform.position;
-        Vector3 pos2 = rewardStar.transform.localPosition;
+        Vector3 rewardStarPos = rewardStar.transform.localPosition;
 
         int rewardStarStarNum = 1;
         // Sets how many stars fly: up to 5 stars give 3, up to 10 give 4, below 30 give 5, and 30
@@ -137,7 +137,7 @@ public class GameOverFlyStarCon : MonoBehaviour
             var randX = UnityEngine.Random.Range(-120, 120);
             var randY = UnityEngine.Random.Range(-30, 60);
             GameObject go = Instantiate(flyStarModel.rewardStarPrefab, rewardStar.transform.parent);
-            go.transform.localPosition = new Vector3(pos2.x + (10 + i) * Mathf.Pow(-1, i) + randX, pos2.y + (10) * Mathf.Pow(-1, i) + randY, pos2.z);
+            go.transform.localPosition = new Vector3(rewardStarPos.x + (10 + i) * Mathf.Pow(-1, i) + randX, rewardStarPos.y + (10) * Mathf.Pow(-1, i) + randY, rewardStarPos.z);
             rewardStarList.Add(go);
             s.Join(go.transform.DORotate(new Vector3(0, 0, 360), 0.5f, RotateMode.FastBeyond360));
         }
