@@ -127,8 +127,8 @@ public class GameOverFlyStarCon : MonoBehaviour
         if (rewardStarStarNum == 20) {
             interTime = 0.1f;
         }
-        Sequence s = DOTween.Sequence();
-        s.Append(rewardStar.transform.DORotate(new Vector3(0, 0, 360), 0.5f, RotateMode.FastBeyond360));
+        Sequence flySequence = DOTween.Sequence();
+        flySequence.Append(rewardStar.transform.DORotate(new Vector3(0, 0, 360), 0.5f, RotateMode.FastBeyond360));
         List<GameObject> rewardStarList = new List<GameObject>();
         // The main reward star is one of the flying stars, so only count minus 1 clones are made,
         // placed around it with a random offset.
@@ -139,7 +139,7 @@ public class GameOverFlyStarCon : MonoBehaviour
             GameObject go = Instantiate(flyStarModel.rewardStarPrefab, rewardStar.transform.parent);
             go.transform.localPosition = new Vector3(rewardStarPos.x + (10 + i) * Mathf.Pow(-1, i) + randX, rewardStarPos.y + (10) * Mathf.Pow(-1, i) + randY, rewardStarPos.z);
             rewardStarList.Add(go);
-            s.Join(go.transform.DORotate(new Vector3(0, 0, 360), 0.5f, RotateMode.FastBeyond360));
+            flySequence.Join(go.transform.DORotate(new Vector3(0, 0, 360), 0.5f, RotateMode.FastBeyond360));
         }
         rewardStar.SetActive(true);
         TextMeshProUGUI startNumText = starNum.GetComponent<TextMeshProUGUI>();
@@ -149,9 +149,9 @@ public class GameOverFlyStarCon : MonoBehaviour
         int singleAddStar = (int)Mathf.Ceil(addStar / (rewardStarStarNum + 1f));
 
         int listCount = rewardStarList.Count;
-        s.Append(rewardStar.transform.DORotate(new Vector3(0, 0, 180), 0.5f, RotateMode.FastBeyond360));
-        s.Join(rewardStar.transform.DOScale(1, 0.5f));
-        s.Join(rewardStar.transform.DOMove(pos, 0.5f).OnComplete(() => {
+        flySequence.Append(rewardStar.transform.DORotate(new Vector3(0, 0, 180), 0.5f, RotateMode.FastBeyond360));
+        flySequence.Join(rewardStar.transform.DOScale(1, 0.5f));
+        flySequence.Join(rewardStar.transform.DOMove(pos, 0.5f).OnComplete(() => {
             if (rewardStarStarNum == 1)
             {
                 startNumText.text = String.Empty + ApplicationModel.StarNum;
@@ -174,9 +174,9 @@ public class GameOverFlyStarCon : MonoBehaviour
             // another; each sound is timed to match its star.
             float time1 = 0.4f + (i + 1) * interTime;
             GameObject rewarStarPre = rewardStarList[i];
-            s.Join(rewarStarPre.transform.DORotate(new Vector3(0, 0, 180), time1, RotateMode.FastBeyond360));
-            s.Join(rewarStarPre.transform.DOScale(1, time1));
-            s.Join(rewarStarPre.transform.DOMove(pos, time1).OnComplete(() => {
+            flySequence.Join(rewarStarPre.transform.DORotate(new Vector3(0, 0, 180), time1, RotateMode.FastBeyond360));
+            flySequence.Join(rewarStarPre.transform.DOScale(1, time1));
+            flySequence.Join(rewarStarPre.transform.DOMove(pos, time1).OnComplete(() => {
                 rewarStarPre.transform.localScale = Vector3.zero;
                 if (index < listCount - 1)
                 {
@@ -193,7 +193,7 @@ public class GameOverFlyStarCon : MonoBehaviour
             music2.AppendInterval(1 + (i + 1) * interTime).OnComplete(() => { MusicController.PlaySoundByName("flystar"); });
         }
         // Clones are destroyed and the panel is hidden only once the whole sequence has ended.
-        s.OnComplete(() => {
+        flySequence.OnComplete(() => {
             for (int i = 0; i < listCount; i++)
             {
                 Destroy(rewardStarList[i]);
