@@ -172,11 +172,11 @@ public class GameOverFlyStarCon : MonoBehaviour
             int index = i;
             // Each clone takes interTime longer than the one before, so they land one after
             // another; each sound is timed to match its star.
-            float time1 = 0.4f + (i + 1) * interTime;
+            float flyTime = 0.4f + (i + 1) * interTime;
             GameObject rewarStarPre = rewardStarList[i];
-            flySequence.Join(rewarStarPre.transform.DORotate(new Vector3(0, 0, 180), time1, RotateMode.FastBeyond360));
-            flySequence.Join(rewarStarPre.transform.DOScale(1, time1));
-            flySequence.Join(rewarStarPre.transform.DOMove(pos, time1).OnComplete(() => {
+            flySequence.Join(rewarStarPre.transform.DORotate(new Vector3(0, 0, 180), flyTime, RotateMode.FastBeyond360));
+            flySequence.Join(rewarStarPre.transform.DOScale(1, flyTime));
+            flySequence.Join(rewarStarPre.transform.DOMove(pos, flyTime).OnComplete(() => {
                 rewarStarPre.transform.localScale = Vector3.zero;
                 if (index < listCount - 1)
                 {
