@@ -165,8 +165,8 @@ public class GameOverFlyStarCon : MonoBehaviour
             DoTweenStarImage();
 
         }));
-        Sequence music1 = DOTween.Sequence();
-        music1.AppendInterval(1f).OnComplete(() => { MusicController.PlaySoundByName("flystar"); });
+        Sequence mainStarSound = DOTween.Sequence();
+        mainStarSound.AppendInterval(1f).OnComplete(() => { MusicController.PlaySoundByName("flystar"); });
         for (int i = 0; i < listCount; i++)
         {
             int index = i;
@@ -189,8 +189,8 @@ public class GameOverFlyStarCon : MonoBehaviour
                 rewarStarPre.transform.localScale = Vector3.zero;
                 DoTweenStarImage();
             }));
-            Sequence music2 = DOTween.Sequence();
-            music2.AppendInterval(1 + (i + 1) * interTime).OnComplete(() => { MusicController.PlaySoundByName("flystar"); });
+            Sequence cloneStarSound = DOTween.Sequence();
+            cloneStarSound.AppendInterval(1 + (i + 1) * interTime).OnComplete(() => { MusicController.PlaySoundByName("flystar"); });
         }
         // Clones are destroyed and the panel is hidden only once the whole sequence has ended.
         flySequence.OnComplete(() => {
