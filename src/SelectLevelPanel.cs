@@ -77,8 +77,8 @@ public class SelectLevelPanel : MonoBehaviour {
         // a group whose level count is not a multiple of 50 holds the rest.
         for (int i = startPageIndex; i < startPageIndex + 50 && i < group.levels.Count; i++) {
             var level = group.levels[i];
-            var obj = DokuBtnPool.Instance.GetPooledObject();
-            btnController = obj.GetComponent<DokuBtnController>();
+            var levelBtn = DokuBtnPool.Instance.GetPooledObject();
+            btnController = levelBtn.GetComponent<DokuBtnController>();
             Color color = Color.black;
             bool unLocked = true;
             // Only "simple 1" has level 0 playable when nothing is recorded; every other group
@@ -108,8 +108,8 @@ public class SelectLevelPanel : MonoBehaviour {
                 }
                 btnController.initBtn(group, group.levels[i], (i + 1).ToString(), color, unLocked);
             }
-            obj.transform.SetParent(page.transform);
-            obj.SetActive(true);
+            levelBtn.transform.SetParent(page.transform);
+            levelBtn.SetActive(true);
         }
     }
 
