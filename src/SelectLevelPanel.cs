@@ -130,9 +130,9 @@ public class SelectLevelPanel : MonoBehaviour {
             // A page that already has its buttons was filled earlier, so its pooled buttons are
             // only recoloured in place instead of new ones being taken from the pool.
             if (pages[to].transform.childCount > 0) {
-                var group1 = pages[to].GetComponent<DokuPageController>().currentGroup;
+                var pageGroup = pages[to].GetComponent<DokuPageController>().currentGroup;
                 var startPageIndex = pages[to].GetComponent<DokuPageController>().currentPageLevelStartIndex;
-                var currGroupLevelNum = PlayerPrefs.GetInt(group1.category, 0);
+                var currGroupLevelNum = PlayerPrefs.GetInt(pageGroup.category, 0);
                 DokuBtnController btnController;
                 Color color = Color.black;
                 for (int i = 0; i < pages[to].transform.childCount; i++) {
@@ -150,11 +150,11 @@ public class SelectLevelPanel : MonoBehaviour {
                             ColorUtility.TryParseHtmlString(modelsColors_willdo, out color);
                             unLocked = false;
                         }
-                        btnController.initBtn(group, group1.levels[levelIndex], (levelIndex + 1).ToString(), color, unLocked);
+                        btnController.initBtn(group, pageGroup.levels[levelIndex], (levelIndex + 1).ToString(), color, unLocked);
                     } else if (currGroupLevelNum == 0 && group.category != "simple 1") {
                         ColorUtility.TryParseHtmlString(modelsColors_willdo, out color);
                         unLocked = false;
-                        btnController.initBtn(group, group1.levels[levelIndex], (levelIndex + 1).ToString(), color, unLocked);
+                        btnController.initBtn(group, pageGroup.levels[levelIndex], (levelIndex + 1).ToString(), color, unLocked);
                     } else if (currGroupLevelNum != 0) {
                         if (currGroupLevelNum > levelIndex) {
                             ColorUtility.TryParseHtmlString(modelsColors_done[group.category], out color);
@@ -164,7 +164,7 @@ public class SelectLevelPanel : MonoBehaviour {
                             ColorUtility.TryParseHtmlString(modelsColors_willdo, out color);
                             unLocked = false;
                         }
-                        btnController.initBtn(group, group1.levels[levelIndex], (levelIndex + 1).ToString(), color, unLocked);
+                        btnController.initBtn(group, pageGroup.levels[levelIndex], (levelIndex + 1).ToString(), color, unLocked);
                     }
                 }
                 return;
