@@ -63,9 +63,9 @@ public class DualMatchScoreController : MonoBehaviour
         // hasEmpty makes sure the star flies only once per target. SetScore clears it.
         if (curr_score<=0&&stageCtrl&&!hasEmpty) {
             hasEmpty = true;
-            GameObject obj = StageFlyStarPool.Instance.GetPooledObject();
-            obj.SetActive(true);
-            stageCtrl.EffectFlyStar(obj, transform.position);
+            GameObject stageStarFly = StageFlyStarPool.Instance.GetPooledObject();
+            stageStarFly.SetActive(true);
+            stageCtrl.EffectFlyStar(stageStarFly, transform.position);
         }
         Debug.Log("the rate is: " + (float)score / curr_total_score);
         // hasChanged is false only on the call made inside SetScore. There, an already-empty
