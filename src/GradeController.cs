@@ -229,9 +229,9 @@ public class GradeController : GameParentScript
             ApplicationModel.CurrentGradePlayTime += 1;
         }
         gradeLogo.GetComponent<GradeLogoController>().ChangeGradeText();
-        Tween animationFinishAction = gradeLogo.GetComponent<GradeLogoController>().GradeBarTween(ApplicationModel.CurrentGradePlayTime, currentGrade.time);
-        animationFinishAction.stringId = "gradeBarTween";
-        animationFinishAction.OnComplete(() =>
+        Tween gradeBarTween = gradeLogo.GetComponent<GradeLogoController>().GradeBarTween(ApplicationModel.CurrentGradePlayTime, currentGrade.time);
+        gradeBarTween.stringId = "gradeBarTween";
+        gradeBarTween.OnComplete(() =>
         {
             // Payout happens only on game over, below grade 50, and when the bar is full.
             if (gradePositionEnum == GradePosition.GAME_OVER
