@@ -414,8 +414,8 @@ public class StoreController : GameParentScript
 		GameOverFlyStarCon gameOverFlyStarCon = rewardStarPanel.GetComponent<GameOverFlyStarCon>();
 
 		gameOverFlyStarCon.addStarNumInt = starCnt;
-		Sequence seq1 = CloseGoAaway();
-		seq1.OnComplete(() =>
+		Sequence seq = CloseGoAaway();
+		seq.OnComplete(() =>
 		{
 			Debug.Log("store reward ad FlyStarEff tween complete");
 			if (openStorePage == OpenStorePage.GAMEPLAY)
