@@ -51,7 +51,7 @@ public class StageBoxController : BaseStageController
         DebugUtils.DebugLog("reward stage RewardAdClick");
         StatisticsController.Instance.LogRewardAdClick(LogModel.Instance.gametype, LogModel.Instance.gamemode, LogModel.Instance.adPosition.stage);
         // Unsubscribes after the first click so a later video does not log the click twice.
-        WWGMADManager.Instance .OnRewardClick -= new System.EventHandler<System.EventArgs>(RewardAdClick);
+        WWGMADManager.Instance .OnRewardClick -= RewardAdClick;
 
     }
    
