@@ -89,7 +89,7 @@ public class GameOverFlyStarCon : MonoBehaviour
         rewardStar.SetActive(false);
 
         Vector3 pos = starImage.transform.position;
-        Vector3 pos2 = rewardStar.transform.localPosition;
+        Vector3 rewardStarPos = rewardStar.transform.localPosition;
 
         int rewardStarStarNum = 1;
         // Sets how many stars fly: up to 5 stars give 3, up to 10 give 4, below 30 give 5, and 30
@@ -127,8 +127,8 @@ public class GameOverFlyStarCon : MonoBehaviour
         if (rewardStarStarNum == 20) {
             interTime = 0.1f;
         }
-        Sequence s = DOTween.Sequence();
-        s.Append(rewardStar.transform.DORotate(new Vector3(0, 0, 360), 0.5f, RotateMode.FastBeyond360));
+        Sequence flySequence = DOTween.Sequence();
+        flySequence.Append(rewardStar.transform.DORotate(new Vector3(0, 0, 360), 0.5f, RotateMode.FastBeyond360));
         List<GameObject> rewardStarList = new List<GameObject>();
         // The main reward star is one of the flying stars, so only count minus 1 clones are made,
         // placed around it with a random offset.
@@ -137,9 +137,9 @@ public class GameOverFlyStarCon : MonoBehaviour
             var randX = UnityEngine.Random.Range(-120, 120);
             var randY = UnityEngine.Random.Range(-30, 60);
             GameObject go = Instantiate(flyStarModel.rewardStarPrefab, rewardStar.transform.parent);
-            go.transform.localPosition = new Vector3(pos2.x + (10 + i) * Mathf.Pow(-1, i) + randX, pos2.y + (10) * Mathf.Pow(-1, i) + randY, pos2.z);
+            go.transform.localPosition = new Vector3(rewardStarPos.x + (10 + i) * Mathf.Pow(-1, i) + randX, rewardStarPos.y + (10) * Mathf.Pow(-1, i) + randY, rewardStarPos.z);
             rewardStarList.Add(go);
-            s.Join(go.transform.DORotate(new Vector3(0, 0, 360), 0.5f, RotateMode.FastBeyond360));
+            flySequence.Join(go.transform.DORotate(new Vector3(0, 0, 360), 0.5f, RotateMode.FastBeyond360));
         }
         rewardStar.SetActive(true);
         TextMeshProUGUI startNumText = starNum.GetComponent<TextMeshProUGUI>();
@@ -149,9 +149,9 @@ public class GameOverFlyStarCon : MonoBehaviour
         int singleAddStar = (int)Mathf.Ceil(addStar / (rewardStarStarNum + 1f));
 
         int listCount = rewardStarList.Count;
-        s.Append(rewardStar.transform.DORotate(new Vector3(0, 0, 180), 0.5f, RotateMode.FastBeyond360));
-        s.Join(rewardStar.transform.DOScale(1, 0.5f));
-        s.Join(rewardStar.transform.DOMove(pos, 0.5f).OnComplete(() => {
+        flySequence.Append(rewardStar.transform.DORotate(new Vector3(0, 0, 180), 0.5f, RotateMode.FastBeyond360));
+        flySequence.Join(rewardStar.transform.DOScale(1, 0.5f));
+        flySequence.Join(rewardStar.transform.DOMove(pos, 0.5f).OnComplete(() => {
             if (rewardStarStarNum == 1)
             {
                 startNumText.text = String.Empty + ApplicationModel.StarNum;
@@ -165,18 +165,18 @@ public class GameOverFlyStarCon : MonoBehaviour
             DoTweenStarImage();
 
         }));
-        Sequence music1 = DOTween.Sequence();
-        music1.AppendInterval(1f).OnComplete(() => { MusicController.PlaySoundByName("flystar"); });
+        Sequence mainStarSound = DOTween.Sequence();
+        mainStarSound.AppendInterval(1f).OnComplete(() => { MusicController.PlaySoundByName("flystar"); });
         for (int i = 0; i < listCount; i++)
         {
             int index = i;
             // Each clone takes interTime longer than the one before, so they land one after
             // another; each sound is timed to match its star.
-            float time1 = 0.4f + (i + 1) * interTime;
+            float flyTime = 0.4f + (i + 1) * interTime;
             GameObject rewarStarPre = rewardStarList[i];
-            s.Join(rewarStarPre.transform.DORotate(new Vector3(0, 0, 180), time1, RotateMode.FastBeyond360));
-            s.Join(rewarStarPre.transform.DOScale(1, time1));
-            s.Join(rewarStarPre.transform.DOMove(pos, time1).OnComplete(() => {
+            flySequence.Join(rewarStarPre.transform.DORotate(new Vector3(0, 0, 180), flyTime, RotateMode.FastBeyond360));
+            flySequence.Join(rewarStarPre.transform.DOScale(1, flyTime));
+            flySequence.Join(rewarStarPre.transform.DOMove(pos, flyTime).OnComplete(() => {
                 rewarStarPre.transform.localScale = Vector3.zero;
                 if (index < listCount - 1)
                 {
@@ -189,11 +189,11 @@ public class GameOverFlyStarCon : MonoBehaviour
                 rewarStarPre.transform.localScale = Vector3.zero;
                 DoTweenStarImage();
             }));
-            Sequence music2 = DOTween.Sequence();
-            music2.AppendInterval(1 + (i + 1) * interTime).OnComplete(() => { MusicController.PlaySoundByName("flystar"); });
+            Sequence cloneStarSound = DOTween.Sequence();
+            cloneStarSound.AppendInterval(1 + (i + 1) * interTime).OnComplete(() => { MusicController.PlaySoundByName("flystar"); });
         }
         // Clones are destroyed and the panel is hidden only once the whole sequence has ended.
-        s.OnComplete(() => {
+        flySequence.OnComplete(() => {
             for (int i = 0; i < listCount; i++)
             {
                 Destroy(rewardStarList[i]);
